@@ -11,6 +11,9 @@ public static partial class Levels {
 
 	public static void Install() {
 		Host.LevelBuilder = Build;
+		// The service is set up with the game's 17 achievements (ids 10002526 to 10002542), none begun.
+		if (Gree.Achievement.held.Count == 0)
+			for (int id = 10002526; id <= 10002542; id++) Gree.Achievement.held.Add(new Gree.Achievement(id.ToString(), 0));
 	}
 
 	public static bool Build(string level) {
@@ -99,7 +102,7 @@ public static partial class Levels {
 	/// <summary>Clicks the tk2d button on the active object of that name: sends its message to its target.</summary>
 	public static bool Press(string name) {
 		foreach (GameObject go in Host.AllObjects.ToList()) {
-			if (go.name != name || !go.activeInHierarchy) continue;
+			if (go.name != name || !go.activeInHierarchy || !OnScreen(go)) continue;
 			tk2dButton b = go.GetComponent<tk2dButton>();
 			if (b == null || !b.enabled) continue;
 			GameObject target = b.targetObject != null ? b.targetObject : go;
@@ -109,13 +112,24 @@ public static partial class Levels {
 		return false;
 	}
 
+	/// <summary>Whether the object stands inside the main camera's view (every object does where there is no camera).</summary>
+	public static bool OnScreen(GameObject go) {
+		GameObject cam = GameObject.Find("Main Camera");
+		Camera c = cam != null ? cam.GetComponent<Camera>() : null;
+		if (c == null) return true;
+		Vector3 min = c.ViewportToWorldPoint(new Vector3(0, 0, 0)), max = c.ViewportToWorldPoint(new Vector3(1, 1, 0)), p = go.transform.position;
+		return p.x >= min.x - 0.01f && p.x <= max.x + 0.01f && p.y >= min.y - 0.01f && p.y <= max.y + 0.01f;
+	}
+
 	/// <summary>What the screen shows: every visible text mesh, the player and the game state.</summary>
 	public static string Look() {
 		List<string> lines = new List<string>();
 		foreach (GameObject go in Host.AllObjects) {
-			if (!go.activeInHierarchy) continue;
+			if (!go.activeInHierarchy || !OnScreen(go)) continue;
 			tk2dTextMesh t = go.GetComponent<tk2dTextMesh>();
 			if (t == null || (go.renderer != null && !go.renderer.enabled)) continue;
+			Vector3 scale = go.transform.lossyScale;
+			if (scale.x == 0 || scale.y == 0) continue; // shrunk to nothing: pooled coins' feedback, expired docks
 			lines.Add(go.name + ": " + t.committedText);
 		}
 		GameObject p = GameObject.Find("Player");

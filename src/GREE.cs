@@ -355,8 +355,6 @@ public class GREE : MonoBehaviour
 					scoreListing.name = scoreListing.name.Substring( 0, PLAYER_NAME_MAX_LEN ) + "...";
 				}
 
-				scoreListing.score = scoreListing.score.Substring(0, scoreListing.score.Length-7);
-
 				if(scoreSet.scoreListings.Count < GREE.NUM_SCORES)
 				{
 					scoreSet.scoreListings.Add( scoreListing );
@@ -462,8 +460,6 @@ public class GREE : MonoBehaviour
 					scoreListing.name = scoreListing.name.Substring( 0, PLAYER_NAME_MAX_LEN ) + "...";
 				}
 				
-				scoreListing.score = scoreListing.score.Substring(0, scoreListing.score.Length-7);
-				
 				if(scoreSet.scoreListings.Count < GREE.NUM_SCORES)
 				{
 					scoreSet.scoreListings.Add( scoreListing );
@@ -485,7 +481,7 @@ public class GREE : MonoBehaviour
 	
 	public long getHighScore()
 	{
-		return 0;
+		return highScore;
 	}
 	
 	public void reportScore( int score )

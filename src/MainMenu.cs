@@ -54,6 +54,7 @@ public class MainMenu : MonoBehaviour {
 			FlurryAndroid.logEvent("LeaderboardButton");
 			
 			audio.PlayOneShot(buttonSound);
+			gree.showLeaderboard();
 		}
 	}
 	
@@ -69,6 +70,7 @@ public class MainMenu : MonoBehaviour {
 		if(!pressed) {
 			FlurryAndroid.logEvent("AchievementsButton");
 			audio.PlayOneShot(buttonSound);
+			gree.showAchievements();
 		}
 	}
 	

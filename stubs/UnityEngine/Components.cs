@@ -82,14 +82,10 @@ namespace UnityEngine {
 	}
 
 	public class ParticleEmitter : Component {
-		bool emitting;
 		public float minEmission, maxEmission;
 		/// <summary>Host record: how many bursts were emitted.</summary>
 		public int emitCount;
-		public bool emit {
-			get { return emitting; }
-			set { if (value && !emitting) Host.Print("particles on: " + name); emitting = value; }
-		}
+		public bool emit;
 		public void Emit() { emitCount++; Host.Print("particles: " + name); }
 	}
 

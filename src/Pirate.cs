@@ -1,0 +1,78 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// The pirate waiting at a dock. He stands idle at his place, jumps impatiently while his dock has
+/// under 5 seconds left, and after a delivery walks a short way back and returns to his place.
+/// </summary>
+public class Pirate : MonoBehaviour {
+	
+	private tk2dAnimatedSprite anim;
+	private Vector3 place;
+	private bool jumping;
+	private bool walking;
+	
+	// How far up he walks after a delivery and how long each way takes.
+	private float walkDistance = 0.05f;
+	private float walkTime = 0.4f;
+	
+	void Awake () {
+		anim = GetComponent<tk2dAnimatedSprite>();
+		place = transform.position;
+	}
+	
+	public void StartPirates() {
+		jumping = false;
+		transform.position = place;
+		anim.Play("idle");
+	}
+	
+	// Called every frame of the dock's last 5 seconds, so only the first call starts the jump.
+	public void StartJump() {
+		if(!jumping) {
+			jumping = true;
+			anim.Play("jump");
+		}
+	}
+	
+	public void ResetJump() {
+		jumping = false;
+		if(!walking) {
+			transform.position = place;
+			anim.Play("idle");
+		}
+	}
+	
+	public void WalkBack() {
+		jumping = false;
+		walking = true;
+		anim.Play("walk");
+		
+		Hashtable ht = new Hashtable();
+		ht.Add("x", place.x);
+		ht.Add("y", place.y + walkDistance);
+		ht.Add("time", walkTime);
+		ht.Add("easetype", iTween.EaseType.linear);
+		ht.Add("oncomplete", "WalkHome");
+		iTween.MoveTo(gameObject, ht);
+	}
+	
+	/*ITWEEN CALLBACKS*/
+	private void WalkHome() {
+		Hashtable ht = new Hashtable();
+		ht.Add("x", place.x);
+		ht.Add("y", place.y);
+		ht.Add("time", walkTime);
+		ht.Add("easetype", iTween.EaseType.linear);
+		ht.Add("oncomplete", "Arrived");
+		iTween.MoveTo(gameObject, ht);
+	}
+	
+	// A jump started during the walk keeps playing.
+	private void Arrived() {
+		walking = false;
+		if(!jumping) {
+			anim.Play("idle");
+		}
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for 2D Toolkit's base sprite: a small working replacement written from the game's calls.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class tk2dBaseSprite : MonoBehaviour {
+	// The sprite collection's names; a sprite's id is its index here.
+	public List<string> spriteNames = new List<string>();
+	int _spriteId;
+	Color _color = Color.white;
+
+	public int spriteId {
+		get { return _spriteId; }
+		set { _spriteId = value; }
+	}
+
+	public Color color {
+		get { return _color; }
+		set { _color = value; }
+	}
+
+	public int GetSpriteIdByName(string name) {
+		return spriteNames.IndexOf(name);
+	}
+}
