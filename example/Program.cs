@@ -21,6 +21,7 @@ public static class Program {
 			return 1;
 		}
 		Host.LoadLevel(level);
+		Host.Step();
 		bool echo = Console.IsInputRedirected;
 		if (!echo) Console.WriteLine(Help);
 
