@@ -1,0 +1,76 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class PirateTests : GameTest {
+	GameManager gm;
+
+	// A real game (no tutorial) started from the main menu's Play button.
+	void StartGame() {
+		PlayerPrefs.SetInt("firstPlayNewv2", 1);
+		Load("GameStart");
+		Run(1f);
+		Press("Play");
+		Run(1f);
+		gm = Get<GameManager>("GameManager");
+	}
+
+	// Sets how long a dock has left: the time GameManager's Update reads for it.
+	void DockLeft(int dock, float seconds) {
+		typeof(GameManager).GetField("Dock" + dock + "Time", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(gm, Time.time + seconds);
+	}
+
+	[Fact]
+	public void ADockRunningOutMakesItsPirateJumpThenStandIdle() {
+		StartGame();
+		tk2dAnimatedSprite pirate = Get<tk2dAnimatedSprite>("Pirate1");
+		Vector3 place = pirate.transform.position;
+		Assert.Equal("idle", pirate.CurrentClipName);
+		DockLeft(1, 5.5f);
+		Run(0.3f);
+		Assert.Equal("idle", pirate.CurrentClipName);
+		Run(0.5f);
+		Assert.Equal("jump", pirate.CurrentClipName);
+		Assert.Equal("idle", Get<tk2dAnimatedSprite>("Pirate2").CurrentClipName);
+		Run(5f);
+		Assert.True(Printed("sound: expiredSound"));
+		Assert.Equal("idle", pirate.CurrentClipName);
+		Assert.Equal(place, pirate.transform.position);
+		NoScriptErrors();
+	}
+
+	[Fact]
+	public void ADeliveryWalksItsPirateBackThenIdle() {
+		StartGame();
+		tk2dAnimatedSprite pirate = Get<tk2dAnimatedSprite>("Pirate2");
+		Vector3 place = pirate.transform.position;
+		DockLeft(2, 3f);
+		Run(0.2f);
+		Assert.Equal("jump", pirate.CurrentClipName);
+		GameObject.Find("Player").transform.position = GameObject.Find("Dock2 Landing").transform.position;
+		Run(0.3f);
+		Assert.Equal("walk", pirate.CurrentClipName);
+		Assert.True(pirate.transform.position.y > place.y);
+		Run(1f);
+		Assert.Equal("idle", pirate.CurrentClipName);
+		Assert.Equal(place, pirate.transform.position);
+		NoScriptErrors();
+	}
+
+	[Fact]
+	public void ARestartPutsAJumpingPirateBackToIdle() {
+		StartGame();
+		tk2dAnimatedSprite pirate = Get<tk2dAnimatedSprite>("Pirate3");
+		DockLeft(3, 3f);
+		Run(0.2f);
+		Assert.Equal("jump", pirate.CurrentClipName);
+		Press("Pause");
+		Run(0.5f);
+		Press("Restart");
+		Run(0.2f);
+		Assert.Equal("idle", pirate.CurrentClipName);
+		Run(1f);
+		Assert.Equal("idle", pirate.CurrentClipName);
+		NoScriptErrors();
+	}
+}
