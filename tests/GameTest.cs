@@ -15,6 +15,7 @@ public abstract class GameTest {
 		Messenger.Cleanup();
 		Gree.Authorizer.authorized = false;
 		Gree.Achievement.held.Clear();
+		Gree.Leaderboard.held.Clear();
 		Levels.Install();
 	}
 

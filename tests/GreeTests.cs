@@ -3,9 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class GreeTests : GameTest, IDisposable {
-	public GreeTests() { Gree.Leaderboard.held.Clear(); }
-	public void Dispose() { Gree.Leaderboard.held.Clear(); }
+public class GreeTests : GameTest {
 
 	[Fact]
 	public void AchievementCompletesOnceAndIsKeptInPrefs() {
