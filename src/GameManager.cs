@@ -2073,6 +2073,7 @@ public class GameManager : MonoBehaviour {
 		// For starting Clock at 0
 		if(timerStartTime != -1f){
 			Seconds = Seconds - (int)(Time.time-timerStartTime);
+			totalTime += (int)(Time.time - timerStartTime);
 		}
 		
 		float time = 0.2f;

@@ -318,7 +318,7 @@ public class UI : MonoBehaviour {
 		if(timer > 10 && timeRunningOut){
 			timeRunningOut = false;
 			currentColor = "white";
-			Timer.renderer.material.SetColor("_TintColor", new Color(1f,1f,1f,1f));
+			Timer.renderer.material.SetColor("_Color", new Color(1f,1f,1f,1f));
 			Hashtable ht = new Hashtable();
 			float s = 1f;
 			ht.Add("x", s);
