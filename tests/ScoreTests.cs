@@ -4,7 +4,6 @@ using Xunit;
 
 /// <summary>Game over, the score screen, Retry and Menu, the review prompt, analytics and the leaderboard tabs, through GameStart.</summary>
 public class ScoreTests : GameTest {
-	public ScoreTests() { Gree.Leaderboard.held.Clear(); }
 
 	static GameManager gm { get { return Get<GameManager>("GameManager"); } }
 
