@@ -568,6 +568,7 @@ public class HowTo : MonoBehaviour {
 		PlatformsText.renderer.enabled = false;
 		PiratesText.renderer.enabled = false;
 		SwipeText.renderer.enabled = false;
+		SwipeHoldText.renderer.enabled = false;
 		GreatLogsText.renderer.enabled = false;
 		GreatDeliverText.renderer.enabled = false;
 		DidIt.renderer.enabled = false;
