@@ -5,7 +5,7 @@ public class PulseScale : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		
+		Down();
 	}
 	
 	/// <summary>
