@@ -153,35 +153,29 @@ public class EffectsTests : GameTest {
 		Load("GameStart");
 		Run(0.6f);
 		Assert.Equal("60.0 FPS", Get<tk2dTextMesh>("FPS").committedText);
-		float frame = Host.FrameTime;
-		try {
-			Host.FrameTime = 1f / 30f;
-			Run(1.1f);
-			Assert.Equal("30.0 FPS", Get<tk2dTextMesh>("FPS").committedText);
-		} finally { Host.FrameTime = frame; }
+		Host.FrameTime = 1f / 30f;
+		Run(1.1f);
+		Assert.Equal("30.0 FPS", Get<tk2dTextMesh>("FPS").committedText);
 	}
 
 	[Theory]
 	[InlineData(480, 800, true)]
 	[InlineData(800, 800, false)]
 	public void AspectRatioBoxesTheCameraToTheMapAndMovesItsPanels(int w, int h, bool letterbox) {
-		int sw = Host.ScreenWidth, sh = Host.ScreenHeight;
-		try {
-			Host.ScreenWidth = w; Host.ScreenHeight = h;
-			Load("GameStart");
-			Camera cam = Get<Camera>("Main Camera");
-			float scale = (float)w / h / 0.695f;
-			Rect r = cam.rect;
-			if (letterbox) {
-				Assert.Equal(new[] { 0f, (1 - scale) / 2, 1f, scale }, new[] { r.x, r.y, r.width, r.height });
-				Assert.Equal(scale, GameObject.Find("Panel Top").transform.position.y, 4);
-				Assert.Equal(-scale, GameObject.Find("Panel Bottom").transform.position.y, 4);
-			} else {
-				Assert.Equal(new[] { (1 - 1 / scale) / 2, 0f, 1 / scale, 1f }, new[] { r.x, r.y, r.width, r.height });
-				Assert.Equal(cam.ViewportToWorldPoint(Vector3.zero).x, GameObject.Find("Panel Left").transform.position.x, 4);
-				Assert.Equal(cam.ViewportToWorldPoint(new Vector3(1, 0, 0)).x, GameObject.Find("Panel Right").transform.position.x, 4);
-			}
-		} finally { Host.ScreenWidth = sw; Host.ScreenHeight = sh; }
+		Host.ScreenWidth = w; Host.ScreenHeight = h;
+		Load("GameStart");
+		Camera cam = Get<Camera>("Main Camera");
+		float scale = (float)w / h / 0.695f;
+		Rect r = cam.rect;
+		if (letterbox) {
+			Assert.Equal(new[] { 0f, (1 - scale) / 2, 1f, scale }, new[] { r.x, r.y, r.width, r.height });
+			Assert.Equal(scale, GameObject.Find("Panel Top").transform.position.y, 4);
+			Assert.Equal(-scale, GameObject.Find("Panel Bottom").transform.position.y, 4);
+		} else {
+			Assert.Equal(new[] { (1 - 1 / scale) / 2, 0f, 1 / scale, 1f }, new[] { r.x, r.y, r.width, r.height });
+			Assert.Equal(cam.ViewportToWorldPoint(Vector3.zero).x, GameObject.Find("Panel Left").transform.position.x, 4);
+			Assert.Equal(cam.ViewportToWorldPoint(new Vector3(1, 0, 0)).x, GameObject.Find("Panel Right").transform.position.x, 4);
+		}
 	}
 
 	[Fact]

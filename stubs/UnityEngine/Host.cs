@@ -307,6 +307,9 @@ namespace UnityEngine {
 			CurrentLevel = null;
 			QuitRequested = false;
 			fixedTime = 0;
+			FrameTime = 1f / 60f;
+			ScreenWidth = 480; ScreenHeight = 800;
+			Platform = RuntimePlatform.Android;
 			Time.Reset();
 			PlayerPrefs.file = null;
 			PlayerPrefs.values.Clear();
