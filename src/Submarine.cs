@@ -73,6 +73,7 @@ public class Submarine : MonoBehaviour {
 		htZoom.Add("onComplete", "down");
 		htZoom.Add("time", 0.3f);
 		htZoom.Add("easeType", iTween.EaseType.easeInOutSine);
+		iTween.ScaleTo(gameObject, htZoom);
 		// Setting state 0 lets Update start the dive once spawnTime plus diveDelay has passed.
 		state = 0;
 	}
