@@ -269,8 +269,9 @@ public static partial class Levels {
 			string n = (i + 1).ToString();
 			float x = DockX[i];
 			Box(Obj("Dock" + n + " Landing", null, x, 0.45f, 0.9f), 0.1f, 0.5f, "Dock");
-			GameObject d = Obj("D" + n, null, x, DockIconY, 0.85f);
-			GameObject icon = Obj("Dock" + n, d, x, DockIconY, 0.85f);
+			float ix = i == 4 ? 0.3115545f : x; // FinishD5 puts dock 5's icon back at this x
+			GameObject d = Obj("D" + n, null, ix, DockIconY, 0.85f);
+			GameObject icon = Obj("Dock" + n, d, ix, DockIconY, 0.85f);
 			Sprite(icon, 0.08f, 0.08f);
 			Tk2dSprite(icon, "Dock Clock", "Dock Coin");
 			GameObject dt = Obj("D" + n + "Text", null, x, DockIconY, 0.84f);

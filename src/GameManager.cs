@@ -1724,7 +1724,9 @@ public class GameManager : MonoBehaviour {
 	
 	public void FinishD5() {
 		
-		Vector3 v = new Vector3(D5.transform.position.x, DockIconY, D5.transform.position.z );
+		// Unlike the other docks, dock 5 is put back at a fixed x position rather than at its
+		// current x.
+		Vector3 v = new Vector3(0.3115545f, DockIconY, D5.transform.position.z );
 		D5.transform.position = v;
 		D5.transform.localScale = new Vector3(0,0,1);
 		D5Text.transform.localScale = new Vector3(0,0,1);
