@@ -37,8 +37,8 @@ public class Coin : MonoBehaviour {
 	private CoinPool cp;
 	// Use this for initialization
 	void Start () {
-		// Every coin listens to the same message, so one broadcast returns all of them to the
-		// pool.
+		// Every coin listens to the same message, so one broadcast returns all the coins in play
+		// to the pool.
 		Messenger.AddListener<bool>( "Coin: Deactivate", OnDeactivate );	
 		gm = GameObject.Find("GameManager").GetComponent<GameManager>();
 		player = GameObject.Find("Player").GetComponent<Player>();
@@ -140,9 +140,12 @@ public class Coin : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Must reset before pooling so a reused coin does not keep its old flags or scale.
+	/// Must reset before pooling so a reused coin does not keep its old flags or scale. A coin
+	/// already in the pool is not queued again.
 	/// </summary>
 	private void DeactivateCoin () {
+		if(!isActive)
+			return;
 		ResetCoin();
 		cp.AddToPool( Value, gameObject );
 	}
@@ -174,10 +177,11 @@ public class Coin : MonoBehaviour {
 			iTween.MoveTo(gameObject,ht);
 			//Instant
 			gm.GetComponent<GameManager>().addCoins(Value, isSub);
-		}		
+		} else {
+			gameObject.collider.enabled = true;
+		}
 		
 		coinIn = true;
-		gameObject.collider.enabled = true;
 		finished2 ();
 	}
 	public void SetLifetime(int amt){

@@ -33,7 +33,9 @@ namespace UnityEngine {
 	public class MeshRenderer : Renderer { }
 
 	public class Collider : Component {
-		public bool enabled = true;
+		bool on = true;
+		/// <summary>Turning it off takes it out of the trigger checks at once (no exit is sent), so turning it on again while it overlaps gives a fresh enter, as in the engine.</summary>
+		public bool enabled { get { return on; } set { if (!value) Host.Untouch(this); on = value; } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 

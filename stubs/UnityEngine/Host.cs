@@ -281,6 +281,10 @@ namespace UnityEngine {
 			touching = now;
 		}
 
+		internal static void Untouch(Collider c) {
+			touching.RemoveWhere(k => (int)(k >> 32) == c.id || (int)(k & 0xffffffff) == c.id);
+		}
+
 		static long Key(Collider a, Collider b) {
 			return a.id < b.id ? ((long)a.id << 32) | (uint)b.id : ((long)b.id << 32) | (uint)a.id;
 		}

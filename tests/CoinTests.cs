@@ -1,0 +1,286 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Coins, pick-ups, difficulty, the giant and balloons, played through the GameStart level.</summary>
+public class CoinTests : GameTest {
+
+	static GameManager StartGame() {
+		PlayerPrefs.SetInt("firstPlayNewv2", 1);
+		Load("GameStart");
+		Run(1);
+		Press("Play");
+		Run(0.5f);
+		GameManager gm = Get<GameManager>("GameManager");
+		Assert.Equal(GameManager.GAME, gm.GAME_STATE);
+		return gm;
+	}
+
+	static List<T> All<T>() where T : Component {
+		return Host.AllObjects.Select(g => g.GetComponent<T>()).Where(c => c != null).ToList();
+	}
+
+	static List<Coin> Out() { return All<Coin>().Where(c => c.isActive).ToList(); }
+
+	/// <summary>Runs frame by frame until done() holds; false if the time runs out first.</summary>
+	static bool RunUntil(Func<bool> done, float seconds) {
+		for (float end = Time.time + seconds; !done(); Host.Step())
+			if (Time.time > end) return false;
+		return true;
+	}
+
+	/// <summary>Runs until CoinManager drops its next three coins and returns them.</summary>
+	static List<Coin> NextDrop(float seconds) {
+		List<Coin> before = Out();
+		Assert.True(RunUntil(() => Out().Except(before).Count() == 3, seconds), "no coins dropped");
+		return Out().Except(before).OrderBy(c => c.transform.position.y).ToList();
+	}
+
+	static Vector3 PlayerAt { get { return GameObject.Find("Player").transform.position; } }
+
+	// ---- one test per job ----
+
+	[Fact]
+	public void CoinsDropInStacksOfThreeAndPayWhenTouched() {
+		StartGame();
+		List<Coin> drop = NextDrop(8.5f);
+		Assert.All(drop, c => Assert.Equal(1, c.Value));
+		Assert.All(drop, c => Assert.Equal(drop[0].transform.position.x, c.transform.position.x, 4));
+		Assert.Equal(0.0998f, drop[1].transform.position.y - drop[0].transform.position.y, 3);
+		Run(0.5f);
+		Coin coin = drop[0];
+		coin.transform.position = PlayerAt;
+		Run(0.2f);
+		Assert.Equal(1, GameManager.Coins);
+		Assert.Contains("+ 100", Levels.Look());
+		Assert.True(coin.transform.position.y > PlayerAt.y + 0.1f, "flies to the counter");
+		Run(0.3f);
+		Assert.False(coin.isActive);
+		Assert.Equal(1, GameManager.Coins);
+		NoScriptErrors();
+	}
+
+	[Fact]
+	public void GoldenSubmarinePaysEachCoinUnderItsRiderOnce() {
+		StartGame();
+		GameObject sub = (GameObject)UnityEngine.Object.Instantiate(Get<PlatformManager>("PlatformManager").platform6Prefab);
+		sub.transform.position = PlayerAt;
+		Run(0.38f);
+		Assert.Equal(3, GameManager.Coins);
+		Run(0.62f);
+		Assert.Equal(6, GameManager.Coins);
+		NoScriptErrors();
+	}
+
+	[Fact]
+	public void ExtraLifeGivesALifeWithStars() {
+		GameManager gm = StartGame();
+		gm.Seconds = 1000;
+		Assert.True(RunUntil(() => GameObject.Find("ExtraLife(Clone)") != null, 31));
+		GameObject.Find("ExtraLife(Clone)").transform.position = PlayerAt;
+		Run(0.1f);
+		Assert.Equal(3, gm.numLives);
+		Run(0.3f);
+		Assert.Equal(4, gm.numLives);
+		Assert.Equal("4", Get<tk2dTextMesh>("Lives").committedText);
+		Run(0.5f);
+		Assert.All(GameObject.Find("Particles Extra Life").GetComponentsInChildren<ParticleEmitter>(), e => Assert.Equal(3, e.emitCount));
+		NoScriptErrors();
+	}
+
+	[Fact]
+	public void MolassesSlowsTheRiverAndHoldsTheClock() {
+		GameManager gm = StartGame();
+		gm.Seconds = 1000;
+		Assert.True(RunUntil(() => GameObject.Find("Molasses(Clone)") != null, 55));
+		GameObject.Find("Molasses(Clone)").transform.position = PlayerAt;
+		Run(0.1f);
+		Assert.True(gm.GetGotMolasses());
+		Assert.Equal(6, Out().Count(c => c.molassesCoin));
+		Ship ship = All<Ship>().First(s => s.isActive && s.row >= 1 && s.row <= 5 && Math.Abs(s.transform.position.x) < 0.9f);
+		Log log = All<Log>().First(l => l.transform.position.y == 0.15f && Math.Abs(l.transform.position.x) < 0.9f);
+		float sx = ship.transform.position.x, lx = log.transform.position.x;
+		Host.Step();
+		float step = 0.0005f * (Time.deltaTime / 0.0166f) / 2f;
+		Assert.Equal(step * ship.rowSpeed * ship.direction, ship.transform.position.x - sx, 5);
+		Assert.Equal(step * log.rowSpeed * log.direction, log.transform.position.x - lx, 5);
+		Assert.Equal(0.6f, Get<SoundManager>("SoundManager").audio.pitch);
+		string clock = Get<tk2dTextMesh>("Timer").committedText;
+		Run(4.5f);
+		Assert.Equal(clock, Get<tk2dTextMesh>("Timer").committedText);
+		Run(0.6f);
+		Assert.False(gm.GetGotMolasses());
+		Assert.Equal(1f, Get<SoundManager>("SoundManager").audio.pitch);
+		Assert.InRange(int.Parse(Get<tk2dTextMesh>("Timer").committedText), int.Parse(clock) - 1, int.Parse(clock));
+		NoScriptErrors();
+	}
+
+	[Fact]
+	public void DifficultyRisesToMediumAfter18Seconds() {
+		GameManager gm = StartGame();
+		Run(16);
+		Assert.Equal(gm.EASY, gm.difficulty);
+		Assert.Equal(0.8f, ObstacleManager.row1Speed / ObstacleManager.row1SpeedBase, 3);
+		Run(8);
+		Assert.Equal(gm.MEDIUM, gm.difficulty);
+		Assert.Equal(1.5f, ObstacleManager.row1Speed / ObstacleManager.row1SpeedBase, 3);
+		Assert.Equal(1.3f, PlatformManager.row1Speed / PlatformManager.row1SpeedBase, 3);
+		NoScriptErrors();
+	}
+
+	[Fact]
+	public void GiantArrivesWithFallingCoinsAndShakesTheCameraUntilItLeaves() {
+		GameManager gm = StartGame();
+		gm.Seconds = 1000;
+		float start = gm.gameStartTime;
+		List<Coin> before = Out();
+		Assert.True(RunUntil(() => Printed("sound: peregrineArrive") || (before = Out()) == null, 91));
+		Assert.InRange(Time.time - start, 60f, 90.1f);
+		CameraShake cs = Get<CameraShake>("Main Camera");
+		Assert.True(cs.cameraShake);
+		List<Coin> coins = Out().Except(before).ToList();
+		Assert.Equal(6, coins.Count);
+		float side = Math.Sign(coins[0].transform.position.x);
+		Assert.All(coins, c => Assert.Equal(side * 0.3992f, c.transform.position.x, 4));
+		Run(3.1f);
+		Ship giant = All<Ship>().Single(s => s.isGiant && s.isActive);
+		Assert.Equal(side, giant.direction);
+		Assert.Equal(-side * 1.5f, giant.transform.position.x, 1);
+		Assert.True(RunUntil(() => !giant.isActive, 15));
+		Assert.False(cs.cameraShake);
+		Assert.False(gm.GetGiantMode());
+		NoScriptErrors();
+	}
+
+	[Fact]
+	public void BalloonComesAt35SecondsAndDropsCoins() {
+		GameManager gm = StartGame();
+		gm.Seconds = 1000;
+		float start = gm.gameStartTime;
+		Run(34.8f - (Time.time - start));
+		Assert.DoesNotContain(All<Ship>(), s => s.isBalloon && s.isActive);
+		Run(0.3f);
+		Ship balloon = All<Ship>().Single(s => s.isBalloon && s.isActive);
+		Assert.True(gm.enabledBalloon);
+		Assert.True(Printed("sound: balloon"));
+		List<Coin> before = Out();
+		Assert.True(RunUntil(() => Out().Except(before).Count(c => c.Value == 3) == 3, 6));
+		List<Coin> coins = Out().Except(before).Where(c => c.Value == 3).OrderBy(c => c.transform.position.x).ToList();
+		Assert.All(coins, c => Assert.Equal(balloon.transform.position.y - 0.05f, c.transform.position.y, 3));
+		Assert.Equal(0.2f, coins[2].transform.position.x - coins[0].transform.position.x, 3);
+		Assert.True(RunUntil(() => !balloon.isActive, 15));
+		Assert.False(gm.enabledBalloon);
+		NoScriptErrors();
+	}
+
+	// ---- the rules they rest on ----
+
+	[Theory]
+	[InlineData(1, 20)]
+	[InlineData(2, 20)]
+	[InlineData(3, 30)]
+	public void PoolHandsOutEachCoinOnceAfterAGameStart(int value, int count) {
+		StartGame();
+		CoinPool cp = Get<CoinPool>("CoinPool");
+		List<GameObject> taken = Out().Where(c => c.Value == value).Select(c => c.gameObject).ToList();
+		taken.AddRange(Enumerable.Range(0, count - taken.Count).Select(i => cp.getCoin(value)));
+		Assert.Equal(count, taken.Distinct().Count());
+		Assert.All(taken, c => Assert.Equal(value, c.GetComponent<Coin>().Value));
+		Assert.Throws<InvalidOperationException>(() => cp.getCoin(value));
+	}
+
+	[Fact]
+	public void CoinWarnsInItsLastSecondsThenShrinksAwayUncollectable() {
+		StartGame();
+		Coin coin = NextDrop(8.5f)[0];
+		float dropped = Time.time;
+		Func<float, int> turns = seconds => {
+			int n = 0; float last = coin.transform.localScale.x, dir = 0;
+			for (float end = Time.time + seconds; Time.time < end; ) {
+				Host.Step();
+				float d = coin.transform.localScale.x - last;
+				last = coin.transform.localScale.x;
+				if (d != 0 && Math.Sign(d) != dir) { if (dir != 0) n++; dir = Math.Sign(d); }
+			}
+			return n;
+		};
+		Run(4);
+		Assert.InRange(turns(2.5f), 1, 2);
+		Run(9 - (Time.time - dropped));
+		Assert.InRange(turns(2.5f), 4, 7);
+		Assert.True(RunUntil(() => coin.audio.played.Contains("coinAway"), 1));
+		Assert.InRange(Time.time - dropped, 12f, 12.1f);
+		coin.transform.position = PlayerAt;
+		Run(0.8f);
+		Assert.Equal(0, GameManager.Coins);
+		Assert.False(coin.isActive);
+		Assert.Equal(0f, coin.transform.localScale.x);
+	}
+
+	[Theory]
+	[InlineData(0, 0, 0.8f, 1.1f, 1, 7f, 8f)]
+	[InlineData(30, 1, 1.5f, 1.3f, 1, 7f, 7f)]
+	[InlineData(58, 2, 1.9f, 1.7f, 2, 6f, 7f)]
+	[InlineData(100, 3, 2.35f, 2.4f, 3, 6f, 6f)]
+	[InlineData(150, 4, 3f, 3.2f, 3, 4f, 4f)]
+	public void EachDifficultyBandSetsSpeedsCoinValuesAndDelays(float playTime, int band, float ships, float platforms, int value, float minDelay, float maxDelay) {
+		GameManager gm = StartGame();
+		gm.gameStartTime -= playTime;
+		List<Coin> first = NextDrop(8.5f);
+		float at = Time.time;
+		Assert.Equal(band, gm.difficulty);
+		Assert.Equal(ships, ObstacleManager.row1Speed / ObstacleManager.row1SpeedBase, 3);
+		Assert.Equal(platforms, PlatformManager.row1Speed / PlatformManager.row1SpeedBase, 3);
+		Assert.All(first, c => Assert.Equal(value, c.Value));
+		NextDrop(maxDelay + 0.1f);
+		Assert.InRange(Time.time - at, minDelay, maxDelay + 0.05f);
+	}
+
+	[Theory]
+	[InlineData(500, "10002539")]
+	[InlineData(1500, "10002540")]
+	[InlineData(10000, "10002541")]
+	public void LifetimeCoinAchievementsCompleteAtTheirTotal(int total, string id) {
+		PlayerPrefs.SetInt("totalCoins", total - 3);
+		GameManager gm = StartGame();
+		gm.addCoins(2, false);
+		Assert.NotEqual(100f, PlayerPrefs.GetFloat(id));
+		gm.addCoins(1, false);
+		Assert.Equal(100f, PlayerPrefs.GetFloat(id));
+	}
+
+	[Fact]
+	public void OnlySubmarineCoinsCountTowardGolden() {
+		GameManager gm = StartGame();
+		gm.addCoins(99, true);
+		gm.addCoins(50, false);
+		Assert.NotEqual(100f, PlayerPrefs.GetFloat("10002529"));
+		gm.addCoins(1, true);
+		Assert.Equal(100f, PlayerPrefs.GetFloat("10002529"));
+	}
+
+	[Fact]
+	public void DyingDuringMolassesGivesBackTheTimeLeftAndClearsItsCoins() {
+		GameManager gm = StartGame();
+		gm.Seconds = 1000;
+		Assert.True(RunUntil(() => GameObject.Find("Molasses(Clone)") != null, 55));
+		GameObject.Find("Molasses(Clone)").transform.position = PlayerAt;
+		Run(2);
+		Get<Player>("Player").KillPlayer();
+		Run(0.1f);
+		Assert.False(gm.GetGotMolasses());
+		Assert.InRange(gm.Seconds, gm.EASY_TIME + 2, gm.EASY_TIME + 3);
+		Run(0.8f);
+		Assert.DoesNotContain(Out(), c => c.molassesCoin);
+	}
+
+	[Fact]
+	public void GiantWaitsWhileBalloonsAreOut() {
+		GameManager gm = StartGame();
+		gm.Seconds = 1000;
+		Assert.False(RunUntil(() => { gm.enabledBalloon = true; return Printed("sound: peregrineArrive"); }, 91));
+		Assert.DoesNotContain(All<Ship>(), s => s.isGiant && s.isActive);
+	}
+}
