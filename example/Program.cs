@@ -43,7 +43,7 @@ public static class Program {
 	}
 
 	static void Quit() {
-		if (!Host.QuitRequested) Host.Quit();
+		if (!Host.QuitRequested) Application.Quit();
 	}
 
 	/// <summary>Runs one command; false ends the program.</summary>

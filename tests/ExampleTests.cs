@@ -52,6 +52,7 @@ public class ExampleTests : GameTest {
 		Program.Run("back"); // on the menu the back key quits, through OnApplicationQuit
 		Assert.True(Host.QuitRequested);
 		Assert.True(Printed("Flurry session end"));
+		Assert.False(Program.Run("quit")); // ends the command loop
 		NoScriptErrors();
 	}
 }
