@@ -100,14 +100,13 @@ namespace UnityEngine {
 		}
 
 		static void Wake(MonoBehaviour b) {
-			if (!b.awoken) {
-				b.awoken = true;
-				Call(b, "Awake");
-			}
+			if (b.awoken) return;
+			b.awoken = true;
+			Call(b, "Awake");
 			if (b.enabled && !b.destroyed) Call(b, "OnEnable");
 		}
 
-		/// <summary>Awake (once) and OnEnable for the behaviours of a hierarchy that has become active.</summary>
+		/// <summary>Awake and OnEnable, once, for the behaviours of a hierarchy that has become active.</summary>
 		internal static void Activate(GameObject go) {
 			if (loading || !go.live) return;
 			foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>()) Wake(b);
