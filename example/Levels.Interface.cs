@@ -185,11 +185,7 @@ public static partial class Levels {
 		ach.title.transform.localScale = new Vector3(0, 0, 1);
 
 		// ---- sound: SoundManager pitches and fades its own AudioSource, the game music ----
-		sm.GameMusic = Music(soundGo, "GameMusic");
-		sm.MenuMusic = Music(Obj("MenuMusic", soundGo), "MenuMusic");
-		sm.ScoreMusic = Music(Obj("ScoreMusic", soundGo), "ScoreMusic");
-		sm.RiverSound = Music(Obj("RiverSound", soundGo), "RiverSound");
-		sm.HowToMusic = Music(Obj("HowToMusic", soundGo), "HowToMusic");
+		MusicSources(sm);
 		sm.gm = gmGo;
 		sm.v = voice;
 	}
@@ -217,6 +213,15 @@ public static partial class Levels {
 	/// <summary>Sets an inspector field by name (for the numbered ones: D1..D5, pe1..pe6, Name1..Name4).</summary>
 	static void Set(object target, string field, object value) {
 		target.GetType().GetField(field, BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
+	}
+
+	/// <summary>SoundManager's own AudioSource is the game music; the other music plays from sources of their own.</summary>
+	static void MusicSources(SoundManager sm) {
+		sm.GameMusic = Music(sm.gameObject, "GameMusic");
+		sm.MenuMusic = Music(Obj("MenuMusic", sm.gameObject), "MenuMusic");
+		sm.ScoreMusic = Music(Obj("ScoreMusic", sm.gameObject), "ScoreMusic");
+		sm.RiverSound = Music(Obj("RiverSound", sm.gameObject), "RiverSound");
+		sm.HowToMusic = Music(Obj("HowToMusic", sm.gameObject), "HowToMusic");
 	}
 
 	static AudioSource Music(GameObject go, string clip) {

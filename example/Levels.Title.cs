@@ -62,11 +62,7 @@ public static partial class Levels {
 		// SoundManager (Player, logs and particles find it) and the VOICE it finds
 		GameObject soundGo = Obj("SoundManager");
 		SoundManager sm = soundGo.AddComponent<SoundManager>();
-		sm.GameMusic = Music(soundGo, "GameMusic");
-		sm.MenuMusic = Music(Obj("MenuMusic", soundGo), "MenuMusic");
-		sm.ScoreMusic = Music(Obj("ScoreMusic", soundGo), "ScoreMusic");
-		sm.RiverSound = Music(Obj("RiverSound", soundGo), "RiverSound");
-		sm.HowToMusic = Music(Obj("HowToMusic", soundGo), "HowToMusic");
+		MusicSources(sm);
 		sm.gm = gmGo;
 		GameObject voiceGo = Obj("VOICE");
 		Audio(voiceGo);
