@@ -355,6 +355,7 @@ public class GREE : MonoBehaviour
 					scoreListing.name = scoreListing.name.Substring( 0, PLAYER_NAME_MAX_LEN ) + "...";
 				}
 
+
 				if(scoreSet.scoreListings.Count < GREE.NUM_SCORES)
 				{
 					scoreSet.scoreListings.Add( scoreListing );
@@ -459,6 +460,7 @@ public class GREE : MonoBehaviour
 				{
 					scoreListing.name = scoreListing.name.Substring( 0, PLAYER_NAME_MAX_LEN ) + "...";
 				}
+				
 				
 				if(scoreSet.scoreListings.Count < GREE.NUM_SCORES)
 				{
