@@ -22,6 +22,7 @@ public static class Program {
 		}
 		Host.LoadLevel(level);
 		Host.Step();
+		Host.ApplicationFocus(true); // the app has the device's focus once it has started
 		bool echo = Console.IsInputRedirected;
 		if (!echo) Console.WriteLine(Help);
 
