@@ -107,7 +107,7 @@ public static partial class Levels {
 		}
 
 		// ---- credits: the lines scroll left from x 1.53; the menu button and background stay put ----
-		Text("CreditsTitle", creditsGo, "Huck's River Run", 1.526769f, 0.4f);
+		Text("CreditsTitle", creditsGo, "Credits", 1.526769f, 0.4f);
 		Text("CreditsLine", creditsGo, "Thanks for playing!", 1.526769f, 0.2f);
 		credits.MenuButton = Button("Credits Menu", null, creditsGo, "MenuButtonPressed", -1.09f, 0.88f).gameObject;
 		credits.Background = Obj("Credits Background", null, 0, 0, 0.8995361f);
@@ -234,8 +234,7 @@ public static partial class Levels {
 	static GameObject Prefab(string name, float w, float h) {
 		GameObject go = Obj(name);
 		Sprite(go, w, h);
-		Host.MakePrefab(go);
-		return go;
+		return Prefab(go);
 	}
 
 	/// <summary>A text the tutorial shows by enabling its renderer; hidden until then.</summary>

@@ -101,7 +101,7 @@ public static partial class Levels {
 
 	/// <summary>Clicks the tk2d button on the active object of that name: sends its message to its target.</summary>
 	public static bool Press(string name) {
-		foreach (GameObject go in Host.AllObjects.ToList()) {
+		foreach (GameObject go in Host.AllObjects) {
 			if (go.name != name || !go.activeInHierarchy || !OnScreen(go)) continue;
 			tk2dButton b = go.GetComponent<tk2dButton>();
 			if (b == null || !b.enabled) continue;
@@ -125,9 +125,8 @@ public static partial class Levels {
 	public static string Look() {
 		List<string> lines = new List<string>();
 		foreach (GameObject go in Host.AllObjects) {
-			if (!go.activeInHierarchy || !OnScreen(go)) continue;
 			tk2dTextMesh t = go.GetComponent<tk2dTextMesh>();
-			if (t == null || (go.renderer != null && !go.renderer.enabled)) continue;
+			if (t == null || !go.activeInHierarchy || (go.renderer != null && !go.renderer.enabled) || !OnScreen(go)) continue;
 			Vector3 scale = go.transform.lossyScale;
 			if (scale.x == 0 || scale.y == 0) continue; // shrunk to nothing: pooled coins' feedback, expired docks
 			lines.Add(go.name + ": " + t.committedText);

@@ -6,7 +6,6 @@ namespace UnityEngine {
 
 	public class Material : Object {
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
 		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.white; }
 		internal Material Copy() {
@@ -84,7 +83,7 @@ namespace UnityEngine {
 	}
 
 	public class ParticleEmitter : Component {
-		public float minEmission, maxEmission;
+		public float minEmission;
 		/// <summary>Host record: how many bursts were emitted.</summary>
 		public int emitCount;
 		public bool emit;

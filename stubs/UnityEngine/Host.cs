@@ -10,7 +10,7 @@ namespace UnityEngine {
 	public static class Host {
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Object> pendingDestroy = new List<Object>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static HashSet<long> touching = new HashSet<long>();
 		internal static HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
 		static HashSet<string> previous = new HashSet<string>(), taps = new HashSet<string>();
@@ -36,7 +36,7 @@ namespace UnityEngine {
 			set { PlayerPrefs.file = value; PlayerPrefs.Load(); }
 		}
 
-		public static IEnumerable<GameObject> AllObjects { get { return objects.Where(o => !o.destroyed).ToList(); } }
+		public static IEnumerable<GameObject> AllObjects { get { return objects.ToList(); } }
 
 		public static void Seed(int seed) { Random.seed = seed; }
 
@@ -44,8 +44,6 @@ namespace UnityEngine {
 			Lines.Add(line);
 			if (Output != null) Output(line);
 		}
-
-		public static void ClearLines() { Lines.Clear(); }
 
 		// ---- input ----
 		public static void KeyDown(string key) { held.Add(key); }
@@ -146,7 +144,7 @@ namespace UnityEngine {
 
 		// ---- messages ----
 		internal static MethodInfo FindMethod(Type type, string name) {
-			string key = type.FullName + ":" + name;
+			var key = (type, name);
 			MethodInfo m;
 			if (methods.TryGetValue(key, out m)) return m;
 			for (Type t = type; t != null && m == null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -234,7 +232,6 @@ namespace UnityEngine {
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.sinceLoad += Time.deltaTime;
-			Time.realtimeSinceStartup += FrameTime;
 			down = new HashSet<string>(held.Except(previous));
 			up = new HashSet<string>(previous.Except(held));
 			foreach (MonoBehaviour b in Behaviours())

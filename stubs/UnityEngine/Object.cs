@@ -100,13 +100,11 @@ namespace UnityEngine {
 			if (value) Host.Activate(this);
 		}
 
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
-		public Component AddComponent(Type type) {
-			Component c = (Component)Activator.CreateInstance(type);
+		public T AddComponent<T>() where T : Component, new() {
+			T c = new T();
 			c.owner = this;
 			components.Add(c);
-			if (c is MonoBehaviour && !isAsset && !destroyed) Host.Added((MonoBehaviour)c);
+			if (c is MonoBehaviour && !isAsset && !destroyed) Host.Added(c as MonoBehaviour);
 			return c;
 		}
 
@@ -277,7 +275,6 @@ namespace UnityEngine {
 			get { return Quaternion.Euler(0, 0, worldAngle); }
 			set { angle = value.eulerAngles.z - (parentTransform != null ? parentTransform.worldAngle : 0); }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 position {
 			get { return parentTransform == null ? localPos : parentTransform.TransformPoint(localPos); }
@@ -302,7 +299,6 @@ namespace UnityEngine {
 		public void Rotate(Vector3 eulerAngles) { angle += eulerAngles.z; }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public Transform Find(string name) { return children.FirstOrDefault(c => c.name == name); }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 }

@@ -18,8 +18,7 @@ namespace UnityEngine {
 		public static float timeSinceLevelLoad { get { return sinceLoad; } }
 		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static int frameCount { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
-		internal static void Reset() { time = deltaTime = sinceLoad = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; }
+		internal static void Reset() { time = deltaTime = sinceLoad = 0; frameCount = 0; timeScale = 1; }
 	}
 
 	public struct Touch {
@@ -37,7 +36,7 @@ namespace UnityEngine {
 
 	public class YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction { internal bool done; }
-	public sealed class AsyncOperation : YieldInstruction { public bool isDone { get { return true; } } }
+	public sealed class AsyncOperation : YieldInstruction { }
 
 	public sealed class WaitForSeconds : YieldInstruction {
 		internal readonly float seconds;
@@ -47,7 +46,6 @@ namespace UnityEngine {
 	/// <summary>Level loads go through the host's level builder; what needs a device or a page is printed by the host.</summary>
 	public sealed class Application {
 		public static RuntimePlatform platform { get { return Host.Platform; } }
-		public static string loadedLevelName { get { return Host.CurrentLevel; } }
 		public static void LoadLevel(string name) { Host.RequestLevel(name); }
 		public static AsyncOperation LoadLevelAsync(string levelName) { Host.RequestLevel(levelName); return new AsyncOperation(); }
 		public static void Quit() { Host.Quit(); }

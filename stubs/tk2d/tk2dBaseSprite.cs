@@ -5,18 +5,8 @@ using UnityEngine;
 public class tk2dBaseSprite : MonoBehaviour {
 	// The sprite collection's names; a sprite's id is its index here.
 	public List<string> spriteNames = new List<string>();
-	int _spriteId;
-	Color _color = Color.white;
-
-	public int spriteId {
-		get { return _spriteId; }
-		set { _spriteId = value; }
-	}
-
-	public Color color {
-		get { return _color; }
-		set { _color = value; }
-	}
+	public int spriteId { get; set; }
+	public Color color { get; set; } = Color.white;
 
 	public int GetSpriteIdByName(string name) {
 		return spriteNames.IndexOf(name);

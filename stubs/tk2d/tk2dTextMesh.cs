@@ -2,15 +2,10 @@
 using UnityEngine;
 
 public class tk2dTextMesh : MonoBehaviour {
-	string _text = "";
+	public string text { get; set; } = "";
 	public string committedText = ""; // what the screen shows: the text as of the last Commit()
 
-	public string text {
-		get { return _text; }
-		set { _text = value; }
-	}
-
 	public void Commit() {
-		committedText = _text;
+		committedText = text;
 	}
 }
