@@ -9,8 +9,6 @@ public class iTween : MonoBehaviour {
 	public enum EaseType { easeInSine, easeOutSine, easeInOutSine, linear, easeOutElastic }
 	public enum NamedValueColor { _Color }
 
-	static readonly List<iTween> live = new List<iTween>();
-
 	Dictionary<string, object> args;
 	string kind;
 	bool local, started, done, fixedGoal;
@@ -52,10 +50,9 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void Stop() {
-		foreach (iTween t in live.ToArray())
-			if (t != null)
+		foreach (GameObject go in Host.AllObjects)
+			foreach (iTween t in go.GetComponents<iTween>())
 				t.End();
-		live.Clear();
 	}
 
 	static object Get(Hashtable args, string key) {
@@ -94,8 +91,6 @@ public class iTween : MonoBehaviour {
 			t.Write(t.Target(t.goal));
 			t.fixedGoal = true;
 		}
-		live.RemoveAll(x => x == null);
-		live.Add(t);
 	}
 
 	bool Has(string key) {
@@ -223,7 +218,6 @@ public class iTween : MonoBehaviour {
 		}
 		Write(goal);
 		End();
-		live.Remove(this);
 		if (Has("oncomplete")) {
 			GameObject to = Has("oncompletetarget") ? args["oncompletetarget"] as GameObject : gameObject;
 			if (to != null)
