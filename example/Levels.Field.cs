@@ -116,10 +116,14 @@ public static partial class Levels {
 		camera.nearClipPlane = 0.3f;
 		cam.AddComponent<CameraShake>();
 		AspectRatio ar = cam.AddComponent<AspectRatio>();
-		ar.Top = Obj("Panel Top", null, 0, 1f); Sprite(ar.Top, 1.4f, 0.2f);
-		ar.Bottom = Obj("Panel Bottom", null, 0, -1f); Sprite(ar.Bottom, 1.4f, 0.2f);
-		ar.Left = Obj("Panel Left", null, -0.7f, 0); Sprite(ar.Left, 0.2f, 2f);
-		ar.Right = Obj("Panel Right", null, 0.7f, 0); Sprite(ar.Right, 0.2f, 2f);
+		ar.Top = Obj("Panel Top", null, 0, 1f);
+		Sprite(ar.Top, 1.4f, 0.2f);
+		ar.Bottom = Obj("Panel Bottom", null, 0, -1f);
+		Sprite(ar.Bottom, 1.4f, 0.2f);
+		ar.Left = Obj("Panel Left", null, -0.7f, 0);
+		Sprite(ar.Left, 0.2f, 2f);
+		ar.Right = Obj("Panel Right", null, 0.7f, 0);
+		Sprite(ar.Right, 0.2f, 2f);
 		ar.isGUI = false;
 
 		GameObject fps = Obj("FPS", null, -0.6f, 0.95f);
@@ -138,9 +142,13 @@ public static partial class Levels {
 
 		Obj("Kongregate").AddComponent<Kongregate>().isKongregateEnabled = false;
 		Obj("MessengerHelper").AddComponent<MessengerHelper>();
-		GameObject cloud = Obj("Cloud", null, 0.2f, 0.7f, 0.95f); Sprite(cloud, 0.3f, 0.1f); cloud.AddComponent<Cloud>();
+		GameObject cloud = Obj("Cloud", null, 0.2f, 0.7f, 0.95f);
+		Sprite(cloud, 0.3f, 0.1f);
+		cloud.AddComponent<Cloud>();
 		Obj("ShipCycle").AddComponent<ShipCycle>();
-		GameObject ov = Obj("overlay", null, 0, 0, 0.5f); Sprite(ov, 1.4f, 2f); ov.AddComponent<overlay>();
+		GameObject ov = Obj("overlay", null, 0, 0, 0.5f);
+		Sprite(ov, 1.4f, 2f);
+		ov.AddComponent<overlay>();
 		Obj("GameStart").AddComponent<GameStart>();
 
 		// ---- pick-ups and effects ----

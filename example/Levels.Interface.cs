@@ -215,19 +215,19 @@ public static partial class Levels {
 		target.GetType().GetField(field, BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
 	}
 
-	/// <summary>SoundManager's own AudioSource is the game music; the other music plays from sources of their own.</summary>
+	/// <summary>SoundManager's own AudioSource is the game music; the other music plays from sources of their own. The river sounds from the level's start, as the scene's source plays by itself.</summary>
 	static void MusicSources(SoundManager sm) {
 		sm.GameMusic = Music(sm.gameObject, "GameMusic");
 		sm.MenuMusic = Music(Obj("MenuMusic", sm.gameObject), "MenuMusic");
 		sm.ScoreMusic = Music(Obj("ScoreMusic", sm.gameObject), "ScoreMusic");
 		sm.RiverSound = Music(Obj("RiverSound", sm.gameObject), "RiverSound");
+		sm.RiverSound.Play();
 		sm.HowToMusic = Music(Obj("HowToMusic", sm.gameObject), "HowToMusic");
 	}
 
 	static AudioSource Music(GameObject go, string clip) {
 		AudioSource a = Audio(go);
 		a.clip = Clip(clip);
-		a.loop = true;
 		return a;
 	}
 

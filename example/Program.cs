@@ -14,13 +14,11 @@ public static class Program {
 	public static int Main(string[] args) {
 		string level = args.Length > 0 ? args[0] : "Splash";
 		Host.PrefsFile = "PlayerPrefs.txt";
-		Host.Platform = RuntimePlatform.Android;
 		Levels.Install();
-		if (!IsLevel(level)) {
-			Console.WriteLine("no such level: " + level + " (Splash, Game, GameStart, GameiPhone, GameStartiPhone, GameOver)");
+		if (!Host.LoadLevel(level)) {
+			Console.WriteLine("levels: Splash, Game, GameStart, GameiPhone, GameStartiPhone, GameOver");
 			return 1;
 		}
-		Host.LoadLevel(level);
 		Host.Step();
 		Host.ApplicationFocus(true); // the app has the device's focus once it has started
 		bool echo = Console.IsInputRedirected;
@@ -36,11 +34,6 @@ public static class Program {
 		}
 		Quit();
 		return 0;
-	}
-
-	/// <summary>The levels Levels.Build knows (checked without building one).</summary>
-	static bool IsLevel(string level) {
-		return level == "Splash" || level == "Game" || level == "GameStart" || level == "GameiPhone" || level == "GameStartiPhone" || level == "GameOver";
 	}
 
 	static void Quit() {
@@ -78,10 +71,10 @@ public static class Program {
 		case "look":
 			Console.WriteLine(Levels.Look());
 			break;
-		case "quit": case "exit":
+		case "quit":
 			Quit();
 			return false;
-		case "help": case "?":
+		case "help":
 			Console.WriteLine(Help);
 			break;
 		default:

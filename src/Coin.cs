@@ -177,11 +177,10 @@ public class Coin : MonoBehaviour {
 			iTween.MoveTo(gameObject,ht);
 			//Instant
 			gm.GetComponent<GameManager>().addCoins(Value, isSub);
-		} else {
-			gameObject.collider.enabled = true;
-		}
+		}		
 		
 		coinIn = true;
+		gameObject.collider.enabled = !coinHit;
 		finished2 ();
 	}
 	public void SetLifetime(int amt){

@@ -1,4 +1,4 @@
-// Stand-in for the community Messenger event bus: a small working replacement written from the game's calls.
+// Stands in for the community Messenger event bus: a small working replacement written from the game's calls.
 using System;
 using System.Collections.Generic;
 

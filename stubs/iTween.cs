@@ -1,4 +1,4 @@
-// Stand-in for the iTween tweening library: a small working replacement written from the game's calls.
+// Stands in for the iTween tweening library: a small working replacement written from the game's calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity 4 engine's built-in components: renderers, colliders, audio, particles and camera (no drawing, no sound: the host prints what plays).
+// Stands in for the Unity 4 engine's built-in components: renderers, colliders, audio, particles and camera (no drawing, no sound: the host prints what plays).
 using System;
 using System.Collections.Generic;
 
@@ -60,7 +60,6 @@ namespace UnityEngine {
 	public sealed class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float pitch = 1, volume = 1;
-		public bool loop;
 		public bool isPlaying { get; private set; }
 		/// <summary>Host record: every clip this source has played.</summary>
 		public readonly List<string> played = new List<string>();
@@ -91,9 +90,8 @@ namespace UnityEngine {
 	}
 
 	public sealed class ParticleSystem : Component {
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public sealed class Camera : Behaviour {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity 4 engine's player loop: the host hook that loads levels, steps frames and gives input (used by the example and the tests).
+// Stands in for the Unity 4 engine's player loop: the host hook that loads levels, steps frames and gives input (used by the example and the tests).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,7 +10,7 @@ namespace UnityEngine {
 	public static class Host {
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Object> pendingDestroy = new List<Object>();
-		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 		static HashSet<long> touching = new HashSet<long>();
 		internal static HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
 		static HashSet<string> previous = new HashSet<string>(), taps = new HashSet<string>();
@@ -25,7 +25,6 @@ namespace UnityEngine {
 		public static Action<string> Output = Console.WriteLine;
 		public static readonly List<string> Lines = new List<string>();
 		public static readonly List<Exception> Errors = new List<Exception>();
-		public static int ScriptErrors { get { return Errors.Count; } }
 		public static List<Touch> Touches = new List<Touch>();
 		public static RuntimePlatform Platform = RuntimePlatform.Android;
 		public static int ScreenWidth = 480, ScreenHeight = 800;
@@ -71,8 +70,8 @@ namespace UnityEngine {
 			else LoadLevel(name);
 		}
 
-		/// <summary>Ends the level's objects (not DontDestroyOnLoad ones) and builds the named level.</summary>
-		public static void LoadLevel(string name) {
+		/// <summary>Ends the level's objects (not DontDestroyOnLoad ones) and builds the named level; false when there is no such level.</summary>
+		public static bool LoadLevel(string name) {
 			pendingLevel = null;
 			foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.dontDestroy).ToList()) DestroyNow(go);
 			Time.sinceLoad = 0;
@@ -82,6 +81,7 @@ namespace UnityEngine {
 			loading = false;
 			if (!built) Print("no level named " + name);
 			foreach (GameObject go in objects.ToList()) Activate(go);
+			return built;
 		}
 
 		/// <summary>Makes the object and its children an asset: out of the scene, copied by Instantiate.</summary>
@@ -144,12 +144,13 @@ namespace UnityEngine {
 
 		// ---- messages ----
 		internal static MethodInfo FindMethod(Type type, string name) {
-			var key = (type, name);
+			Dictionary<string, MethodInfo> byName;
+			if (!methods.TryGetValue(type, out byName)) methods[type] = byName = new Dictionary<string, MethodInfo>();
 			MethodInfo m;
-			if (methods.TryGetValue(key, out m)) return m;
+			if (byName.TryGetValue(name, out m)) return m;
 			for (Type t = type; t != null && m == null && t != typeof(MonoBehaviour); t = t.BaseType)
 				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name);
-			return methods[key] = m;
+			return byName[name] = m;
 		}
 
 		internal static void Call(MonoBehaviour b, string name, params object[] args) {
@@ -295,11 +296,18 @@ namespace UnityEngine {
 
 		/// <summary>Ends everything, DontDestroyOnLoad objects too, and starts time, input and storage afresh.</summary>
 		public static void Reset() {
-			foreach (GameObject go in objects.ToList()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
+			foreach (GameObject go in objects.ToList()) {
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			objects.Clear();
 			pendingDestroy.Clear();
 			touching.Clear();
-			held.Clear(); previous.Clear(); taps.Clear(); down.Clear(); up.Clear();
+			held.Clear();
+			previous.Clear();
+			taps.Clear();
+			down.Clear();
+			up.Clear();
 			Touches.Clear();
 			Lines.Clear();
 			Errors.Clear();
@@ -308,7 +316,8 @@ namespace UnityEngine {
 			QuitRequested = false;
 			fixedTime = 0;
 			FrameTime = 1f / 60f;
-			ScreenWidth = 480; ScreenHeight = 800;
+			ScreenWidth = 480;
+			ScreenHeight = 800;
 			Platform = RuntimePlatform.Android;
 			Time.Reset();
 			PlayerPrefs.file = null;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity 4 engine's object model: objects, game objects, components, behaviours and transforms.
+// Stands in for the Unity 4 engine's object model: objects, game objects, components, behaviours and transforms.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -60,7 +60,6 @@ namespace UnityEngine {
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return id; }
-		public override string ToString() { return name; }
 	}
 
 	static class ArrayCast {
@@ -89,7 +88,6 @@ namespace UnityEngine {
 
 		public Transform transform { get { return ownTransform; } }
 		public string tag { get { return ownTag; } set { ownTag = value; } }
-		public bool activeSelf { get { return activeSelfValue; } }
 		public bool activeInHierarchy { get { return activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		internal bool live { get { return !destroyed && !isAsset && activeInHierarchy; } }
 
@@ -198,7 +196,6 @@ namespace UnityEngine {
 		public T[] GetComponents<T>() where T : Component { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return owner.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 	}
 
@@ -297,7 +294,6 @@ namespace UnityEngine {
 
 		public void Rotate(float xAngle, float yAngle, float zAngle) { angle += zAngle; }
 		public void Rotate(Vector3 eulerAngles) { angle += eulerAngles.z; }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}

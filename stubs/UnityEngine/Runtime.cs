@@ -1,4 +1,4 @@
-// Stand-in for the Unity 4 engine's runtime services: time, input, application, screen, stored preferences, log, yield instructions.
+// Stands in for the Unity 4 engine's runtime services: time, input, application, screen, stored preferences, log, yield instructions.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine {
 
-	public enum RuntimePlatform { OSXEditor = 0, IPhonePlayer = 8, Android = 11 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 	public enum KeyCode { Escape = 27 }
 

@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit's animated sprite and its clips: a small working replacement written from the game's calls.
+// Stands in for 2D Toolkit's animated sprite and its clips: a small working replacement written from the game's calls.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit's base sprite: a small working replacement written from the game's calls.
+// Stands in for 2D Toolkit's base sprite: a small working replacement written from the game's calls.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,7 +6,7 @@ public class tk2dBaseSprite : MonoBehaviour {
 	// The sprite collection's names; a sprite's id is its index here.
 	public List<string> spriteNames = new List<string>();
 	public int spriteId { get; set; }
-	public Color color { get; set; } = Color.white;
+	public Color color = Color.white;
 
 	public int GetSpriteIdByName(string name) {
 		return spriteNames.IndexOf(name);

@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit's button: a small working replacement written from the game's calls (the host clicks it by sending messageName to targetObject).
+// Stands in for 2D Toolkit's button: a small working replacement written from the game's calls (the host clicks it by sending messageName to targetObject).
 using UnityEngine;
 
 public class tk2dButton : MonoBehaviour {
