@@ -11,6 +11,7 @@ public class Pirate : MonoBehaviour {
 	private Vector3 place;
 	private bool jumping;
 	private bool walking;
+	private int jumpFrame;
 	
 	// How far up he walks after a delivery and how long each way takes.
 	private float walkDistance = 0.05f;
@@ -29,9 +30,17 @@ public class Pirate : MonoBehaviour {
 	
 	// Called every frame of the dock's last 5 seconds, so only the first call starts the jump.
 	public void StartJump() {
+		jumpFrame = Time.frameCount;
 		if(!jumping) {
 			jumping = true;
 			anim.Play("jump");
+		}
+	}
+	
+	// A frame without a StartJump call (the dock's time renewed, the game left) ends the jump.
+	void Update () {
+		if(jumping && Time.frameCount > jumpFrame + 1) {
+			ResetJump();
 		}
 	}
 	

@@ -24,5 +24,5 @@ public abstract class GameTest {
 	protected static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 	protected static bool Printed(string text) { return Host.Lines.Any(l => l.Contains(text)); }
 	protected static void Press(string name) { Assert.True(Levels.Press(name), "no button " + name); Host.Step(); }
-	protected static void NoScriptErrors() { Assert.True(Host.ScriptErrors == 0, string.Join("\n", Host.Errors.Select(e => e.ToString()).Take(3))); }
+	protected static void NoScriptErrors() { Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors.Select(e => e.ToString()).Take(3))); }
 }

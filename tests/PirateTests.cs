@@ -36,6 +36,13 @@ public class PirateTests : GameTest {
 		Assert.True(Printed("sound: expiredSound"));
 		Assert.Equal("idle", pirate.CurrentClipName);
 		Assert.Equal(place, pirate.transform.position);
+		// A multiplier renewing a jumping pirate's dock ends his jump.
+		for (int d = 1; d <= 5; d++) DockLeft(d, 3f);
+		Run(0.2f);
+		tk2dAnimatedSprite boosted = Get<tk2dAnimatedSprite>("Pirate" + gm.AddMultiplier(2));
+		Assert.Equal("jump", boosted.CurrentClipName);
+		Run(1f);
+		Assert.Equal("idle", boosted.CurrentClipName);
 		NoScriptErrors();
 	}
 
