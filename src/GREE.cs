@@ -140,7 +140,7 @@ public class GREE : MonoBehaviour
 	
 	public bool isConnected()
 	{
-		return false;
+		return Gree.Authorizer.IsAuthorized();
 	}
 	
 	/// <summary>
@@ -355,7 +355,6 @@ public class GREE : MonoBehaviour
 					scoreListing.name = scoreListing.name.Substring( 0, PLAYER_NAME_MAX_LEN ) + "...";
 				}
 
-
 				if(scoreSet.scoreListings.Count < GREE.NUM_SCORES)
 				{
 					scoreSet.scoreListings.Add( scoreListing );
@@ -461,7 +460,6 @@ public class GREE : MonoBehaviour
 					scoreListing.name = scoreListing.name.Substring( 0, PLAYER_NAME_MAX_LEN ) + "...";
 				}
 				
-				
 				if(scoreSet.scoreListings.Count < GREE.NUM_SCORES)
 				{
 					scoreSet.scoreListings.Add( scoreListing );
@@ -488,12 +486,13 @@ public class GREE : MonoBehaviour
 	
 	public void reportScore( int score )
 	{
-		// Only keeps the best score under "HighScoreRetry". onScoreReported deletes that key after
-		// a successful report.
+		// Keeps the best score under "HighScoreRetry" and reports it. onScoreReported deletes that
+		// key after a successful report.
 		if(score > PlayerPrefs.GetInt("HighScoreRetry"))
 		{
 			PlayerPrefs.SetInt("HighScoreRetry", score);
 		}
+		Gree.Leaderboard.ReportScore( LEADERBOARD_ID, score, onScoreReported );
 	}
 	
 	private void onScoreReported( bool success )

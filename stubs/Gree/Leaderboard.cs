@@ -1,4 +1,4 @@
-// Stands in for the GREE SDK's leaderboard (Gree.Leaderboard, Gree.Score): one board holding the scores a test or the host adds.
+// Stands in for the GREE SDK's leaderboard (Gree.Leaderboard, Gree.Score): one board holding the scores a test or the host adds, and the local user's best that a signed-in report keeps (a report signed out is refused).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,6 +38,20 @@ namespace Gree
 		public void LoadScores(Action<bool> callback)
 		{
 			localUserScore = Authorizer.IsAuthorized() ? Ranked().FirstOrDefault(s => s.userID == User.LocalName) : null;
+			callback(true);
+		}
+
+		/// <summary>Signed in: keeps the local user's best on the board and answers true; signed out: answers false.</summary>
+		public static void ReportScore(string leaderboardId, long score, Action<bool> callback) {
+			if (!Authorizer.IsAuthorized()) {
+				callback(false);
+				return;
+			}
+			Score mine = held.FirstOrDefault(s => s.userID == User.LocalName);
+			if (mine == null || mine.value < score) {
+				held.Remove(mine);
+				held.Add(new Score(User.LocalName, score));
+			}
 			callback(true);
 		}
 
