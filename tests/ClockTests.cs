@@ -47,7 +47,6 @@ public class ClockTests : GameTest {
 		Assert.True(NoTimeParticles());
 		Assert.Equal(1f, music.pitch);
 		Assert.Equal(1, gm.audio.played.Count(c => c == "recordSound"));
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -76,7 +75,6 @@ public class ClockTests : GameTest {
 		Assert.Equal("23", Timer());
 		Assert.True(Levels.OnScreen(GameObject.Find("Pause")));
 		Assert.False(Levels.OnScreen(GameObject.Find("Resume")));
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -100,6 +98,5 @@ public class ClockTests : GameTest {
 		Run(2.2f);
 		Assert.Equal("28", Timer());
 		Assert.True(NoTimeParticles());
-		NoScriptErrors();
 	}
 }

@@ -59,7 +59,6 @@ public class CoinTests : GameTest {
 		Run(0.3f);
 		Assert.False(coin.isActive);
 		Assert.Equal(1, GameManager.Coins);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -71,7 +70,6 @@ public class CoinTests : GameTest {
 		Assert.Equal(3, GameManager.Coins);
 		Run(0.62f);
 		Assert.Equal(6, GameManager.Coins);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -87,7 +85,6 @@ public class CoinTests : GameTest {
 		Assert.Equal("4", Get<tk2dTextMesh>("Lives").committedText);
 		Run(0.5f);
 		Assert.All(GameObject.Find("Particles Extra Life").GetComponentsInChildren<ParticleEmitter>(), e => Assert.Equal(3, e.emitCount));
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -114,7 +111,6 @@ public class CoinTests : GameTest {
 		Assert.False(gm.GetGotMolasses());
 		Assert.Equal(1f, Get<SoundManager>("SoundManager").audio.pitch);
 		Assert.InRange(int.Parse(Get<tk2dTextMesh>("Timer").committedText), int.Parse(clock) - 1, int.Parse(clock));
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -127,7 +123,6 @@ public class CoinTests : GameTest {
 		Assert.Equal(gm.MEDIUM, gm.difficulty);
 		Assert.Equal(1.5f, ObstacleManager.row1Speed / ObstacleManager.row1SpeedBase, 3);
 		Assert.Equal(1.3f, PlatformManager.row1Speed / PlatformManager.row1SpeedBase, 3);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -151,7 +146,6 @@ public class CoinTests : GameTest {
 		Assert.True(RunUntil(() => !giant.isActive, 15));
 		Assert.False(cs.cameraShake);
 		Assert.False(gm.GetGiantMode());
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -172,7 +166,6 @@ public class CoinTests : GameTest {
 		Assert.Equal(0.2f, coins[2].transform.position.x - coins[0].transform.position.x, 3);
 		Assert.True(RunUntil(() => !balloon.isActive, 15));
 		Assert.False(gm.enabledBalloon);
-		NoScriptErrors();
 	}
 
 	// ---- the rules they rest on ----

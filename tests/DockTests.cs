@@ -47,7 +47,6 @@ public class DockTests : GameTest {
 			Assert.Contains(icon.spriteId, new[] { icon.GetSpriteIdByName("Dock Coin"), icon.GetSpriteIdByName("Dock Clock") });
 			Assert.Equal(1f, Scale("D" + i), 3);
 		}
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -73,7 +72,6 @@ public class DockTests : GameTest {
 		Assert.Equal(3, star.emitCount);
 		Assert.Equal(1f, Scale("D3"), 3);
 		Assert.Matches(@"^\+\d+$", Shown("Dock3Text"));
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -95,7 +93,6 @@ public class DockTests : GameTest {
 			Assert.Equal(x[i - 1], GameObject.Find("D" + i).transform.position.x, 4);
 			Assert.Matches(@"^\+\d+$", Shown("Dock" + i + "Text"));
 		}
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -114,7 +111,6 @@ public class DockTests : GameTest {
 		Assert.Equal(before[k] * 3, after[k]);
 		Assert.Equal(Slots[k], lastX, 2);
 		Assert.Equal(Slots[k], GameObject.Find("Particles Multiplier").transform.position.x, 4);
-		NoScriptErrors();
 	}
 
 	// ---- the rules they rest on ----

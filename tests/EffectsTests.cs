@@ -53,7 +53,6 @@ public class EffectsTests : GameTest {
 		Press("Play");
 		Run(3);
 		Playing("SoundManager");
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -68,7 +67,6 @@ public class EffectsTests : GameTest {
 		Assert.True(Music("SoundManager").volume < 0.3f);
 		Assert.Equal(1, Emits("Confetti1"));
 		Assert.Equal(1, Emits("Confetti6"));
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -83,7 +81,6 @@ public class EffectsTests : GameTest {
 		Assert.Equal(1f, music.pitch);
 		ClockTo(5);
 		Assert.Equal(1.6f, music.pitch);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -129,7 +126,6 @@ public class EffectsTests : GameTest {
 		Run(2.5f);
 		Assert.Equal(-1.44f, GameObject.Find("AchievementTitle").transform.position.x, 3);
 		Assert.Contains(Host.Lines, l => l.StartsWith("sound: ALRIGHTCEL") || l.StartsWith("sound: WOHO"));
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -145,7 +141,6 @@ public class EffectsTests : GameTest {
 		Run(0.6f);
 		Assert.Equal(3, Get<LifeParticles>("Particles Extra Life").star2.particleEmitter.emitCount);
 		Assert.True(Get<AudioSource>("VOICE").played.Count(c => c == "CONFETTI1") >= 2);
-		NoScriptErrors();
 	}
 
 	[Fact]

@@ -33,7 +33,6 @@ public class EngineTests : GameTest {
 		for (int i = 0; i < 1200 && far != null; i++) { last = far.transform.position.x; Host.Step(); }
 		Assert.True(far == null, "the log was never destroyed");
 		Assert.InRange(d * last, 1.098f, 1.1f); // gone the frame it passed 1.1
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -52,7 +51,6 @@ public class EngineTests : GameTest {
 		Assert.Equal(lines, voice.played.Count);
 		Run(0.5f);
 		Assert.Equal(lines + 1, voice.played.Count);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -70,7 +68,6 @@ public class EngineTests : GameTest {
 			Assert.Same(prefab.GetComponent<Coin>().feedbackPrefab, c.feedbackPrefab); // outside the copy: kept
 		}
 		Assert.NotSame(a.anim, b.anim);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -95,6 +92,5 @@ public class EngineTests : GameTest {
 		Assert.False(player.isDead);
 		Assert.Same(high.transform, player.transform.parent);
 		Assert.Equal(0.05f, player.transform.position.y, 4);
-		NoScriptErrors();
 	}
 }

@@ -26,7 +26,6 @@ public class ExampleTests : GameTest {
 		Assert.True(Levels.OnScreen(play));
 		Program.Run("wait 3");
 		Assert.Equal(6, Host.AllObjects.Count(o => o.name == "RiverLog(Clone)")); // the level's clock began at its load: no 5.85 s log yet
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -53,6 +52,5 @@ public class ExampleTests : GameTest {
 		Assert.True(Host.QuitRequested);
 		Assert.True(Printed("Flurry session end"));
 		Assert.False(Program.Run("quit")); // ends the command loop
-		NoScriptErrors();
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,7 +8,7 @@ using Xunit;
 /// <summary>
 /// Each test starts the engine stand-in afresh and builds its levels through the example's level builder.
 /// </summary>
-public abstract class GameTest {
+public abstract class GameTest : IDisposable {
 	protected GameTest() {
 		Host.Reset();
 		Host.Output = null;
@@ -19,10 +20,14 @@ public abstract class GameTest {
 		Levels.Install();
 	}
 
+	/// <summary>The engine stand-in only counts a script's exception, so every test ends by checking that none came.</summary>
+	public void Dispose() {
+		Assert.True(Host.Errors.Count == 0, Host.Errors.Count + " script errors:\n" + string.Join("\n", Host.Errors.Take(3)));
+	}
+
 	protected static void Load(string level) { Host.LoadLevel(level); Host.Step(); }
 	protected static void Run(float seconds) { Host.Run(seconds); }
 	protected static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 	protected static bool Printed(string text) { return Host.Lines.Any(l => l.Contains(text)); }
 	protected static void Press(string name) { Assert.True(Levels.Press(name), "no button " + name); Host.Step(); }
-	protected static void NoScriptErrors() { Assert.True(Host.ScriptErrors == 0, string.Join("\n", Host.Errors.Select(e => e.ToString()).Take(3))); }
 }

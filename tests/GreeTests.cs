@@ -35,7 +35,6 @@ public class GreeTests : GameTest {
 		Assert.Equal(100f, PlayerPrefs.GetFloat("10002526"));       // the service's higher progress is kept
 		Assert.True(gree.reportAchievementComplete(GREE.Achievements.FirstRun));
 		Assert.True(gree.reportAchievementComplete(GREE.Achievements.LikeUs)); // the local progress was reported
-		NoScriptErrors();
 	}
 
 	[Theory]
@@ -58,7 +57,6 @@ public class GreeTests : GameTest {
 			Assert.Equal(ranks, string.Join("|", set.scoreListings.Select(l => l.rank)));
 			Assert.Equal(playerIndex, set.playerIndex);
 		}
-		NoScriptErrors();
 	}
 
 	[Fact]

@@ -32,7 +32,6 @@ public class IPhoneTests : GameTest {
 		Assert.Single(Get<AudioSource>("GameiPhone").played);
 		Run(0.2f);
 		Assert.Equal("GameStartiPhone", Host.CurrentLevel);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -43,7 +42,6 @@ public class IPhoneTests : GameTest {
 		Press("InstructionsButton");
 		Run(5);
 		Assert.Equal("55", Shown("Timer"));
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -87,7 +85,6 @@ public class IPhoneTests : GameTest {
 		Assert.True(Gmi.player.isDead);
 		Assert.Equal("2", Shown("Lives"));
 		Assert.InRange(int.Parse(Shown("Timer")), 59, 60);
-		NoScriptErrors();
 	}
 
 	[Theory]
@@ -134,7 +131,6 @@ public class IPhoneTests : GameTest {
 		Assert.Equal(0.5388528f, GameObject.Find("D" + dock).transform.position.y, 4);
 		Assert.Equal(0.5081023f, GameObject.Find("D" + dock + "Text").transform.position.y, 4);
 		Assert.StartsWith("+ ", text.committedText);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -152,7 +148,6 @@ public class IPhoneTests : GameTest {
 		Assert.Equal("GameStartiPhone", Host.CurrentLevel);
 		Run(0.2f);
 		Assert.Equal("GameOver", Host.CurrentLevel);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -165,6 +160,5 @@ public class IPhoneTests : GameTest {
 		Assert.Equal("GameOver", Host.CurrentLevel);
 		Run(0.2f);
 		Assert.Equal("GameStart", Host.CurrentLevel);
-		NoScriptErrors();
 	}
 }

@@ -38,7 +38,6 @@ public class LibraryTests : GameTest {
 		Run(0.15f);
 		Assert.Equal(new Vector3(0, 0, 1), fb.localScale);
 		Assert.Equal(y - 0.1f, fb.position.y, 4);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -56,7 +55,6 @@ public class LibraryTests : GameTest {
 		Assert.True(anim.isPlaying());
 		Run(2);
 		Assert.True(anim.isPlaying()); // idle loops
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -74,7 +72,6 @@ public class LibraryTests : GameTest {
 		}
 		Assert.InRange(gone, 10, 12);
 		Assert.Equal(new Vector3(1, 1, 1), d1.localScale);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -95,6 +92,5 @@ public class LibraryTests : GameTest {
 		Host.Tap("up");
 		Run(0.5f);
 		Assert.Equal(1, player.Row);
-		NoScriptErrors();
 	}
 }

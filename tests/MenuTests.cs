@@ -23,7 +23,6 @@ public class MenuTests : GameTest {
 		Assert.Equal("Splash", Host.CurrentLevel);
 		Run(0.2f);
 		Assert.Equal("Game", Host.CurrentLevel);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -40,7 +39,6 @@ public class MenuTests : GameTest {
 		Assert.Equal(0f, game.audioManager.audio.volume, 3);
 		Run(0.1f);
 		Assert.Equal("GameStart", Host.CurrentLevel);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -54,7 +52,6 @@ public class MenuTests : GameTest {
 		Assert.Equal(0.408204f, X("Play"), 4);
 		Assert.Equal(0.007307395f, GameObject.Find("Title").transform.localPosition.y, 4);
 		Assert.Equal(0.4971314f, LocalX("More"), 4);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -72,7 +69,6 @@ public class MenuTests : GameTest {
 		Assert.Equal(-1.322359f, X("Leaderboard"), 4);
 		Assert.Equal(0.4971314f, LocalX("More"), 4);
 		Assert.Equal(1.176196f, LocalX("Back"), 4);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -86,7 +82,6 @@ public class MenuTests : GameTest {
 		Assert.True(Printed("url: http://bit.ly/AWfbAndroid"));
 		Assert.Equal(100f, PlayerPrefs.GetFloat("10002542"));
 		Assert.True(Get<GREE>("GREE").reportAchievementComplete(GREE.Achievements.LikeUs));
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -99,7 +94,6 @@ public class MenuTests : GameTest {
 		Assert.True(Printed("KeyMode=2"));
 		Assert.Equal(1, Count("Gree login"));
 		Assert.Equal(2, Count("Gree dashboard"));
-		NoScriptErrors();
 	}
 
 	[Theory]
@@ -119,6 +113,5 @@ public class MenuTests : GameTest {
 		Run(1.6f);
 		Assert.Equal(1.1306798f, X("Play"), 4);
 		Assert.Equal(1.705404f, GameObject.Find("Title").transform.localPosition.y, 4);
-		NoScriptErrors();
 	}
 }

@@ -36,7 +36,6 @@ public class PirateTests : GameTest {
 		Assert.True(Printed("sound: expiredSound"));
 		Assert.Equal("idle", pirate.CurrentClipName);
 		Assert.Equal(place, pirate.transform.position);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -54,7 +53,6 @@ public class PirateTests : GameTest {
 		Run(1f);
 		Assert.Equal("idle", pirate.CurrentClipName);
 		Assert.Equal(place, pirate.transform.position);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -71,6 +69,5 @@ public class PirateTests : GameTest {
 		Assert.Equal("idle", pirate.CurrentClipName);
 		Run(1f);
 		Assert.Equal("idle", pirate.CurrentClipName);
-		NoScriptErrors();
 	}
 }

@@ -82,7 +82,6 @@ public class PlayerTests : GameTest {
 		Assert.All(pack, c => Assert.Equal(1, c.Value));
 		Assert.Equal(playedBefore, Levels.Look().Contains("GO: GO!"));
 		if (playedBefore) Assert.Equal("30", Shown("Timer"));
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -97,7 +96,6 @@ public class PlayerTests : GameTest {
 		Assert.Equal(0, P.Row);
 		Assert.Equal(StartY, P.transform.position.y, 4);
 		Assert.True(P.bubble1.emit && !Hops);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -123,7 +121,6 @@ public class PlayerTests : GameTest {
 		Assert.Equal(raft.transform.position.x - rx, P.transform.position.x - px, 4);
 		Assert.True(raft.transform.position.x - rx > 0.05f);
 		Assert.False(P.isDead);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -146,7 +143,6 @@ public class PlayerTests : GameTest {
 		Assert.Equal(1f, P.spriteAnim.color.a);
 		Run(1.6f);
 		Assert.Equal("28", Shown("Timer"));
-		NoScriptErrors();
 	}
 
 	// ---- the rules they rest on ----

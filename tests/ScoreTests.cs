@@ -69,7 +69,6 @@ public class ScoreTests : GameTest {
 		Assert.True(OnScreen("HSName1"));
 		Assert.True(OnScreen("Retry"));
 		Assert.True(OnScreen("Score Menu"));
-		NoScriptErrors();
 	}
 
 	[Theory]
@@ -137,7 +136,6 @@ public class ScoreTests : GameTest {
 		Assert.Equal("28", Text("Timer"));
 		Assert.Equal("0", Text("Score"));
 		Assert.False(OnScreen("Retry"));
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -149,7 +147,6 @@ public class ScoreTests : GameTest {
 		Run(1.5f);
 		Assert.True(OnScreen("Play"));
 		Assert.False(OnScreen("Score Menu"));
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -188,7 +185,6 @@ public class ScoreTests : GameTest {
 		Assert.Equal(thisWeek.GetSpriteIdByName("This_Week_Button"), thisWeek.spriteId);
 		Assert.Equal("This_Week_Button", Get<tk2dButton>("This week").buttonUpSprite);
 		Assert.Equal("Ann 900", Text("Name1") + " " + Text("Score1"));
-		NoScriptErrors();
 	}
 
 	[Fact]

@@ -68,7 +68,6 @@ public class TutorialTests : GameTest {
 		Run(0.3f);
 		Assert.Equal(GameManager.MAIN_MENU, GM.GAME_STATE);
 		Assert.True(Get<AudioSource>("MenuMusic").isPlaying);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -93,7 +92,6 @@ public class TutorialTests : GameTest {
 		string timer = Get<tk2dTextMesh>("Timer").committedText;
 		Run(3);
 		Assert.NotEqual(timer, Get<tk2dTextMesh>("Timer").committedText);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -115,7 +113,6 @@ public class TutorialTests : GameTest {
 		Assert.Equal(-1.421654f, arrows.localPosition.x, 3);
 		Run(4);
 		Assert.Equal(-1.421654f, arrows.localPosition.x, 3);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -135,7 +132,6 @@ public class TutorialTests : GameTest {
 		Assert.Equal(1.526769f, credits.position.x, 4);
 		Run(1);
 		Assert.Equal(1.526769f, credits.position.x, 4);
-		NoScriptErrors();
 	}
 
 	[Theory]
@@ -170,7 +166,6 @@ public class TutorialTests : GameTest {
 		if (screen != "score") Assert.Equal(-0.5487206f, P.transform.position.y, 3);
 		Press("Play");
 		Assert.Equal(GameManager.GAME, GM.GAME_STATE);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -222,7 +217,6 @@ public class TutorialTests : GameTest {
 		Key("up");
 		Run(0.2f);
 		Assert.Equal(1, P.Row);
-		NoScriptErrors();
 	}
 
 	[Fact]
