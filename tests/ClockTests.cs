@@ -4,30 +4,21 @@ using Xunit;
 
 /// <summary>The in-game clock, Pause, Resume and Restart, through the GameStart level.</summary>
 public class ClockTests : GameTest {
-	static GameManager Play() {
-		Load("GameStart");
-		PlayerPrefs.SetInt("firstPlayNewv2", 1);
-		Run(1);
-		Press("Play");
-		return Get<GameManager>("GameManager");
-	}
-
-	static string Timer() { return Get<tk2dTextMesh>("Timer").committedText; }
 	static Color TimerColor() { return Get<tk2dTextMesh>("Timer").renderer.material.GetColor("_Color"); }
 	static bool TimeParticles() { return Enumerable.Range(1, 3).All(i => Get<ParticleEmitter>("TimeParticles" + i).emit); }
 	static bool NoTimeParticles() { return Enumerable.Range(1, 3).All(i => !Get<ParticleEmitter>("TimeParticles" + i).emit); }
 
 	[Fact]
 	public void ClockCountsDownWarnsUnderTenAndClearsWhenTimeIsAdded() {
-		GameManager gm = Play();
+		GameManager gm = StartGame(0);
 		AudioSource music = Get<AudioSource>("SoundManager");
 		Run(3.3f);
-		Assert.Equal("27", Timer());
+		Assert.Equal("27", Text("Timer"));
 		Assert.Equal(1f, music.pitch);
 		Assert.True(NoTimeParticles());
 
 		Run(18);
-		Assert.Equal("9", Timer());
+		Assert.Equal("9", Text("Timer"));
 		Assert.True(TimeParticles());
 		Assert.Equal(1.6f, music.pitch);
 		for (int i = 0; i < 10 && !TimerColor().Equals(Color.red); i++) Run(0.1f);
@@ -40,7 +31,7 @@ public class ClockTests : GameTest {
 		// Time banked while the clock shows red (as a delivery adds it) turns the clock white again.
 		gm.Seconds += 20;
 		Run(0.1f);
-		Assert.True(int.Parse(Timer()) > 10);
+		Assert.True(int.Parse(Text("Timer")) > 10);
 		Assert.Equal(Color.white, TimerColor());
 		Run(1);
 		Assert.Equal(Color.white, TimerColor());
@@ -51,9 +42,9 @@ public class ClockTests : GameTest {
 
 	[Fact]
 	public void PauseBanksTimeAndFreezesResumeRestartsFromTheBank() {
-		GameManager gm = Play();
+		GameManager gm = StartGame(0);
 		Run(5.2f);
-		Assert.Equal("25", Timer());
+		Assert.Equal("25", Text("Timer"));
 		Press("Pause");
 		Run(0.1f);
 		Assert.Equal(1f, Time.timeScale);
@@ -67,19 +58,19 @@ public class ClockTests : GameTest {
 		Assert.True(Levels.OnScreen(GameObject.Find("Restart")));
 
 		Run(5);
-		Assert.Equal("25", Timer());
+		Assert.Equal("25", Text("Timer"));
 		Press("Resume");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(AudioListener.pause);
 		Run(2.2f);
-		Assert.Equal("23", Timer());
+		Assert.Equal("23", Text("Timer"));
 		Assert.True(Levels.OnScreen(GameObject.Find("Pause")));
 		Assert.False(Levels.OnScreen(GameObject.Find("Resume")));
 	}
 
 	[Fact]
 	public void RestartResumesAndStartsANewGame() {
-		GameManager gm = Play();
+		GameManager gm = StartGame(0);
 		Run(21.3f);
 		GameManager.Coins = 5;
 		Run(1);
@@ -94,9 +85,9 @@ public class ClockTests : GameTest {
 		Assert.Equal(30, gm.Seconds);
 		Assert.Equal(0, GameManager.Coins);
 		Assert.Equal(0, GameManager.totalTime);
-		Assert.Equal("0", Get<tk2dTextMesh>("Score").committedText);
+		Assert.Equal("0", Text("Score"));
 		Run(2.2f);
-		Assert.Equal("28", Timer());
+		Assert.Equal("28", Text("Timer"));
 		Assert.True(NoTimeParticles());
 	}
 }

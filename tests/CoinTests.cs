@@ -7,29 +7,11 @@ using Xunit;
 /// <summary>Coins, pick-ups, difficulty, the giant and balloons, played through the GameStart level.</summary>
 public class CoinTests : GameTest {
 
-	static GameManager StartGame() {
-		PlayerPrefs.SetInt("firstPlayNewv2", 1);
-		Load("GameStart");
-		Run(1);
-		Press("Play");
-		Run(0.5f);
-		GameManager gm = Get<GameManager>("GameManager");
-		Assert.Equal(GameManager.GAME, gm.GAME_STATE);
-		return gm;
-	}
-
 	static List<T> All<T>() where T : Component {
 		return Host.AllObjects.Select(g => g.GetComponent<T>()).Where(c => c != null).ToList();
 	}
 
 	static List<Coin> Out() { return All<Coin>().Where(c => c.isActive).ToList(); }
-
-	/// <summary>Runs frame by frame until done() holds; false if the time runs out first.</summary>
-	static bool RunUntil(Func<bool> done, float seconds) {
-		for (float end = Time.time + seconds; !done(); Host.Step())
-			if (Time.time > end) return false;
-		return true;
-	}
 
 	/// <summary>Runs until CoinManager drops its next three coins and returns them.</summary>
 	static List<Coin> NextDrop(float seconds) {
@@ -44,7 +26,7 @@ public class CoinTests : GameTest {
 
 	[Fact]
 	public void CoinsDropInStacksOfThreeAndPayWhenTouched() {
-		StartGame();
+		StartGame(0.5f);
 		List<Coin> drop = NextDrop(8.5f);
 		Assert.All(drop, c => Assert.Equal(1, c.Value));
 		Assert.All(drop, c => Assert.Equal(drop[0].transform.position.x, c.transform.position.x, 4));
@@ -63,7 +45,7 @@ public class CoinTests : GameTest {
 
 	[Fact]
 	public void GoldenSubmarinePaysEachCoinUnderItsRiderOnce() {
-		StartGame();
+		StartGame(0.5f);
 		GameObject sub = (GameObject)UnityEngine.Object.Instantiate(Get<PlatformManager>("PlatformManager").platform6Prefab);
 		sub.transform.position = PlayerAt;
 		Run(0.38f);
@@ -74,7 +56,7 @@ public class CoinTests : GameTest {
 
 	[Fact]
 	public void ExtraLifeGivesALifeWithStars() {
-		GameManager gm = StartGame();
+		GameManager gm = StartGame(0.5f);
 		gm.Seconds = 1000;
 		Assert.True(RunUntil(() => GameObject.Find("ExtraLife(Clone)") != null, 31));
 		GameObject.Find("ExtraLife(Clone)").transform.position = PlayerAt;
@@ -82,14 +64,15 @@ public class CoinTests : GameTest {
 		Assert.Equal(3, gm.numLives);
 		Run(0.3f);
 		Assert.Equal(4, gm.numLives);
-		Assert.Equal("4", Get<tk2dTextMesh>("Lives").committedText);
+		Assert.Equal("4", Text("Lives"));
 		Run(0.5f);
 		Assert.All(GameObject.Find("Particles Extra Life").GetComponentsInChildren<ParticleEmitter>(), e => Assert.Equal(3, e.emitCount));
+		Assert.Contains("CONFETTI1", Get<AudioSource>("VOICE").played);
 	}
 
 	[Fact]
 	public void MolassesSlowsTheRiverAndHoldsTheClock() {
-		GameManager gm = StartGame();
+		GameManager gm = StartGame(0.5f);
 		gm.Seconds = 1000;
 		Assert.True(RunUntil(() => GameObject.Find("Molasses(Clone)") != null, 55));
 		GameObject.Find("Molasses(Clone)").transform.position = PlayerAt;
@@ -104,34 +87,25 @@ public class CoinTests : GameTest {
 		Assert.Equal(step * ship.rowSpeed * ship.direction, ship.transform.position.x - sx, 5);
 		Assert.Equal(step * log.rowSpeed * log.direction, log.transform.position.x - lx, 5);
 		Assert.Equal(0.6f, Get<SoundManager>("SoundManager").audio.pitch);
-		string clock = Get<tk2dTextMesh>("Timer").committedText;
+		string clock = Text("Timer");
 		Run(4.5f);
-		Assert.Equal(clock, Get<tk2dTextMesh>("Timer").committedText);
+		Assert.Equal(clock, Text("Timer"));
 		Run(0.6f);
 		Assert.False(gm.GetGotMolasses());
 		Assert.Equal(1f, Get<SoundManager>("SoundManager").audio.pitch);
-		Assert.InRange(int.Parse(Get<tk2dTextMesh>("Timer").committedText), int.Parse(clock) - 1, int.Parse(clock));
-	}
-
-	[Fact]
-	public void DifficultyRisesToMediumAfter18Seconds() {
-		GameManager gm = StartGame();
-		Run(16);
-		Assert.Equal(gm.EASY, gm.difficulty);
-		Assert.Equal(0.8f, ObstacleManager.row1Speed / ObstacleManager.row1SpeedBase, 3);
-		Run(8);
-		Assert.Equal(gm.MEDIUM, gm.difficulty);
-		Assert.Equal(1.5f, ObstacleManager.row1Speed / ObstacleManager.row1SpeedBase, 3);
-		Assert.Equal(1.3f, PlatformManager.row1Speed / PlatformManager.row1SpeedBase, 3);
+		Assert.InRange(int.Parse(Text("Timer")), int.Parse(clock) - 1, int.Parse(clock));
 	}
 
 	[Fact]
 	public void GiantArrivesWithFallingCoinsAndShakesTheCameraUntilItLeaves() {
-		GameManager gm = StartGame();
+		GameManager gm = StartGame(0.5f);
 		gm.Seconds = 1000;
 		float start = gm.gameStartTime;
 		List<Coin> before = Out();
-		Assert.True(RunUntil(() => Printed("sound: peregrineArrive") || (before = Out()) == null, 91));
+		while (!Printed("sound: peregrineArrive") && Time.time - start < 91) {
+			before = Out();
+			Host.Step();
+		}
 		Assert.InRange(Time.time - start, 60f, 90.1f);
 		CameraShake cs = Get<CameraShake>("Main Camera");
 		Assert.True(cs.cameraShake);
@@ -150,7 +124,7 @@ public class CoinTests : GameTest {
 
 	[Fact]
 	public void BalloonComesAt35SecondsAndDropsCoins() {
-		GameManager gm = StartGame();
+		GameManager gm = StartGame(0.5f);
 		gm.Seconds = 1000;
 		float start = gm.gameStartTime;
 		Run(34.8f - (Time.time - start));
@@ -175,7 +149,7 @@ public class CoinTests : GameTest {
 	[InlineData(2, 20)]
 	[InlineData(3, 30)]
 	public void PoolHandsOutEachCoinOnceAfterAGameStart(int value, int count) {
-		StartGame();
+		StartGame(0.5f);
 		CoinPool cp = Get<CoinPool>("CoinPool");
 		List<GameObject> taken = Out().Where(c => c.Value == value).Select(c => c.gameObject).ToList();
 		taken.AddRange(Enumerable.Range(0, count - taken.Count).Select(i => cp.getCoin(value)));
@@ -186,7 +160,7 @@ public class CoinTests : GameTest {
 
 	[Fact]
 	public void CoinWarnsInItsLastSecondsThenShrinksAwayUncollectable() {
-		StartGame();
+		StartGame(0.5f);
 		Coin coin = NextDrop(8.5f)[0];
 		float dropped = Time.time;
 		Func<float, int> turns = seconds => {
@@ -213,13 +187,13 @@ public class CoinTests : GameTest {
 	}
 
 	[Theory]
-	[InlineData(0, 0, 0.8f, 1.1f, 1, 7f, 8f)]
-	[InlineData(30, 1, 1.5f, 1.3f, 1, 7f, 7f)]
+	[InlineData(8, 0, 0.8f, 1.1f, 1, 7f, 8f)]   // the first drop comes 7.9 s after Play: still easy at 15.9 s
+	[InlineData(16, 1, 1.5f, 1.3f, 1, 7f, 7f)]  // medium from 18 s on
 	[InlineData(58, 2, 1.9f, 1.7f, 2, 6f, 7f)]
 	[InlineData(100, 3, 2.35f, 2.4f, 3, 6f, 6f)]
 	[InlineData(150, 4, 3f, 3.2f, 3, 4f, 4f)]
 	public void EachDifficultyBandSetsSpeedsCoinValuesAndDelays(float playTime, int band, float ships, float platforms, int value, float minDelay, float maxDelay) {
-		GameManager gm = StartGame();
+		GameManager gm = StartGame(0.5f);
 		gm.gameStartTime -= playTime;
 		List<Coin> first = NextDrop(8.5f);
 		float at = Time.time;
@@ -237,7 +211,7 @@ public class CoinTests : GameTest {
 	[InlineData(10000, "10002541")]
 	public void LifetimeCoinAchievementsCompleteAtTheirTotal(int total, string id) {
 		PlayerPrefs.SetInt("totalCoins", total - 3);
-		GameManager gm = StartGame();
+		GameManager gm = StartGame(0.5f);
 		gm.addCoins(2, false);
 		Assert.NotEqual(100f, PlayerPrefs.GetFloat(id));
 		gm.addCoins(1, false);
@@ -246,7 +220,7 @@ public class CoinTests : GameTest {
 
 	[Fact]
 	public void OnlySubmarineCoinsCountTowardGolden() {
-		GameManager gm = StartGame();
+		GameManager gm = StartGame(0.5f);
 		gm.addCoins(99, true);
 		gm.addCoins(50, false);
 		Assert.NotEqual(100f, PlayerPrefs.GetFloat("10002529"));
@@ -256,7 +230,7 @@ public class CoinTests : GameTest {
 
 	[Fact]
 	public void DyingDuringMolassesGivesBackTheTimeLeftAndClearsItsCoins() {
-		GameManager gm = StartGame();
+		GameManager gm = StartGame(0.5f);
 		gm.Seconds = 1000;
 		Assert.True(RunUntil(() => GameObject.Find("Molasses(Clone)") != null, 55));
 		GameObject.Find("Molasses(Clone)").transform.position = PlayerAt;
@@ -271,7 +245,7 @@ public class CoinTests : GameTest {
 
 	[Fact]
 	public void GiantWaitsWhileBalloonsAreOut() {
-		GameManager gm = StartGame();
+		GameManager gm = StartGame(0.5f);
 		gm.Seconds = 1000;
 		Assert.False(RunUntil(() => { gm.enabledBalloon = true; return Printed("sound: peregrineArrive"); }, 91));
 		Assert.DoesNotContain(All<Ship>(), s => s.isGiant && s.isActive);

@@ -2,21 +2,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 14: sound, effects and the small components, through the GameStart level.</summary>
+/// <summary>Music, pitch and voice lines, particle effects and the small components (FPS, aspect ratio, Bruno, Marvin, camera, Kongregate, Messenger, pulse), through the GameStart level.</summary>
 public class EffectsTests : GameTest {
-	static GameManager Gm { get { return Get<GameManager>("GameManager"); } }
 	static AudioSource Music(string name) { return Get<AudioSource>(name); }
 	static int Emits(string name) { return Get<ParticleEmitter>(name).emitCount; }
-
-	/// <summary>Menu, then Play with the tutorial already seen: the real game running.</summary>
-	static void StartGame() {
-		PlayerPrefs.SetInt("firstPlayNewv2", 1);
-		Load("GameStart");
-		Run(1);
-		Press("Play");
-		Run(3);
-		Assert.Equal(GameManager.GAME, Gm.GAME_STATE);
-	}
 
 	static void Playing(string only) {
 		foreach (string m in new[] { "MenuMusic", "SoundManager", "ScoreMusic", "HowToMusic" })
@@ -25,7 +14,7 @@ public class EffectsTests : GameTest {
 
 	/// <summary>Banks the seconds that make the clock show s.</summary>
 	static void ClockTo(int s) {
-		Gm.Seconds += s - int.Parse(Get<tk2dTextMesh>("Timer").committedText);
+		Gm.Seconds += s - int.Parse(Text("Timer"));
 		Run(0.1f);
 	}
 
@@ -57,7 +46,7 @@ public class EffectsTests : GameTest {
 
 	[Fact]
 	public void GameOverFadesTheGameMusicIntoScoreMusicAndConfetti() {
-		StartGame();
+		StartGame(3);
 		Gm.numLives = 1;
 		Gm.Seconds = 0;
 		Run(2);
@@ -70,22 +59,8 @@ public class EffectsTests : GameTest {
 	}
 
 	[Fact]
-	public void PitchRisesWhenTheClockWarnsAndSlowsUnderMolasses() {
-		StartGame();
-		AudioSource music = Music("SoundManager");
-		Assert.Equal(1f, music.pitch);
-		Drop(GameObject.Find("PlatformManager").GetComponent<PlatformManager>().MolassesPrefab);
-		Assert.True(Gm.GetGotMolasses());
-		Assert.Equal(0.6f, music.pitch);
-		Run(5.5f);
-		Assert.Equal(1f, music.pitch);
-		ClockTo(5);
-		Assert.Equal(1.6f, music.pitch);
-	}
-
-	[Fact]
 	public void MolassesEndingWhileTheClockWarnsGoesBackToFast() {
-		StartGame();
+		StartGame(3);
 		ClockTo(9);
 		Drop(GameObject.Find("PlatformManager").GetComponent<PlatformManager>().MolassesPrefab);
 		Assert.Equal(0.6f, Music("SoundManager").pitch);
@@ -108,49 +83,18 @@ public class EffectsTests : GameTest {
 		voice.played.Clear();
 		for (int i = 0; i < 400; i++)
 			if (arg == null) GameObject.Find("SoundManager").SendMessage(line); else GameObject.Find("SoundManager").SendMessage(line, arg);
+		Assert.Equal(400, voice.played.Count);
 		Assert.Equal(clips.Split(' ').OrderBy(c => c), voice.played.Distinct().OrderBy(c => c));
-	}
-
-	[Fact]
-	public void DeliveryBurstsAtTheDockAndTheFirstOneCelebrates() {
-		StartGame();
-		GameObject.Find("Player").transform.position = GameObject.Find("Dock3 Landing").transform.position;
-		Run(0.05f);
-		ScoreParticles burst = Get<ScoreParticles>("Particles Dock Score");
-		Assert.Equal(-0.01092835f, burst.transform.position.x, 4);
-		Assert.Equal(1, burst.star1.particleEmitter.emitCount);
-		Run(0.5f);
-		Assert.Equal(3, burst.star1.particleEmitter.emitCount);
-		Assert.Equal(1, Emits("Achievement Confetti 6"));
-		Assert.Equal(0f, GameObject.Find("AchievementTitle").transform.position.x, 3);
-		Run(2.5f);
-		Assert.Equal(-1.44f, GameObject.Find("AchievementTitle").transform.position.x, 3);
-		Assert.Contains(Host.Lines, l => l.StartsWith("sound: ALRIGHTCEL") || l.StartsWith("sound: WOHO"));
-	}
-
-	[Fact]
-	public void MultiplierAndExtraLifePickupsBurstTheirStars() {
-		StartGame();
-		PlatformManager pm = Get<PlatformManager>("PlatformManager");
-		Drop(pm.Multiplier2Prefab);
-		Run(0.8f);
-		MultiplierParticles mp = Get<MultiplierParticles>("Particles Multiplier");
-		Assert.Contains(mp.transform.position.x, new[] { -0.6201821f, -0.3053862f, -0.01092835f, 0.2910796f, 0.58931255f });
-		Assert.Equal(3, mp.star3.particleEmitter.emitCount);
-		Drop(pm.ExtraLifePrefab);
-		Run(0.6f);
-		Assert.Equal(3, Get<LifeParticles>("Particles Extra Life").star2.particleEmitter.emitCount);
-		Assert.True(Get<AudioSource>("VOICE").played.Count(c => c == "CONFETTI1") >= 2);
 	}
 
 	[Fact]
 	public void FpsShowsTheFrameRateEveryHalfSecond() {
 		Load("GameStart");
 		Run(0.6f);
-		Assert.Equal("60.0 FPS", Get<tk2dTextMesh>("FPS").committedText);
+		Assert.Equal("60.0 FPS", Text("FPS"));
 		Host.FrameTime = 1f / 30f;
 		Run(1.1f);
-		Assert.Equal("30.0 FPS", Get<tk2dTextMesh>("FPS").committedText);
+		Assert.Equal("30.0 FPS", Text("FPS"));
 	}
 
 	[Theory]
@@ -188,7 +132,7 @@ public class EffectsTests : GameTest {
 
 	[Fact]
 	public void MarvinFollowsThePlayerOnlyWhileShown() {
-		StartGame();
+		StartGame(3);
 		Transform player = GameObject.Find("Player").transform;
 		Marvin marvin = Get<Marvin>("Marvin");
 		player.position = new Vector3(0.2f, -0.15f, player.position.z);

@@ -46,7 +46,7 @@ public class ExampleTests : GameTest {
 		Assert.Contains("Timer: ", screen.ToString());
 
 		Program.Run("back");
-		Assert.Equal(1, Get<GameManager>("GameManager").GAME_STATE);
+		Assert.Equal(1, Gm.GAME_STATE);
 		Assert.False(Host.QuitRequested);
 		Program.Run("back"); // on the menu the back key quits, through OnApplicationQuit
 		Assert.True(Host.QuitRequested);

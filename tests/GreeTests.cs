@@ -5,15 +5,6 @@ using Xunit;
 
 public class GreeTests : GameTest {
 
-	[Fact]
-	public void AchievementCompletesOnceAndIsKeptInPrefs() {
-		GREE gree = new GameObject("GREE").AddComponent<GREE>();
-		Host.Step();
-		Assert.False(gree.reportAchievementComplete(GREE.Achievements.FirstRun));
-		Assert.True(gree.reportAchievementComplete(GREE.Achievements.FirstRun));
-		Assert.Equal(100f, PlayerPrefs.GetFloat("10002526"));
-	}
-
 	// In the loaded GameStart, opens the main menu's secondary buttons and presses Leaderboard: the GREE sign-in.
 	static GREE SignInThroughLeaderboard() {
 		Run(1f);

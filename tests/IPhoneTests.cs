@@ -2,20 +2,15 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 15: the older iPhone title (GameiPhone), game (GameStartiPhone) and GameOver levels.</summary>
+/// <summary>The older iPhone title (GameiPhone), game (GameStartiPhone) and GameOver levels: the title button, clock, instructions, difficulty, deliveries and game over.</summary>
 public class IPhoneTests : GameTest {
 	static GameManageriPhone Gmi { get { return Get<GameManageriPhone>("GameManageriPhone"); } }
-	static string Shown(string name) { return Get<tk2dTextMesh>(name).committedText; }
 
 	/// <summary>The game level, with the instructions seen (clock at once) or not; the statics outlive a level.</summary>
 	static void LoadGame(int seen) {
 		GameManageriPhone.instructions = seen;
 		GameManager.instructions = seen;
 		Load("GameStartiPhone");
-	}
-
-	static void Set(string field, object value) {
-		typeof(GameManageriPhone).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Gmi, value);
 	}
 
 	[Fact]
@@ -35,20 +30,16 @@ public class IPhoneTests : GameTest {
 	}
 
 	[Fact]
-	public void ClockWaitsForTheInstructionsThenCountsDown() {
+	public void ClockWaitsForUnseenInstructionsThenCountsDown() {
 		LoadGame(0);
 		Run(3);
-		Assert.Equal("60", Shown("Timer"));
+		Assert.Equal("60", Text("Timer"));
 		Press("InstructionsButton");
 		Run(5);
-		Assert.Equal("55", Shown("Timer"));
-	}
-
-	[Fact]
-	public void ClockStartsAtOnceOnceTheInstructionsWereSeen() {
-		LoadGame(1);
+		Assert.Equal("55", Text("Timer"));
+		LoadGame(1); // seen before: the clock starts at once
 		Run(3);
-		Assert.Equal("57", Shown("Timer"));
+		Assert.Equal("57", Text("Timer"));
 	}
 
 	[Theory]
@@ -83,8 +74,8 @@ public class IPhoneTests : GameTest {
 		Gmi.Seconds -= 30;
 		Run(0.05f);
 		Assert.True(Gmi.player.isDead);
-		Assert.Equal("2", Shown("Lives"));
-		Assert.InRange(int.Parse(Shown("Timer")), 59, 60);
+		Assert.Equal("2", Text("Lives"));
+		Assert.InRange(int.Parse(Text("Timer")), 59, 60);
 	}
 
 	[Theory]
@@ -100,7 +91,7 @@ public class IPhoneTests : GameTest {
 		LoadGame(1);
 		Run(1.1f);
 		Gmi.Seconds = 1000;
-		Set("startTime", Time.timeSinceLevelLoad - played);
+		Set(Gmi, "startTime", Time.timeSinceLevelLoad - played);
 		Run(0.1f);
 		Assert.Equal(difficulty, typeof(GameManageriPhone).GetField("difficulty", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Gmi));
 	}
@@ -125,7 +116,7 @@ public class IPhoneTests : GameTest {
 		text.text = "";
 		text.Commit();
 		Run(0.1f);
-		Assert.Equal((GameManageriPhone.Coins * 100 + 300).ToString(), Shown("Score"));
+		Assert.Equal((GameManageriPhone.Coins * 100 + 300).ToString(), Text("Score"));
 		Run(0.9f);
 		Assert.Equal(new Vector3(restX, 0.5388528f, 0).x, GameObject.Find("D" + dock).transform.position.x, 4);
 		Assert.Equal(0.5388528f, GameObject.Find("D" + dock).transform.position.y, 4);
@@ -141,7 +132,7 @@ public class IPhoneTests : GameTest {
 		Gmi.Seconds = 0;
 		Run(0.1f);
 		Assert.True(Gmi.gameOver);
-		Assert.Equal("0", Shown("Lives"));
+		Assert.Equal("0", Text("Lives"));
 		Assert.Equal(GameManageriPhone.totalTime * 5, GameManageriPhone.score);
 		Assert.True(GameManageriPhone.highscore >= GameManageriPhone.score);
 		Run(1.8f);

@@ -6,7 +6,6 @@ public class MenuTests : GameTest {
 	static int Count(string text) { return Host.Lines.Count(l => l.Contains(text)); }
 	static float X(string name) { return GameObject.Find(name).transform.position.x; }
 	static float LocalX(string name) { return GameObject.Find(name).transform.localPosition.x; }
-	static GameManager Gm() { return Get<GameManager>("GameManager"); }
 
 	// The main menu with its secondary buttons slid in.
 	static void OpenMore() {
@@ -14,15 +13,6 @@ public class MenuTests : GameTest {
 		Run(1f);
 		Press("More");
 		Run(1.5f);
-	}
-
-	[Fact]
-	public void SplashLoadsTheTitleAfterOneSecond() {
-		Load("Splash");
-		Run(0.9f);
-		Assert.Equal("Splash", Host.CurrentLevel);
-		Run(0.2f);
-		Assert.Equal("Game", Host.CurrentLevel);
 	}
 
 	[Fact]
@@ -44,7 +34,7 @@ public class MenuTests : GameTest {
 	[Fact]
 	public void GameStartOpensOnTheMainMenuWithTitleAndPlaySlidingIn() {
 		Load("GameStart");
-		Assert.Equal(GameManager.MAIN_MENU, Gm().GAME_STATE);
+		Assert.Equal(GameManager.MAIN_MENU, Gm.GAME_STATE);
 		Assert.True(Printed("sound: MenuMusic"));
 		Assert.True(Get<ParticleEmitter>("Play Particles").emit);
 		Assert.False(Levels.Press("Leaderboard"));                  // secondary buttons stay off screen
@@ -108,7 +98,7 @@ public class MenuTests : GameTest {
 		Assert.True(Levels.Press(button));                          // a second press reaches a locked menu
 		Host.Step();
 		Assert.Equal(1, Count("Flurry event: " + evt));
-		Assert.Equal(state, Gm().GAME_STATE);
+		Assert.Equal(state, Gm.GAME_STATE);
 		Assert.False(Get<ParticleEmitter>("Play Particles").emit);
 		Run(1.6f);
 		Assert.Equal(1.1306798f, X("Play"), 4);

@@ -1,28 +1,13 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class PirateTests : GameTest {
-	GameManager gm;
-
-	// A real game (no tutorial) started from the main menu's Play button.
-	void StartGame() {
-		PlayerPrefs.SetInt("firstPlayNewv2", 1);
-		Load("GameStart");
-		Run(1f);
-		Press("Play");
-		Run(1f);
-		gm = Get<GameManager>("GameManager");
-	}
-
 	// Sets how long a dock has left: the time GameManager's Update reads for it.
-	void DockLeft(int dock, float seconds) {
-		typeof(GameManager).GetField("Dock" + dock + "Time", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(gm, Time.time + seconds);
-	}
+	static void DockLeft(int dock, float seconds) { Set(Gm, "Dock" + dock + "Time", Time.time + seconds); }
 
 	[Fact]
 	public void ADockRunningOutMakesItsPirateJumpThenStandIdle() {
-		StartGame();
+		StartGame(1);
 		tk2dAnimatedSprite pirate = Get<tk2dAnimatedSprite>("Pirate1");
 		Vector3 place = pirate.transform.position;
 		Assert.Equal("idle", pirate.CurrentClipName);
@@ -40,7 +25,7 @@ public class PirateTests : GameTest {
 
 	[Fact]
 	public void ADeliveryWalksItsPirateBackThenIdle() {
-		StartGame();
+		StartGame(1);
 		tk2dAnimatedSprite pirate = Get<tk2dAnimatedSprite>("Pirate2");
 		Vector3 place = pirate.transform.position;
 		DockLeft(2, 3f);
@@ -57,7 +42,7 @@ public class PirateTests : GameTest {
 
 	[Fact]
 	public void ARestartPutsAJumpingPirateBackToIdle() {
-		StartGame();
+		StartGame(1);
 		tk2dAnimatedSprite pirate = Get<tk2dAnimatedSprite>("Pirate3");
 		DockLeft(3, 3f);
 		Run(0.2f);

@@ -2,31 +2,20 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 9: starting a game, moving, riding and dying, through the GameStart level.</summary>
+/// <summary>Starting a game, moving, riding and dying, through the GameStart level.</summary>
 public class PlayerTests : GameTest {
 	const float StartX = 0.001683425f, StartY = -0.5487206f, Lane = 0.0998f;
 
 	static Player P { get { return Get<Player>("Player"); } }
-	static GameManager Gm { get { return Get<GameManager>("GameManager"); } }
-	static string Shown(string name) { return Get<tk2dTextMesh>(name).committedText; }
 
-	/// <summary>Starts a real game; calm empties the river (no ships, no drawn platforms) so a test places the ride it needs.</summary>
-	static void Begin(bool calm = true) {
-		PlayerPrefs.SetInt("firstPlayNewv2", 1);
-		Load("GameStart");
-		if (calm) {
-			foreach (GameObject go in Host.AllObjects)
-				if (go.GetComponent<Ship>() != null || go.GetComponent<Log>() != null && go.collider != null) go.SetActive(false);
-			GameObject.Find("ObstacleManager").SetActive(false);
-			GameObject.Find("PlatformManager").SetActive(false);
-		}
-		Run(1f);
-		Press("Play");
-		Run(0.2f);
-	}
-
-	static void Key(string key, int times = 1) {
-		for (int i = 0; i < times; i++) { Host.Tap(key); Run(0.2f); }
+	/// <summary>A real game on an emptied river (no ships, no drawn platforms), so a test places the ride it needs.</summary>
+	static void CalmGame() {
+		StartGame(0.2f);
+		foreach (GameObject go in Host.AllObjects)
+			if (go.GetComponent<Ship>() != null || go.GetComponent<Log>() != null && go.collider != null)
+				go.SetActive(false);
+		GameObject.Find("ObstacleManager").SetActive(false);
+		GameObject.Find("PlatformManager").SetActive(false);
 	}
 
 	static Log Place(GameObject prefab, float y, int direction = 0) {
@@ -35,11 +24,6 @@ public class PlayerTests : GameTest {
 		Log log = go.GetComponent<Log>();
 		log.direction = direction;
 		return log;
-	}
-
-	static void RunUntil(System.Func<bool> done, float most) {
-		for (float t = 0; t < most && !done(); t += 1 / 60f) Host.Step();
-		Assert.True(done(), "timed out");
 	}
 
 	static void Swipe(float dx, float dy) {
@@ -73,7 +57,7 @@ public class PlayerTests : GameTest {
 		Assert.Equal(playedBefore ? 2 : 4, Gm.GAME_STATE);
 		Assert.Equal(playedBefore, sm.GameMusic.isPlaying);
 		Assert.Equal(!playedBefore, sm.HowToMusic.isPlaying);
-		Assert.Equal(new[] { "0", "3", "0" }, new[] { Shown("Score"), Shown("Lives"), Shown("Deliveries") });
+		Assert.Equal(new[] { "0", "3", "0" }, new[] { Text("Score"), Text("Lives"), Text("Deliveries") });
 		Assert.Equal(30, Gm.Seconds);
 		Assert.Equal(3, Gm.numLives);
 		for (int i = 1; i <= 5; i++) Assert.Equal("idle", Get<tk2dAnimatedSprite>("Pirate" + i).CurrentClipName);
@@ -81,12 +65,12 @@ public class PlayerTests : GameTest {
 		Assert.Equal(playedBefore ? 6 : 0, pack.Length);
 		Assert.All(pack, c => Assert.Equal(1, c.Value));
 		Assert.Equal(playedBefore, Levels.Look().Contains("GO: GO!"));
-		if (playedBefore) Assert.Equal("30", Shown("Timer"));
+		if (playedBefore) Assert.Equal("30", Text("Timer"));
 	}
 
 	[Fact]
 	public void Keys_MoveOneLaneStepPerPress() {
-		Begin();
+		CalmGame();
 		Key("up"); Key("w");
 		Assert.Equal(2, P.Row);
 		Assert.Equal(StartY + 2 * Lane, P.transform.position.y, 4);
@@ -100,7 +84,7 @@ public class PlayerTests : GameTest {
 
 	[Fact]
 	public void Riding_LogLaneDrifts_PlatformCarries() {
-		Begin();
+		CalmGame();
 		LogManager lm = Get<LogManager>("LogManager");
 		Key("up", 4);
 		Assert.Equal("LogLane", P.transform.parent.name);
@@ -125,9 +109,9 @@ public class PlayerTests : GameTest {
 
 	[Fact]
 	public void ShipHit_CostsLifeThenRespawnsFadedThenClockRuns() {
-		Begin(calm: false);
+		StartGame(0.2f);
 		Key("up");
-		RunUntil(() => P.isDead, 20f);
+		Assert.True(RunUntil(() => P.isDead, 20f));
 		Assert.Equal("drown", P.spriteAnim.CurrentClipName);
 		Assert.True(Printed("sound: hit"));
 		Assert.Equal(2, Gm.numLives);
@@ -138,18 +122,18 @@ public class PlayerTests : GameTest {
 		Assert.Equal(new Vector3(StartX, StartY, 0.9f), P.transform.position);
 		Assert.Equal(0, P.Row);
 		Assert.Equal(0.5f, P.spriteAnim.color.a);
-		Assert.Equal(new[] { "2", "30" }, new[] { Shown("Lives"), Shown("Timer") });
+		Assert.Equal(new[] { "2", "30" }, new[] { Text("Lives"), Text("Timer") });
 		Run(0.5f);
 		Assert.Equal(1f, P.spriteAnim.color.a);
 		Run(1.6f);
-		Assert.Equal("28", Shown("Timer"));
+		Assert.Equal("28", Text("Timer"));
 	}
 
 	// ---- the rules they rest on ----
 
 	[Fact]
 	public void HeldKey_RepeatsEvery017s() {
-		Begin();
+		CalmGame();
 		Host.KeyDown("up");
 		Run(0.5f);
 		Host.KeyUp("up");
@@ -163,7 +147,7 @@ public class PlayerTests : GameTest {
 	[InlineData(-60, -20, 0, -1)]
 	[InlineData(30, 20, 0, 0)]
 	public void Swipe_Over37pxMovesOneStepInItsMainDirection(float dx, float dy, int rows, int cols) {
-		Begin();
+		CalmGame();
 		Swipe(dx, dy);
 		Assert.Equal(rows, P.Row);
 		Assert.Equal(StartY + rows * Lane, P.transform.position.y, 4);
@@ -172,7 +156,7 @@ public class PlayerTests : GameTest {
 
 	[Fact]
 	public void Bounds_UpRefusedDownClampedSidesShortened() {
-		Begin();
+		CalmGame();
 		Key("down");
 		Assert.Equal(StartY, P.transform.position.y, 4);
 		Assert.Equal(0, P.Row);
@@ -191,7 +175,7 @@ public class PlayerTests : GameTest {
 	[InlineData("up", true)]
 	[InlineData("down", false)]
 	public void LeavingTheLogLane_KillsOnlyInTheHopZone(string key, bool dies) {
-		Begin();
+		CalmGame();
 		Key("up", 4);
 		Key(key);
 		Assert.Equal(dies, P.isDead);
@@ -203,7 +187,7 @@ public class PlayerTests : GameTest {
 
 	[Fact]
 	public void IcePlatform_SlidesOnOneMoreLane() {
-		Begin();
+		CalmGame();
 		Key("up", 4);
 		Place(Gm.pm.largeIcePrefab, -0.05f);
 		Log raft = Place(Gm.pm.platform2Prefab, 0.05f);
@@ -217,7 +201,7 @@ public class PlayerTests : GameTest {
 
 	[Fact]
 	public void SinkingPlatform_BreaksAfter19s_AndItsBreakingKillsTheRider() {
-		Begin();
+		CalmGame();
 		Key("up", 4);
 		Log crate = Place(Gm.pm.platform9Prefab, -0.05f);
 		Key("up");
@@ -237,21 +221,21 @@ public class PlayerTests : GameTest {
 
 	[Fact]
 	public void Submarine_BouncesInWarning_DiveKillsRider_ThenSurfaces() {
-		Begin();
+		CalmGame();
 		Key("up", 4);
 		Log log = Place(Gm.pm.platform4Prefab, -0.05f);
 		Submarine sub = log.GetComponent<Submarine>();
 		Key("up");
 		Assert.Same(sub.transform, P.transform.parent);
-		RunUntil(() => sub.anim.isPlaying() && sub.anim.CurrentClipName == "submarine1", 4f);
+		Assert.True(RunUntil(() => sub.anim.isPlaying() && sub.anim.CurrentClipName == "submarine1", 4f));
 		Run(0.62f);
 		// up() sends the warning's squeeze back to full size before the down/up2 bounce
 		Assert.InRange(sub.transform.localScale.x, 0.98f, 1.001f);
 		Assert.False(P.isDead);
-		RunUntil(() => P.isDead, 2f);
+		Assert.True(RunUntil(() => P.isDead, 2f));
 		Assert.Equal("Submerged", sub.tag);
 		Assert.Equal(2, Gm.numLives);
-		RunUntil(() => sub.tag == "Platform", 3f);
+		Assert.True(RunUntil(() => sub.tag == "Platform", 3f));
 		Assert.Equal("surface", sub.anim.CurrentClipName);
 	}
 
@@ -259,12 +243,12 @@ public class PlayerTests : GameTest {
 	[InlineData(1)]
 	[InlineData(-1)]
 	public void CarriedPastASideBound_KillsAndRespawnsAtOnce(int direction) {
-		Begin();
+		CalmGame();
 		Key("up", 4);
 		LogManager lm = Get<LogManager>("LogManager");
 		lm.direction = direction;
 		lm.logSpeed = 60;
-		RunUntil(() => Gm.numLives == 2, 3f);
+		Assert.True(RunUntil(() => Gm.numLives == 2, 3f));
 		Assert.True(P.isResetting && !P.isDead);
 		Assert.Equal(new Vector3(StartX, StartY, 0.9f), P.transform.position);
 		Assert.Null(P.transform.parent);
@@ -273,9 +257,9 @@ public class PlayerTests : GameTest {
 
 	[Fact]
 	public void ClockBelowZero_KillsOnceAndResetsIt() {
-		Begin();
+		CalmGame();
 		Gm.Seconds = 1;
-		RunUntil(() => P.isDead, 3f);
+		Assert.True(RunUntil(() => P.isDead, 3f));
 		Assert.Equal(2, Gm.numLives);
 		Assert.Equal(30, Gm.Seconds);
 		Run(1.5f);
@@ -287,7 +271,7 @@ public class PlayerTests : GameTest {
 	[InlineData("resetting")]
 	[InlineData("teleporting")]
 	public void WhileDeadResettingOrTeleporting_NoInputAndNoSecondDeath(string state) {
-		Begin();
+		CalmGame();
 		if (state == "teleporting") P.transform.position = new Vector3(-0.016f, 0.35f, 0.9f);
 		else P.KillPlayer();
 		Run(state == "resetting" ? 2.05f : 0.05f);

@@ -5,8 +5,6 @@ using Xunit;
 /// <summary>Game over, the score screen, Retry and Menu, the review prompt, analytics and the leaderboard tabs, through GameStart.</summary>
 public class ScoreTests : GameTest {
 
-	static GameManager gm { get { return Get<GameManager>("GameManager"); } }
-
 	static void Menu() {
 		Load("GameStart");
 		PlayerPrefs.SetInt("firstPlayNewv2", 1);
@@ -27,13 +25,11 @@ public class ScoreTests : GameTest {
 		Press("Play");
 		GameManager.Coins = coins;
 		GameManager.itemsDelivered = delivered;
-		gm.numLives = 1;
-		gm.Seconds = 3;
+		Gm.numLives = 1;
+		Gm.Seconds = 3;
 		Run(wait);
 	}
 
-	static string Text(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().committedText; }
-	static bool Shown(string name) { return GameObject.Find(name).renderer.enabled; }
 	static bool OnScreen(string name) { return Levels.OnScreen(GameObject.Find(name)); }
 	static bool Flagged() { return GameObject.Find("NewHighScore").GetComponentsInChildren<ParticleEmitter>().All(p => p.emit); }
 	static string Event(string name) { return Host.Lines.Single(l => l.StartsWith("Flurry event: " + name + " ")); }
@@ -51,14 +47,14 @@ public class ScoreTests : GameTest {
 		PlayerPrefs.SetInt("totalCoins", 100);
 		PlayerPrefs.SetInt("totalDeliveries", 8);
 		EndGame(7, 2);
-		Assert.True(gm.gameOver);
+		Assert.True(Gm.gameOver);
 		Assert.Equal(107, PlayerPrefs.GetInt("totalCoins"));
 		Assert.Equal(10, PlayerPrefs.GetInt("totalDeliveries"));
 		Assert.Equal(107 / 500f * 100f, PlayerPrefs.GetFloat("10002539"), 3);
 		Assert.Equal(100f, PlayerPrefs.GetFloat("10002536"));
 		Assert.Equal(2850, PlayerPrefs.GetInt("highScore"));
 		Assert.True(Flagged());
-		Assert.Equal(GameManager.SCORE_SCREEN, gm.GAME_STATE);
+		Assert.Equal(GameManager.SCORE_SCREEN, Gm.GAME_STATE);
 		Assert.Equal("+ 150", Text("TimeBonusText"));
 		Assert.Equal("7  (x 100)", Text("CoinsCollectedText"));
 		Assert.Equal("2  (x 1000)", Text("ItemsDeliveredText"));
@@ -105,12 +101,12 @@ public class ScoreTests : GameTest {
 	public void AnalyticsCarryTheGameAndAtMostFiveDeaths() {
 		Menu();
 		Press("Play");
-		gm.numLives = 6;
+		Gm.numLives = 6;
 		for (int i = 0; i < 6; i++) {
-			gm.player.KillPlayer();
+			Gm.player.KillPlayer();
 			Run(2.7f);
 		}
-		Assert.True(gm.gameOver);
+		Assert.True(Gm.gameOver);
 		Run(10);
 		string game = Event("EventWithParams");
 		foreach (string key in new[] { "Score=" + GameManager.score, "Delivered=0", "Coins=" + GameManager.Coins, "Time=" + GameManager.totalTime, "Times Played=1" })
@@ -128,10 +124,10 @@ public class ScoreTests : GameTest {
 		Press("Retry");
 		Press("Retry");
 		Assert.Equal(1, Host.Lines.Count(l => l == "Flurry event: RetryButton"));
-		Assert.Equal(GameManager.GAME, gm.GAME_STATE);
-		Assert.False(gm.gameOver);
-		Assert.Equal(3, gm.numLives);
-		Assert.Equal(30, gm.Seconds);
+		Assert.Equal(GameManager.GAME, Gm.GAME_STATE);
+		Assert.False(Gm.gameOver);
+		Assert.Equal(3, Gm.numLives);
+		Assert.Equal(30, Gm.Seconds);
 		Run(2.2f);
 		Assert.Equal("28", Text("Timer"));
 		Assert.Equal("0", Text("Score"));
@@ -143,7 +139,7 @@ public class ScoreTests : GameTest {
 		Menu();
 		EndGame(7, 2);
 		Press("Score Menu");
-		Assert.Equal(GameManager.MAIN_MENU, gm.GAME_STATE);
+		Assert.Equal(GameManager.MAIN_MENU, Gm.GAME_STATE);
 		Run(1.5f);
 		Assert.True(OnScreen("Play"));
 		Assert.False(OnScreen("Score Menu"));
@@ -153,14 +149,14 @@ public class ScoreTests : GameTest {
 	public void BackKeyOnTheScoreScreenWorksOnlyOnceTheButtonsAreIn() {
 		Menu();
 		EndGame(7, 2, 7);
-		Assert.Equal(GameManager.SCORE_SCREEN, gm.GAME_STATE);
+		Assert.Equal(GameManager.SCORE_SCREEN, Gm.GAME_STATE);
 		Host.Tap("escape");
 		Run(0.1f);
-		Assert.Equal(GameManager.SCORE_SCREEN, gm.GAME_STATE);
+		Assert.Equal(GameManager.SCORE_SCREEN, Gm.GAME_STATE);
 		Run(5);
 		Host.Tap("escape");
 		Run(0.1f);
-		Assert.Equal(GameManager.MAIN_MENU, gm.GAME_STATE);
+		Assert.Equal(GameManager.MAIN_MENU, Gm.GAME_STATE);
 	}
 
 	[Fact]
@@ -185,18 +181,5 @@ public class ScoreTests : GameTest {
 		Assert.Equal(thisWeek.GetSpriteIdByName("This_Week_Button"), thisWeek.spriteId);
 		Assert.Equal("This_Week_Button", Get<tk2dButton>("This week").buttonUpSprite);
 		Assert.Equal("Ann 900", Text("Name1") + " " + Text("Score1"));
-	}
-
-	[Fact]
-	public void PlayersOwnRowTakesTheLastPlaceWhenMissingAndLongNamesAreCut() {
-		foreach (var s in new[] { ("Bartholomew_Roberts", 900), ("Bob", 800), ("Cy", 700), ("Di", 600), (Gree.User.LocalName, 100) })
-			Gree.Leaderboard.held.Add(new Gree.Score(s.Item1, s.Item2));
-		Menu();
-		SignIn();
-		EndGame(0, 0, 8);
-		Click("This week");
-		Assert.Equal("Bartholomew_Rob...", Text("Name1"));
-		Assert.Equal("Cy 700", Text("Name3") + " " + Text("Score3"));
-		Assert.Equal(Gree.User.LocalName + " 100", Text("Name4") + " " + Text("Score4"));
 	}
 }

@@ -4,12 +4,7 @@ using Xunit;
 /// <summary>The tutorial (from the menu and as the first play), the pirate reminder, credits and the Android back key.</summary>
 public class TutorialTests : GameTest {
 	static Player P { get { return Get<Player>("Player"); } }
-	static GameManager GM { get { return Get<GameManager>("GameManager"); } }
-	static bool Shown(string name) { return GameObject.Find(name).renderer.enabled; }
 	static int Confetti { get { return Get<ParticleEmitter>("Confetti1").emitCount; } }
-
-	/// <summary>Holds a key for one frame and lets the next frame see it released, as the example's commands do.</summary>
-	static void Key(string key) { Host.Tap(key); Host.Step(); Host.Step(); }
 
 	static void Touch() {
 		Touch t = new Touch();
@@ -44,7 +39,7 @@ public class TutorialTests : GameTest {
 		Load("GameStart");
 		Run(1);
 		Menu("HowTo");
-		Assert.Equal(GameManager.HOW_TO, GM.GAME_STATE);
+		Assert.Equal(GameManager.HOW_TO, Gm.GAME_STATE);
 		Assert.True(Shown("YouText"));
 		string[] panels = { "DodgeText", "PlatformsText", "PiratesText", "SwipeText" };
 		foreach (string panel in panels) {
@@ -64,46 +59,38 @@ public class TutorialTests : GameTest {
 		Assert.True(Shown("DidIt"));
 		Assert.Equal(4, Confetti);
 		Run(2.3f);
-		Assert.Equal(GameManager.HOW_TO, GM.GAME_STATE);
+		Assert.Equal(GameManager.HOW_TO, Gm.GAME_STATE);
 		Run(0.3f);
-		Assert.Equal(GameManager.MAIN_MENU, GM.GAME_STATE);
+		Assert.Equal(GameManager.MAIN_MENU, Gm.GAME_STATE);
 		Assert.True(Get<AudioSource>("MenuMusic").isPlaying);
 	}
 
 	[Fact]
 	public void FirstPlayRunsTheTutorialThenStartsTheGame() {
-		Load("GameStart");
-		Run(1);
-		Press("Play");
-		Run(1);
-		Assert.Equal(GameManager.HOW_TO, GM.GAME_STATE);
+		StartGame(1, tutorial: true);
 		Assert.True(Shown("YouText"));
 		Assert.True(Get<AudioSource>("HowToMusic").isPlaying);
 		ToDeliveryStep();
 		Deliver();
 		Assert.True(PlayerPrefs.HasKey("firstPlayNewv2"));
 		Run(1.7f);
-		Assert.Equal(GameManager.GAME, GM.GAME_STATE);
+		Assert.Equal(GameManager.GAME, Gm.GAME_STATE);
 		Assert.True(Get<AudioSource>("SoundManager").isPlaying);
 		Assert.False(Get<AudioSource>("HowToMusic").isPlaying);
 		Assert.True(GameObject.Find("TutorialBg").transform.position.x < -1);
 		Run(0.5f);
 		Assert.True(GameObject.Find("GO").transform.localScale.x > 0);
-		string timer = Get<tk2dTextMesh>("Timer").committedText;
+		string timer = Text("Timer");
 		Run(3);
-		Assert.NotEqual(timer, Get<tk2dTextMesh>("Timer").committedText);
+		Assert.NotEqual(timer, Text("Timer"));
 	}
 
 	[Fact]
 	public void OneLifeLeftWithNothingDeliveredBobsThePirateArrowsFor3Seconds() {
-		PlayerPrefs.SetInt("firstPlayNewv2", 1);
-		Load("GameStart");
-		Run(1);
-		Press("Play");
-		Run(1);
+		StartGame(1);
 		Transform arrows = GameObject.Find("PirateArrows").transform;
 		Assert.Equal(-1.421654f, arrows.localPosition.x, 3);
-		GM.numLives = 1;
+		Gm.numLives = 1;
 		Run(1.5f);
 		Assert.Equal(0f, arrows.localPosition.x, 3);
 		float y = arrows.localPosition.y;
@@ -120,15 +107,15 @@ public class TutorialTests : GameTest {
 		Load("GameStart");
 		Run(1);
 		Menu("Credits");
-		Assert.Equal(GameManager.CREDITS, GM.GAME_STATE);
+		Assert.Equal(GameManager.CREDITS, Gm.GAME_STATE);
 		Transform credits = GameObject.Find("Credits").transform;
 		float x = credits.position.x;
 		Run(1);
 		Assert.Equal(x - 60 * 0.0023f / 60 / 0.0166f, credits.position.x, 3);
 		Run(30.5f);
-		Assert.Equal(GameManager.CREDITS, GM.GAME_STATE);
+		Assert.Equal(GameManager.CREDITS, Gm.GAME_STATE);
 		Run(1);
-		Assert.Equal(GameManager.MAIN_MENU, GM.GAME_STATE);
+		Assert.Equal(GameManager.MAIN_MENU, Gm.GAME_STATE);
 		Assert.Equal(1.526769f, credits.position.x, 4);
 		Run(1);
 		Assert.Equal(1.526769f, credits.position.x, 4);
@@ -150,10 +137,10 @@ public class TutorialTests : GameTest {
 			Key("up");
 		}
 		if (screen == "score") {
-			GM.numLives = 1;
+			Gm.numLives = 1;
 			P.KillPlayer();
 			Run(8);
-			Assert.Equal(GameManager.SCORE_SCREEN, GM.GAME_STATE);
+			Assert.Equal(GameManager.SCORE_SCREEN, Gm.GAME_STATE);
 		}
 		if (screen == "tutorial") Menu("HowTo");
 		if (screen == "credits") Menu("Credits");
@@ -161,11 +148,11 @@ public class TutorialTests : GameTest {
 		Key("escape");
 		Assert.Equal(screen == "menu", Host.QuitRequested);
 		Run(1);
-		Assert.Equal(GameManager.MAIN_MENU, GM.GAME_STATE);
+		Assert.Equal(GameManager.MAIN_MENU, Gm.GAME_STATE);
 		Assert.Equal(1.526769f, GameObject.Find("Credits").transform.position.x, 4);
 		if (screen != "score") Assert.Equal(-0.5487206f, P.transform.position.y, 3);
 		Press("Play");
-		Assert.Equal(GameManager.GAME, GM.GAME_STATE);
+		Assert.Equal(GameManager.GAME, Gm.GAME_STATE);
 	}
 
 	[Fact]
@@ -186,6 +173,7 @@ public class TutorialTests : GameTest {
 		Assert.Equal(-0.5487206f, P.transform.position.y, 3);
 		Assert.True(Shown("YouText"));
 		Touch();
+		Assert.False(Shown("YouText"));
 		Assert.True(Shown("DodgeText"));
 		for (int i = 0; i < 3; i++) Touch();
 		Assert.True(Shown("SwipeText"));
@@ -204,7 +192,7 @@ public class TutorialTests : GameTest {
 		Program.Run("swipe up");
 		Assert.True(Shown("SwipeHoldText"));
 		Press("HowTo Menu");
-		Assert.Equal(GameManager.MAIN_MENU, GM.GAME_STATE);
+		Assert.Equal(GameManager.MAIN_MENU, Gm.GAME_STATE);
 		Run(1);
 		Menu("HowTo");
 		Assert.True(Shown("YouText"));
@@ -246,7 +234,7 @@ public class TutorialTests : GameTest {
 		Run(1);
 		Press("Play");
 		Run(3);
-		Assert.Equal(GameManager.GAME, GM.GAME_STATE);
+		Assert.Equal(GameManager.GAME, Gm.GAME_STATE);
 	}
 
 	[Fact]
@@ -256,12 +244,12 @@ public class TutorialTests : GameTest {
 		Run(1);
 		Menu("Credits");
 		Press("Credits Menu");
-		Assert.Equal(GameManager.MAIN_MENU, GM.GAME_STATE);
+		Assert.Equal(GameManager.MAIN_MENU, Gm.GAME_STATE);
 		GameObject.Find("Credits").SendMessage("MenuButtonPressed");
 		Assert.Single(Get<AudioSource>("Credits").played);
 		Run(1);
 		Press("Play");
 		Run(33);
-		Assert.Equal(GameManager.GAME, GM.GAME_STATE);
+		Assert.Equal(GameManager.GAME, Gm.GAME_STATE);
 	}
 }
