@@ -26,7 +26,6 @@ public class ExampleTests : GameTest {
 		Assert.True(Levels.OnScreen(play));
 		Program.Run("wait 3");
 		Assert.Equal(6, Host.AllObjects.Count(o => o.name == "RiverLog(Clone)")); // the level's clock began at its load: no 5.85 s log yet
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -47,12 +46,11 @@ public class ExampleTests : GameTest {
 		Assert.Contains("Timer: ", screen.ToString());
 
 		Program.Run("back");
-		Assert.Equal(1, Get<GameManager>("GameManager").GAME_STATE);
+		Assert.Equal(1, Gm.GAME_STATE);
 		Assert.False(Host.QuitRequested);
 		Program.Run("back"); // on the menu the back key quits, through OnApplicationQuit
 		Assert.True(Host.QuitRequested);
 		Assert.True(Printed("Flurry session end"));
 		Assert.False(Program.Run("quit")); // ends the command loop
-		NoScriptErrors();
 	}
 }

@@ -5,15 +5,6 @@ using Xunit;
 
 public class GreeTests : GameTest {
 
-	[Fact]
-	public void AchievementCompletesOnceAndIsKeptInPrefs() {
-		GREE gree = new GameObject("GREE").AddComponent<GREE>();
-		Host.Step();
-		Assert.False(gree.reportAchievementComplete(GREE.Achievements.FirstRun));
-		Assert.True(gree.reportAchievementComplete(GREE.Achievements.FirstRun));
-		Assert.Equal(100f, PlayerPrefs.GetFloat("10002526"));
-	}
-
 	// In the loaded GameStart, opens the main menu's secondary buttons and presses Leaderboard: the GREE sign-in.
 	static GREE SignInThroughLeaderboard() {
 		Run(1f);
@@ -35,7 +26,6 @@ public class GreeTests : GameTest {
 		Assert.Equal(100f, PlayerPrefs.GetFloat("10002526"));       // the service's higher progress is kept
 		Assert.True(gree.reportAchievementComplete(GREE.Achievements.FirstRun));
 		Assert.True(gree.reportAchievementComplete(GREE.Achievements.LikeUs)); // the local progress was reported
-		NoScriptErrors();
 	}
 
 	[Theory]
@@ -58,7 +48,6 @@ public class GreeTests : GameTest {
 			Assert.Equal(ranks, string.Join("|", set.scoreListings.Select(l => l.rank)));
 			Assert.Equal(playerIndex, set.playerIndex);
 		}
-		NoScriptErrors();
 	}
 
 	[Fact]

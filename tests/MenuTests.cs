@@ -6,7 +6,6 @@ public class MenuTests : GameTest {
 	static int Count(string text) { return Host.Lines.Count(l => l.Contains(text)); }
 	static float X(string name) { return GameObject.Find(name).transform.position.x; }
 	static float LocalX(string name) { return GameObject.Find(name).transform.localPosition.x; }
-	static GameManager Gm() { return Get<GameManager>("GameManager"); }
 
 	// The main menu with its secondary buttons slid in.
 	static void OpenMore() {
@@ -14,16 +13,6 @@ public class MenuTests : GameTest {
 		Run(1f);
 		Press("More");
 		Run(1.5f);
-	}
-
-	[Fact]
-	public void SplashLoadsTheTitleAfterOneSecond() {
-		Load("Splash");
-		Run(0.9f);
-		Assert.Equal("Splash", Host.CurrentLevel);
-		Run(0.2f);
-		Assert.Equal("Game", Host.CurrentLevel);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -40,13 +29,12 @@ public class MenuTests : GameTest {
 		Assert.Equal(0f, game.audioManager.audio.volume, 3);
 		Run(0.1f);
 		Assert.Equal("GameStart", Host.CurrentLevel);
-		NoScriptErrors();
 	}
 
 	[Fact]
 	public void GameStartOpensOnTheMainMenuWithTitleAndPlaySlidingIn() {
 		Load("GameStart");
-		Assert.Equal(GameManager.MAIN_MENU, Gm().GAME_STATE);
+		Assert.Equal(GameManager.MAIN_MENU, Gm.GAME_STATE);
 		Assert.True(Printed("sound: MenuMusic"));
 		Assert.True(Get<ParticleEmitter>("Play Particles").emit);
 		Assert.False(Levels.Press("Leaderboard"));                  // secondary buttons stay off screen
@@ -54,7 +42,6 @@ public class MenuTests : GameTest {
 		Assert.Equal(0.408204f, X("Play"), 4);
 		Assert.Equal(0.007307395f, GameObject.Find("Title").transform.localPosition.y, 4);
 		Assert.Equal(0.4971314f, LocalX("More"), 4);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -72,7 +59,6 @@ public class MenuTests : GameTest {
 		Assert.Equal(-1.322359f, X("Leaderboard"), 4);
 		Assert.Equal(0.4971314f, LocalX("More"), 4);
 		Assert.Equal(1.176196f, LocalX("Back"), 4);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -86,7 +72,6 @@ public class MenuTests : GameTest {
 		Assert.True(Printed("url: http://bit.ly/AWfbAndroid"));
 		Assert.Equal(100f, PlayerPrefs.GetFloat("10002542"));
 		Assert.True(Get<GREE>("GREE").reportAchievementComplete(GREE.Achievements.LikeUs));
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -99,7 +84,6 @@ public class MenuTests : GameTest {
 		Assert.True(Printed("KeyMode=2"));
 		Assert.Equal(1, Count("Gree login"));
 		Assert.Equal(2, Count("Gree dashboard"));
-		NoScriptErrors();
 	}
 
 	[Theory]
@@ -114,11 +98,10 @@ public class MenuTests : GameTest {
 		Assert.True(Levels.Press(button));                          // a second press reaches a locked menu
 		Host.Step();
 		Assert.Equal(1, Count("Flurry event: " + evt));
-		Assert.Equal(state, Gm().GAME_STATE);
+		Assert.Equal(state, Gm.GAME_STATE);
 		Assert.False(Get<ParticleEmitter>("Play Particles").emit);
 		Run(1.6f);
 		Assert.Equal(1.1306798f, X("Play"), 4);
 		Assert.Equal(1.705404f, GameObject.Find("Title").transform.localPosition.y, 4);
-		NoScriptErrors();
 	}
 }

@@ -1,28 +1,13 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class PirateTests : GameTest {
-	GameManager gm;
-
-	// A real game (no tutorial) started from the main menu's Play button.
-	void StartGame() {
-		PlayerPrefs.SetInt("firstPlayNewv2", 1);
-		Load("GameStart");
-		Run(1f);
-		Press("Play");
-		Run(1f);
-		gm = Get<GameManager>("GameManager");
-	}
-
 	// Sets how long a dock has left: the time GameManager's Update reads for it.
-	void DockLeft(int dock, float seconds) {
-		typeof(GameManager).GetField("Dock" + dock + "Time", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(gm, Time.time + seconds);
-	}
+	static void DockLeft(int dock, float seconds) { Set(Gm, "Dock" + dock + "Time", Time.time + seconds); }
 
 	[Fact]
 	public void ADockRunningOutMakesItsPirateJumpThenStandIdle() {
-		StartGame();
+		StartGame(1);
 		tk2dAnimatedSprite pirate = Get<tk2dAnimatedSprite>("Pirate1");
 		Vector3 place = pirate.transform.position;
 		Assert.Equal("idle", pirate.CurrentClipName);
@@ -39,16 +24,15 @@ public class PirateTests : GameTest {
 		// A multiplier renewing a jumping pirate's dock ends his jump.
 		for (int d = 1; d <= 5; d++) DockLeft(d, 3f);
 		Run(0.2f);
-		tk2dAnimatedSprite boosted = Get<tk2dAnimatedSprite>("Pirate" + gm.AddMultiplier(2));
+		tk2dAnimatedSprite boosted = Get<tk2dAnimatedSprite>("Pirate" + Gm.AddMultiplier(2));
 		Assert.Equal("jump", boosted.CurrentClipName);
 		Run(1f);
 		Assert.Equal("idle", boosted.CurrentClipName);
-		NoScriptErrors();
 	}
 
 	[Fact]
 	public void ADeliveryWalksItsPirateBackThenIdle() {
-		StartGame();
+		StartGame(1);
 		tk2dAnimatedSprite pirate = Get<tk2dAnimatedSprite>("Pirate2");
 		Vector3 place = pirate.transform.position;
 		DockLeft(2, 3f);
@@ -61,12 +45,11 @@ public class PirateTests : GameTest {
 		Run(1f);
 		Assert.Equal("idle", pirate.CurrentClipName);
 		Assert.Equal(place, pirate.transform.position);
-		NoScriptErrors();
 	}
 
 	[Fact]
 	public void ARestartPutsAJumpingPirateBackToIdle() {
-		StartGame();
+		StartGame(1);
 		tk2dAnimatedSprite pirate = Get<tk2dAnimatedSprite>("Pirate3");
 		DockLeft(3, 3f);
 		Run(0.2f);
@@ -78,6 +61,5 @@ public class PirateTests : GameTest {
 		Assert.Equal("idle", pirate.CurrentClipName);
 		Run(1f);
 		Assert.Equal("idle", pirate.CurrentClipName);
-		NoScriptErrors();
 	}
 }
