@@ -34,13 +34,6 @@ public class ScoreTests : GameTest {
 	static bool Flagged() { return GameObject.Find("NewHighScore").GetComponentsInChildren<ParticleEmitter>().All(p => p.emit); }
 	static string Event(string name) { return Host.Lines.Single(l => l.StartsWith("Flurry event: " + name + " ")); }
 
-	/// <summary>Clicks a tk2d button wherever it stands (the leaderboard tabs stay off screen offline).</summary>
-	static void Click(string name) {
-		tk2dButton b = Get<tk2dButton>(name);
-		b.targetObject.SendMessage(b.messageName);
-		Host.Step();
-	}
-
 	[Fact]
 	public void LastLifeLostEndsTheGameAndShowsTheScoreScreen() {
 		Menu();
@@ -62,6 +55,7 @@ public class ScoreTests : GameTest {
 		Assert.Equal("2850", Text("Final Score"));
 		Assert.Equal("You", Text("HSName1"));
 		Assert.Equal("2850", Text("HSScore1"));
+		Assert.Equal(2850, PlayerPrefs.GetInt("HighScoreRetry")); // signed out, the report is refused
 		Assert.True(OnScreen("HSName1"));
 		Assert.True(OnScreen("Retry"));
 		Assert.True(OnScreen("Score Menu"));
@@ -160,14 +154,35 @@ public class ScoreTests : GameTest {
 	}
 
 	[Fact]
-	public void LeaderboardTabsSwitchSpritesAndFillFourRows() {
-		foreach (var s in new[] { ("Ann", 900), ("Bob", 800), ("Cy", 700), ("Di", 600), ("Ed", 500) })
-			Gree.Leaderboard.held.Add(new Gree.Score(s.Item1, s.Item2));
+	public void SignedInTheScoreIsReportedAndShownOnTheBoardAndALowerGameKeepsTheBest() {
 		Menu();
+		SignIn();
+		EndGame(7, 2);
+		Assert.True(OnScreen("This week"));
+		Assert.False(OnScreen("HSName1"));
+		Assert.Equal(Gree.User.LocalName + " 2850", Text("Name1") + " " + Text("Score1"));
+		Assert.False(PlayerPrefs.HasKey("HighScoreRetry"));
+		Press("Retry");
+		Gm.numLives = 1;
+		Gm.Seconds = 3;
+		Run(12);
+		Assert.Equal("150", Text("Final Score"));
+		Assert.Equal(Gree.User.LocalName + " 2850", Text("Name1") + " " + Text("Score1"));
+	}
+
+	[Fact]
+	public void LeaderboardTabsSwitchSpritesAndFillFourRows() {
+		Gree.Leaderboard.held.Add(new Gree.Score("Ann", 900));
+		Gree.Leaderboard.held.Add(new Gree.Score("Bob", 800));
+		Gree.Leaderboard.held.Add(new Gree.Score("Cy", 700));
+		Gree.Leaderboard.held.Add(new Gree.Score("Di", 600));
+		Gree.Leaderboard.held.Add(new Gree.Score("Ed", 500));
+		Menu();
+		SignIn();
 		EndGame(0, 0);
 		tk2dSprite allTime = Get<tk2dSprite>("All time"), thisWeek = Get<tk2dSprite>("This week");
 
-		Click("All time");
+		Press("All time");
 		Assert.Equal(allTime.GetSpriteIdByName("All_Time_Button"), allTime.spriteId);
 		Assert.Equal(thisWeek.GetSpriteIdByName("This_Week_Button_Un"), thisWeek.spriteId);
 		Assert.Equal("All_Time_Button", Get<tk2dButton>("All time").buttonUpSprite);
@@ -176,7 +191,7 @@ public class ScoreTests : GameTest {
 		Assert.True(Enumerable.Range(1, 4).All(i => Shown("Name" + i) && Shown("Score" + i)));
 		Assert.Equal("4", Text("ScoreNum4"));
 
-		Click("This week");
+		Press("This week");
 		Assert.Equal(allTime.GetSpriteIdByName("All_Time_Button_Un"), allTime.spriteId);
 		Assert.Equal(thisWeek.GetSpriteIdByName("This_Week_Button"), thisWeek.spriteId);
 		Assert.Equal("This_Week_Button", Get<tk2dButton>("This week").buttonUpSprite);
