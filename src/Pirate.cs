@@ -56,25 +56,23 @@ public class Pirate : MonoBehaviour {
 		jumping = false;
 		walking = true;
 		anim.Play("walk");
-		
+		WalkTo(place.y + walkDistance, "WalkHome");
+	}
+	
+	// One leg of the walk, straight up or down at his place's x to y; then calls the named method.
+	private void WalkTo(float y, string then) {
 		Hashtable ht = new Hashtable();
 		ht.Add("x", place.x);
-		ht.Add("y", place.y + walkDistance);
+		ht.Add("y", y);
 		ht.Add("time", walkTime);
 		ht.Add("easetype", iTween.EaseType.linear);
-		ht.Add("oncomplete", "WalkHome");
+		ht.Add("oncomplete", then);
 		iTween.MoveTo(gameObject, ht);
 	}
 	
 	/*ITWEEN CALLBACKS*/
 	private void WalkHome() {
-		Hashtable ht = new Hashtable();
-		ht.Add("x", place.x);
-		ht.Add("y", place.y);
-		ht.Add("time", walkTime);
-		ht.Add("easetype", iTween.EaseType.linear);
-		ht.Add("oncomplete", "Arrived");
-		iTween.MoveTo(gameObject, ht);
+		WalkTo(place.y, "Arrived");
 	}
 	
 	// A jump started during the walk keeps playing.
