@@ -210,9 +210,9 @@ public static partial class Levels {
 		}
 	}
 
-	/// <summary>Sets an inspector field by name (for the numbered ones: D1..D5, pe1..pe6, Name1..Name4).</summary>
-	static void Set(object target, string field, object value) {
-		target.GetType().GetField(field, BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
+	/// <summary>Sets a script's field by name: the numbered inspector ones (D1..D5, pe1..pe6, Name1..Name4), or a private one a test sets.</summary>
+	public static void Set(object target, string field, object value) {
+		target.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 	}
 
 	/// <summary>SoundManager's own AudioSource is the game music; the other music plays from sources of their own. The river sounds from the level's start, as the scene's source plays by itself.</summary>

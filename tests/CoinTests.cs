@@ -22,6 +22,15 @@ public class CoinTests : GameTest {
 
 	static Vector3 PlayerAt { get { return GameObject.Find("Player").transform.position; } }
 
+	/// <summary>A game with time to spare, run until the named pick-up comes out, which is then put on the player.</summary>
+	static GameManager TakePickUp(string name, float within) {
+		GameManager gm = StartGame(0.5f);
+		gm.Seconds = 1000;
+		Assert.True(RunUntil(() => GameObject.Find(name + "(Clone)") != null, within));
+		GameObject.Find(name + "(Clone)").transform.position = PlayerAt;
+		return gm;
+	}
+
 	// ---- one test per job ----
 
 	[Fact]
@@ -56,10 +65,7 @@ public class CoinTests : GameTest {
 
 	[Fact]
 	public void ExtraLifeGivesALifeWithStars() {
-		GameManager gm = StartGame(0.5f);
-		gm.Seconds = 1000;
-		Assert.True(RunUntil(() => GameObject.Find("ExtraLife(Clone)") != null, 31));
-		GameObject.Find("ExtraLife(Clone)").transform.position = PlayerAt;
+		GameManager gm = TakePickUp("ExtraLife", 31);
 		Run(0.1f);
 		Assert.Equal(3, gm.numLives);
 		Run(0.3f);
@@ -72,10 +78,7 @@ public class CoinTests : GameTest {
 
 	[Fact]
 	public void MolassesSlowsTheRiverAndHoldsTheClock() {
-		GameManager gm = StartGame(0.5f);
-		gm.Seconds = 1000;
-		Assert.True(RunUntil(() => GameObject.Find("Molasses(Clone)") != null, 55));
-		GameObject.Find("Molasses(Clone)").transform.position = PlayerAt;
+		GameManager gm = TakePickUp("Molasses", 55);
 		Run(0.1f);
 		Assert.True(gm.GetGotMolasses());
 		Assert.Equal(6, Out().Count(c => c.molassesCoin));
@@ -230,10 +233,7 @@ public class CoinTests : GameTest {
 
 	[Fact]
 	public void DyingDuringMolassesGivesBackTheTimeLeftAndClearsItsCoins() {
-		GameManager gm = StartGame(0.5f);
-		gm.Seconds = 1000;
-		Assert.True(RunUntil(() => GameObject.Find("Molasses(Clone)") != null, 55));
-		GameObject.Find("Molasses(Clone)").transform.position = PlayerAt;
+		GameManager gm = TakePickUp("Molasses", 55);
 		Run(2);
 		Get<Player>("Player").KillPlayer();
 		Run(0.1f);

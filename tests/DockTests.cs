@@ -20,7 +20,7 @@ public class DockTests : GameTest {
 	static string Clip(string name) { return Get<tk2dAnimatedSprite>(name).CurrentClipName; }
 	static float Scale(string name) { return GameObject.Find(name).transform.localScale.x; }
 	static bool IsCoin(int dock) { tk2dSprite s = Get<tk2dSprite>("Dock" + dock); return s.spriteId == s.GetSpriteIdByName("Dock Coin"); }
-	static void SetDock(GameManager gm, int dock, int type, int amount) { Set(gm, "Dock" + dock + "Type", type); Set(gm, "Dock" + dock + "Amount", amount); }
+	static void SetDock(GameManager gm, int dock, int type, int amount) { Levels.Set(gm, "Dock" + dock + "Type", type); Levels.Set(gm, "Dock" + dock + "Amount", amount); }
 	static int Count(string line) { return Host.Lines.Count(l => l == line); }
 
 	// ---- the jobs ----
@@ -209,7 +209,7 @@ public class DockTests : GameTest {
 	[InlineData(true, false)]
 	public void RumRunnerNeedsTwentyDeliveriesWithoutDying(bool dieFirst, bool reached) {
 		GameManager gm = StartGame(1.2f);
-		Set(gm, "rumRunnerCount", 19);
+		Levels.Set(gm, "rumRunnerCount", 19);
 		if (dieFirst) { Get<Player>("Player").KillPlayer(); Run(2.7f); }
 		Reach(1);
 		Assert.Equal(reached, PlayerPrefs.HasKey(RumRunner));
@@ -234,7 +234,7 @@ public class DockTests : GameTest {
 	[InlineData(COIN, 10, false)]
 	public void TimeToKillCountsSecondsFromTimeDocksInOneGame(int type, int amount, bool reached) {
 		GameManager gm = StartGame(1.2f);
-		Set(gm, "timeCollected", 110);
+		Levels.Set(gm, "timeCollected", 110);
 		SetDock(gm, 3, type, amount);
 		Reach(3);
 		Assert.Equal(reached, PlayerPrefs.HasKey(TimeToKill));

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -65,10 +64,5 @@ public abstract class GameTest : IDisposable {
 			Host.Tap(key);
 			Run(0.2f);
 		}
-	}
-
-	/// <summary>Sets a script's private field.</summary>
-	protected static void Set(object o, string field, object value) {
-		o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
 	}
 }

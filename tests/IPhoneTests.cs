@@ -91,7 +91,7 @@ public class IPhoneTests : GameTest {
 		LoadGame(1);
 		Run(1.1f);
 		Gmi.Seconds = 1000;
-		Set(Gmi, "startTime", Time.timeSinceLevelLoad - played);
+		Levels.Set(Gmi, "startTime", Time.timeSinceLevelLoad - played);
 		Run(0.1f);
 		Assert.Equal(difficulty, typeof(GameManageriPhone).GetField("difficulty", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Gmi));
 	}

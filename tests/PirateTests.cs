@@ -3,7 +3,7 @@ using Xunit;
 
 public class PirateTests : GameTest {
 	// Sets how long a dock has left: the time GameManager's Update reads for it.
-	static void DockLeft(int dock, float seconds) { Set(Gm, "Dock" + dock + "Time", Time.time + seconds); }
+	static void DockLeft(int dock, float seconds) { Levels.Set(Gm, "Dock" + dock + "Time", Time.time + seconds); }
 
 	[Fact]
 	public void ADockRunningOutMakesItsPirateJumpThenStandIdle() {
