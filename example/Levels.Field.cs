@@ -181,9 +181,13 @@ public static partial class Levels {
 		GameObject coin1 = CoinPrefab(1, feedback, blast), coin2 = CoinPrefab(2, feedback, blast), coin3 = CoinPrefab(3, feedback, blast);
 
 		CoinPool cp = Obj("CoinPool").AddComponent<CoinPool>();
-		cp.coinPrefab = coin1; cp.coin2Prefab = coin2; cp.coin3Prefab = coin3;
+		cp.coinPrefab = coin1;
+		cp.coin2Prefab = coin2;
+		cp.coin3Prefab = coin3;
 		CoinManager cm = Obj("CoinManager").AddComponent<CoinManager>();
-		cm.coinPrefab = coin1; cm.coin2Prefab = coin2; cm.coin3Prefab = coin3;
+		cm.coinPrefab = coin1;
+		cm.coin2Prefab = coin2;
+		cm.coin3Prefab = coin3;
 
 		// ---- player ----
 		GameObject p = Obj("Player", null, 0.001683425f, -0.5487206f, 0.9f);
@@ -201,9 +205,14 @@ public static partial class Levels {
 		player.bubble1 = Particles("Bubbles1", p, -0.02f, -0.56f);
 		player.bubble2 = Particles("Bubbles2", p, 0f, -0.57f);
 		player.bubble3 = Particles("Bubbles3", p, 0.02f, -0.56f);
-		player.moveSound = Clip("swim"); player.jumpSound = Clip("jump"); player.hitSound = Clip("hit");
-		player.drownSound = Clip("drown"); player.teleportSound = Clip("teleport"); player.respawnSound = Clip("respawn");
-		player.phewSound = Clip("phew"); player.goSound = Clip("go");
+		player.moveSound = Clip("swim");
+		player.jumpSound = Clip("jump");
+		player.hitSound = Clip("hit");
+		player.drownSound = Clip("drown");
+		player.teleportSound = Clip("teleport");
+		player.respawnSound = Clip("respawn");
+		player.phewSound = Clip("phew");
+		player.goSound = Clip("go");
 
 		GameObject marvin = Obj("Marvin", null, 0, -0.17f, 0.91f);
 		Sprite(marvin, 0.12f, 0.05f);
@@ -248,7 +257,9 @@ public static partial class Levels {
 		pm.bubblePrefab = bubble;
 		pm.ExtraLifePrefab = extraLife;
 		pm.MolassesPrefab = molasses;
-		pm.Multiplier2Prefab = mult[2]; pm.Multiplier3Prefab = mult[3]; pm.Multiplier4Prefab = mult[4];
+		pm.Multiplier2Prefab = mult[2];
+		pm.Multiplier3Prefab = mult[3];
+		pm.Multiplier4Prefab = mult[4];
 
 		// ---- ships (rows -0.45, -0.35, -0.25) ----
 		ShipPool sp = Obj("ShipPool").AddComponent<ShipPool>();
@@ -256,8 +267,14 @@ public static partial class Levels {
 		GameObject[] ships = new GameObject[8];
 		for (int i = 0; i < 8; i++)
 			ships[i] = Prefab(ShipPrefab("Ship" + (i + 3), i, shipW[i], 0.07f, smoke: i % 2 == 1, smokeX: -shipW[i] * 0.2f, smokeY: 0.02f));
-		sp.ship3Prefab = ships[0]; sp.ship4Prefab = ships[1]; sp.ship5Prefab = ships[2]; sp.ship6Prefab = ships[3];
-		sp.ship7Prefab = ships[4]; sp.ship8Prefab = ships[5]; sp.ship9Prefab = ships[6]; sp.ship10Prefab = ships[7];
+		sp.ship3Prefab = ships[0];
+		sp.ship4Prefab = ships[1];
+		sp.ship5Prefab = ships[2];
+		sp.ship6Prefab = ships[3];
+		sp.ship7Prefab = ships[4];
+		sp.ship8Prefab = ships[5];
+		sp.ship9Prefab = ships[6];
+		sp.ship10Prefab = ships[7];
 		sp.shipPiratePrefab = Prefab(ShipPrefab("PirateShip", 8, 0.46f, 0.17f, smoke: true, smokeX: 0.05f, smokeY: 0.05f));
 		sp.riverBoatPrefab = Prefab(ShipPrefab("RiverBoat", 9, 0.5f, 0.17f, smoke: true, smokeX: -0.1f, smokeY: 0.06f));
 		sp.GiantPrefab = Prefab(ShipPrefab("PeregrineOne", 10, 1.0f, 0.235f));
@@ -266,10 +283,15 @@ public static partial class Levels {
 		sp.BalloonPrefab = Prefab(balloon);
 		sp.ExtraLifePrefab = extraLife;
 		sp.MolassesPrefab = molasses;
-		sp.Multiplier2Prefab = mult[2]; sp.Multiplier3Prefab = mult[3]; sp.Multiplier4Prefab = mult[4];
-		sp.waterFrontPrefab = waterFront; sp.waterBackPrefab = waterBack;
-		sp.smokePrefab = smoke; sp.powerUpEffectPrefab = powerUpFx;
-		sp.bubblePrefab = bubble; sp.bubblePrefab2 = bubble2;
+		sp.Multiplier2Prefab = mult[2];
+		sp.Multiplier3Prefab = mult[3];
+		sp.Multiplier4Prefab = mult[4];
+		sp.waterFrontPrefab = waterFront;
+		sp.waterBackPrefab = waterBack;
+		sp.smokePrefab = smoke;
+		sp.powerUpEffectPrefab = powerUpFx;
+		sp.bubblePrefab = bubble;
+		sp.bubblePrefab2 = bubble2;
 		Obj("ObstacleManager").AddComponent<ObstacleManager>();
 
 		// ---- docks, their icons and texts, pirates, feedback ----
@@ -294,8 +316,12 @@ public static partial class Levels {
 		GameObject[] st;
 		Stars("Particles Dock Score", 1, 0, 0.4915013f, out st).AddComponent<ScoreParticles>().star1 = st[0];
 		MultiplierParticles mp = Stars("Particles Multiplier", 3, 0, 0.5727798f, out st).AddComponent<MultiplierParticles>();
-		mp.star1 = st[0]; mp.star2 = st[1]; mp.star3 = st[2];
+		mp.star1 = st[0];
+		mp.star2 = st[1];
+		mp.star3 = st[2];
 		LifeParticles lp = Stars("Particles Extra Life", 3, 0.01592962f, 0.8033324f, out st).AddComponent<LifeParticles>();
-		lp.star1 = st[0]; lp.star2 = st[1]; lp.star3 = st[2];
+		lp.star1 = st[0];
+		lp.star2 = st[1];
+		lp.star3 = st[2];
 	}
 }

@@ -154,13 +154,19 @@ public class iTween : MonoBehaviour {
 		if (axes[2]) c.z = v.z;
 		switch (kind) {
 		case "move":
-			if (local) transform.localPosition = c; else transform.position = c;
+			if (local)
+				transform.localPosition = c;
+			else
+				transform.position = c;
 			break;
 		case "scale":
 			transform.localScale = c;
 			break;
 		case "rotate":
-			if (local) transform.localRotation = Quaternion.Euler(c.x, c.y, c.z); else transform.rotation = Quaternion.Euler(c.x, c.y, c.z);
+			if (local)
+				transform.localRotation = Quaternion.Euler(c.x, c.y, c.z);
+			else
+				transform.rotation = Quaternion.Euler(c.x, c.y, c.z);
 			break;
 		case "fade":
 			foreach (Renderer r in renderers) {

@@ -167,12 +167,17 @@ public class CoinTests : GameTest {
 		Coin coin = NextDrop(8.5f)[0];
 		float dropped = Time.time;
 		Func<float, int> turns = seconds => {
-			int n = 0; float last = coin.transform.localScale.x, dir = 0;
+			int n = 0;
+			float last = coin.transform.localScale.x, dir = 0;
 			for (float end = Time.time + seconds; Time.time < end; ) {
 				Host.Step();
 				float d = coin.transform.localScale.x - last;
 				last = coin.transform.localScale.x;
-				if (d != 0 && Math.Sign(d) != dir) { if (dir != 0) n++; dir = Math.Sign(d); }
+				if (d != 0 && Math.Sign(d) != dir) {
+					if (dir != 0)
+						n++;
+					dir = Math.Sign(d);
+				}
 			}
 			return n;
 		};

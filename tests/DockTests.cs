@@ -210,7 +210,10 @@ public class DockTests : GameTest {
 	public void RumRunnerNeedsTwentyDeliveriesWithoutDying(bool dieFirst, bool reached) {
 		GameManager gm = StartGame(1.2f);
 		Levels.Set(gm, "rumRunnerCount", 19);
-		if (dieFirst) { Get<Player>("Player").KillPlayer(); Run(2.7f); }
+		if (dieFirst) {
+			Get<Player>("Player").KillPlayer();
+			Run(2.7f);
+		}
 		Reach(1);
 		Assert.Equal(reached, PlayerPrefs.HasKey(RumRunner));
 	}

@@ -82,7 +82,7 @@ public class EffectsTests : GameTest {
 		AudioSource voice = Get<AudioSource>("VOICE");
 		voice.played.Clear();
 		for (int i = 0; i < 400; i++)
-			if (arg == null) GameObject.Find("SoundManager").SendMessage(line); else GameObject.Find("SoundManager").SendMessage(line, arg);
+			GameObject.Find("SoundManager").SendMessage(line, arg);
 		Assert.Equal(400, voice.played.Count);
 		Assert.Equal(clips.Split(' ').OrderBy(c => c), voice.played.Distinct().OrderBy(c => c));
 	}
@@ -101,7 +101,8 @@ public class EffectsTests : GameTest {
 	[InlineData(480, 800, true)]
 	[InlineData(800, 800, false)]
 	public void AspectRatioBoxesTheCameraToTheMapAndMovesItsPanels(int w, int h, bool letterbox) {
-		Host.ScreenWidth = w; Host.ScreenHeight = h;
+		Host.ScreenWidth = w;
+		Host.ScreenHeight = h;
 		Load("GameStart");
 		Camera cam = Get<Camera>("Main Camera");
 		float scale = (float)w / h / 0.695f;
@@ -201,7 +202,8 @@ public class EffectsTests : GameTest {
 			Run(0.1f);
 			float z = flag.rotation.eulerAngles.z;
 			if (z > 180) z -= 360;
-			min = System.Math.Min(min, z); max = System.Math.Max(max, z);
+			min = System.Math.Min(min, z);
+			max = System.Math.Max(max, z);
 		}
 		Assert.Equal(-8f, min, 1);
 		Assert.Equal(8f, max, 1);

@@ -48,7 +48,10 @@ public class IPhoneTests : GameTest {
 	public void InstructionsDropIntoPlaceUnlessAlreadySeen(int seen) {
 		LoadGame(seen);
 		GameObject panel = GameObject.Find("Instructions");
-		if (seen == 1) { Assert.Null(panel); return; }
+		if (seen == 1) {
+			Assert.Null(panel);
+			return;
+		}
 		Assert.Equal(0f, panel.transform.localScale.x);
 		Assert.Equal(0.2f, panel.transform.position.y, 3);
 		Run(1);

@@ -93,7 +93,10 @@ public class MenuTests : GameTest {
 	public void ScreenButtonsLockTheMenuSlideItOutAndStartTheirScreen(string button, string evt, int state) {
 		PlayerPrefs.SetInt("firstPlayNewv2", 1);
 		OpenMore();
-		if (button == "Play") { Press("Back"); Run(1f); }
+		if (button == "Play") {
+			Press("Back");
+			Run(1f);
+		}
 		Press(button);
 		Assert.True(Levels.Press(button));                          // a second press reaches a locked menu
 		Host.Step();

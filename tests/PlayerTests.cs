@@ -49,7 +49,10 @@ public class PlayerTests : GameTest {
 		if (playedBefore) PlayerPrefs.SetInt("firstPlayNewv2", 1);
 		Load("GameStart");
 		Run(1f);
-		foreach (string n in new[] { "Score", "Lives", "Deliveries" }) { Get<tk2dTextMesh>(n).text = "9"; Get<tk2dTextMesh>(n).Commit(); }
+		foreach (string n in new[] { "Score", "Lives", "Deliveries" }) {
+			Get<tk2dTextMesh>(n).text = "9";
+			Get<tk2dTextMesh>(n).Commit();
+		}
 		for (int i = 1; i <= 5; i++) Get<tk2dAnimatedSprite>("Pirate" + i).Play("walk");
 		Press("Play");
 		Run(0.4f);
@@ -71,12 +74,15 @@ public class PlayerTests : GameTest {
 	[Fact]
 	public void Keys_MoveOneLaneStepPerPress() {
 		CalmGame();
-		Key("up"); Key("w");
+		Key("up");
+		Key("w");
 		Assert.Equal(2, P.Row);
 		Assert.Equal(StartY + 2 * Lane, P.transform.position.y, 4);
-		Key("right"); Key("a"); Key("a");
+		Key("right");
+		Key("a", 2);
 		Assert.Equal(StartX - Lane, P.transform.position.x, 4);
-		Key("down"); Key("s");
+		Key("down");
+		Key("s");
 		Assert.Equal(0, P.Row);
 		Assert.Equal(StartY, P.transform.position.y, 4);
 		Assert.True(P.bubble1.emit && !Hops);
