@@ -66,7 +66,8 @@ public static partial class Levels {
 		sm.gm = gmGo;
 		GameObject voiceGo = Obj("VOICE");
 		Audio(voiceGo);
-		Clips(sm.v = voiceGo.AddComponent<VOICE>());
+		sm.v = voiceGo.AddComponent<VOICE>();
+		Clips(sm.v);
 
 		// the HUD GameManageriPhone writes: clock, score, lives
 		GameObject guiGo = Obj("GUI");

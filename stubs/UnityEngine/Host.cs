@@ -145,12 +145,16 @@ namespace UnityEngine {
 		// ---- messages ----
 		internal static MethodInfo FindMethod(Type type, string name) {
 			Dictionary<string, MethodInfo> byName;
-			if (!methods.TryGetValue(type, out byName)) methods[type] = byName = new Dictionary<string, MethodInfo>();
+			if (!methods.TryGetValue(type, out byName)) {
+				byName = new Dictionary<string, MethodInfo>();
+				methods[type] = byName;
+			}
 			MethodInfo m;
 			if (byName.TryGetValue(name, out m)) return m;
 			for (Type t = type; t != null && m == null && t != typeof(MonoBehaviour); t = t.BaseType)
 				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name);
-			return byName[name] = m;
+			byName[name] = m;
+			return m;
 		}
 
 		internal static void Call(MonoBehaviour b, string name, params object[] args) {
