@@ -87,7 +87,7 @@ public class CameraShake : MonoBehaviour {
 		if(!zoomed) {
 			Hashtable ht = new Hashtable();
 			ht.Add("from",gameObject.camera.orthographicSize);
-			ht.Add("to",1f);
+			ht.Add("to",0.5f);
 			ht.Add("time",zoomTime);
 			ht.Add("easetype",iTween.EaseType.easeInOutSine);
 			ht.Add("onUpdate","zoomUpdate");
@@ -100,7 +100,6 @@ public class CameraShake : MonoBehaviour {
 		if(zoomed) {
 			Hashtable ht = new Hashtable();
 			ht.Add("from",gameObject.camera.orthographicSize);
-			// This zooms to the same size of 1 as ZoomIn; only the zoomed flag differs.
 			ht.Add("to",1f);
 			ht.Add("time",zoomTime);
 			ht.Add("easetype",iTween.EaseType.easeInOutSine);

@@ -98,6 +98,7 @@ public class Credits : MonoBehaviour {
 			audio.PlayOneShot(buttonSound);
 			
 			initMove = false;
+			StopAllCoroutines();
 			
 			Background.transform.position = new Vector3(Background.transform.position.x, Background.transform.position.y, 0.8995361f);
 			transform.position = new Vector3(1.526769f, transform.position.y, transform.position.z);

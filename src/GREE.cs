@@ -331,9 +331,9 @@ public class GREE : MonoBehaviour
 				
 				scoreSet.scoreListings.Add( scoreListing );
 				
-				if ( scoreListing.name == userID )
+				if ( scores[i].userID == userID )
 				{
-					scoreSet.playerIndex = i;
+					scoreSet.playerIndex = scoreSet.scoreListings.Count - 1;
 				}
 			}
 		}
@@ -440,9 +440,9 @@ public class GREE : MonoBehaviour
 				
 				scoreSet.scoreListings.Add( scoreListing );
 				
-				if ( scoreListing.name == userID )
+				if ( scores[i].userID == userID )
 				{
-					scoreSet.playerIndex = i;
+					scoreSet.playerIndex = scoreSet.scoreListings.Count - 1;
 				}
 			}
 		}
@@ -505,8 +505,7 @@ public class GREE : MonoBehaviour
 	
 	/// <summary>
 	/// Always writes 100 locally. Returns true only if the in-memory progress was already 100, and
-	/// false on the call that completes it. greeAchievements is indexed by enum order, so it
-	/// assumes the server list comes back in that order.
+	/// false on the call that completes it. The server's achievement with the same ID is reported.
 	/// </summary>
 	public bool reportAchievementComplete( Achievements achievement )
 	{
@@ -516,8 +515,14 @@ public class GREE : MonoBehaviour
 		{
 			if(greeAchievements != null)
 			{
-				greeAchievements[(int)achievement].percentCompleted = 100;
-				greeAchievements[(int)achievement].ReportProgress(onReportedAchievementComplete);
+				foreach( IAchievement a in greeAchievements )
+				{
+					if(a.id == achievementIDs[(int)achievement])
+					{
+						a.percentCompleted = 100;
+						a.ReportProgress(onReportedAchievementComplete);
+					}
+				}
 			}
 			achievementProgress[(int)achievement] = 100;
 			return false;
@@ -530,12 +535,10 @@ public class GREE : MonoBehaviour
 	
 	public void reportAchievementProgress(Achievements achievement, double progress, bool forceReport = false)
 	{
-		PlayerPrefs.SetFloat(achievementIDs[(int)achievement], (float)progress);
-		
-		// In-memory progress that has reached 100 is kept unless forceReport is set. PlayerPrefs
-		// is overwritten either way.
+		// Progress that has reached 100 is kept unless forceReport is set.
 		if(forceReport || achievementProgress[(int)achievement] != 100)
 		{
+			PlayerPrefs.SetFloat(achievementIDs[(int)achievement], (float)progress);
 			achievementProgress[(int)achievement] = progress;
 		}
 	}

@@ -910,9 +910,7 @@ public class GameManager : MonoBehaviour {
 					// Easy
 				}
 				else if(sin >=-0.88 && sin<-0.53){
-					// Moving from hard back into the medium band keeps the managers on their hard
-					// settings, but difficulty is still relabelled as medium.
-					if(difficulty != MEDIUM && difficulty != HARD){
+					if(difficulty != MEDIUM){
 				    	os.setMedium();
 				    	pm.setMedium();
 					}  

@@ -426,7 +426,8 @@ public class HowTo : MonoBehaviour {
 			removeHowTo();
 		}
 		yield return new WaitForSeconds(0.6f);
-		// Runs even if Enabled was already cleared, so the intro always ends.
+		// Runs even if Enabled was already cleared; only the menu button, which stops this
+		// routine, keeps the intro from ending.
 		GameObject.Find("GameManager").GetComponent<GameManager>().FinishedIntro();
 		GameObject.Find("GameManager").GetComponent<GameManager>().GAME_STATE = 2;
 	}
@@ -623,12 +624,13 @@ public class HowTo : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Ends the tutorial at once and gives back swiping. Enabled is cleared first so a pending
-	/// AutoMenu does nothing.
+	/// Ends the tutorial at once and gives back swiping. A pending AutoMenu or FinishedFirstPlay is
+	/// stopped.
 	/// </summary>
 	public void MenuButtonPressed()
 	{
 		Enabled = false;
+		StopAllCoroutines();
 		Messenger.Broadcast<bool>("SwipeEnable", true);
 		Messenger.Broadcast<bool>("HowToDeliverStep", false);
 		GameObject.Find ("Player").GetComponent<Player>().ResetPlayer();

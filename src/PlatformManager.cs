@@ -189,8 +189,8 @@ public class PlatformManager: MonoBehaviour {
 		row4SpeedBase = UnityEngine.Random.Range(2f, maxSpeed);
 		row5SpeedBase = UnityEngine.Random.Range(4f, maxSpeed);
 		
-		// speedFactor is still zero at this point, so the row speeds set here are zero until the
-		// first Update ramps them up; the opening platforms are handed those values.
+		// The opening platforms are handed these speeds at the easy factor.
+		speedFactor = EASY_SPEED;
 		setRowSpeeds();
 		
 		Log log = generatePlatform();

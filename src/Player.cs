@@ -1018,6 +1018,7 @@ public class Player : MonoBehaviour {
 		EmitBubbles();
 		isMoving = false;
 		isDead = false;
+		isTeleporting = false;
 		showSkull = false;
 		// Repeated after the state change so a touch still held from before respawn cannot trigger
 		// a move.

@@ -90,6 +90,9 @@ public class Ship : MonoBehaviour {
 			if (gameObject.GetComponent<BoxCollider>() != null){
 				gameObject.GetComponent<BoxCollider>().enabled = true;
 			}
+			if (gameObject.GetComponent<MeshCollider>() != null){
+				gameObject.GetComponent<MeshCollider>().enabled = true;
+			}
 			foreach (ParticleEmitter p in GetComponentsInChildren<ParticleEmitter>())
 			{
 				p.emit = true;

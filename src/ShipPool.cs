@@ -389,7 +389,7 @@ public class ShipPool : MonoBehaviour {
 			}else{
 				tmp = null;
 			}
-		}else if (rand > 7f/divisor){
+		}else if (rand < 7f/divisor){
 			if (ship9.Count > 0){
 				tmp = (GameObject)ship9.Dequeue();
 			}else{

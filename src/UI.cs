@@ -266,7 +266,7 @@ public class UI : MonoBehaviour {
 		// The pulse plays only when lives go up. A loss just updates the text.
 		if(l > lives){
 			Hashtable ht = new Hashtable();
-			float s = 1f;
+			float s = 1.1f;
 			ht.Add("x", s);
 			ht.Add("y", s);
 			ht.Add("time", 0.3f);

@@ -200,8 +200,10 @@ public class CoinTests : GameTest {
 	[InlineData(58, 2, 1.9f, 1.7f, 2, 6f, 7f)]
 	[InlineData(100, 3, 2.35f, 2.4f, 3, 6f, 6f)]
 	[InlineData(150, 4, 3f, 3.2f, 3, 4f, 4f)]
+	[InlineData(255, 1, 1.5f, 1.3f, 1, 7f, 7f)] // back down from hard: medium again from 257 s
 	public void EachDifficultyBandSetsSpeedsCoinValuesAndDelays(float playTime, int band, float ships, float platforms, int value, float minDelay, float maxDelay) {
 		GameManager gm = StartGame(0.5f);
+		Assert.Equal(1.1f, PlatformManager.row1Speed / PlatformManager.row1SpeedBase, 3); // the river opens at the easy speed
 		gm.gameStartTime -= playTime;
 		List<Coin> first = NextDrop(8.5f);
 		float at = Time.time;

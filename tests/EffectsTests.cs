@@ -157,13 +157,15 @@ public class EffectsTests : GameTest {
 		Assert.True(p.x != 0 && Mathf.Abs(p.x) <= 0.009f && Mathf.Abs(p.y) <= 0.009f);
 		cs.StopShake();
 		Assert.Equal(Vector3.zero.x, cs.transform.position.x);
-		cam.orthographicSize = 0.5f;
+		cs.ZoomIn();
+		Run(2.5f);
+		Assert.Equal(0.5f, cam.orthographicSize);
 		cs.MoveX(1);
 		cs.MoveY(-1);
 		Run(2.1f);
 		Assert.Equal(0.5f * 0.3992f, cs.transform.position.x, 4);
 		Assert.Equal(0.5f * -0.5487206f, cs.transform.position.y, 4);
-		cs.ZoomIn();
+		cs.ZoomOut();
 		Run(2.5f);
 		Assert.Equal(1f, cam.orthographicSize);
 	}

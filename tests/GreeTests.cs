@@ -18,6 +18,7 @@ public class GreeTests : GameTest {
 	public void LeaderboardSignsInMergesAchievementsAndOpensTheDashboard() {
 		Gree.Achievement.held.RemoveAll(a => a.id == "10002542");   // the service lacks LikeUs
 		Gree.Achievement.held[0].percentCompleted = 100;            // and has FirstRun complete
+		Gree.Achievement.held.Reverse();                            // and sends them in its own order
 		Load("GameStart");
 		PlayerPrefs.SetFloat("10002542", 100f);                     // LikeUs done here after GREE read its prefs
 		GREE gree = SignInThroughLeaderboard();
@@ -26,6 +27,9 @@ public class GreeTests : GameTest {
 		Assert.Equal(100f, PlayerPrefs.GetFloat("10002526"));       // the service's higher progress is kept
 		Assert.True(gree.reportAchievementComplete(GREE.Achievements.FirstRun));
 		Assert.True(gree.reportAchievementComplete(GREE.Achievements.LikeUs)); // the local progress was reported
+		Assert.False(gree.reportAchievementComplete(GREE.Achievements.SpeedDemon));
+		Assert.Equal(100, Gree.Achievement.held.Single(a => a.id == "10002527").percentCompleted);
+		Assert.Equal(0, Gree.Achievement.held.Count(a => a.percentCompleted == 100 && a.id != "10002526" && a.id != "10002527"));
 	}
 
 	[Theory]

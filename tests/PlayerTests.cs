@@ -245,6 +245,29 @@ public class PlayerTests : GameTest {
 		Assert.Equal("surface", sub.anim.CurrentClipName);
 	}
 
+	[Fact]
+	public void TimerDeathDuringTheTeleportStillRespawnsAndGivesBackTheKeys() {
+		CalmGame();
+		P.transform.position = new Vector3(-0.016f, 0.35f, 0.9f);
+		Run(0.05f);
+		Assert.True(P.isTeleporting);
+		P.KillPlayerTimer();
+		Assert.True(RunUntil(() => !P.isDead && !P.isResetting, 5f));
+		Assert.False(P.isTeleporting);
+		Key("up");
+		Assert.Equal(1, P.Row);
+	}
+
+	[Fact]
+	public void AShipFromThePoolTurnsItsMeshColliderBackOn() {
+		StartGame(0.2f);
+		Ship ship = Get<ShipPool>("ShipPool").getNormalShip().GetComponent<Ship>();
+		MeshCollider mesh = ship.gameObject.AddComponent<MeshCollider>();
+		mesh.enabled = false;
+		ship.Activate();
+		Assert.True(mesh.enabled);
+	}
+
 	[Theory]
 	[InlineData(1)]
 	[InlineData(-1)]

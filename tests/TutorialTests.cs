@@ -231,6 +231,14 @@ public class TutorialTests : GameTest {
 		ToDeliveryStep();
 		Deliver();
 		Press("HowTo Menu");
+		Run(0.8f);
+		Press("More");
+		Run(0.6f);
+		Press("HowTo");
+		Run(1.5f);
+		Assert.Equal(GameManager.HOW_TO, Gm.GAME_STATE); // a tutorial begun again within 2.5 s goes on
+		Assert.True(Shown("YouText"));
+		Press("HowTo Menu");
 		Run(1);
 		Press("Play");
 		Run(3);
@@ -247,6 +255,12 @@ public class TutorialTests : GameTest {
 		Assert.Equal(GameManager.MAIN_MENU, Gm.GAME_STATE);
 		GameObject.Find("Credits").SendMessage("MenuButtonPressed");
 		Assert.Single(Get<AudioSource>("Credits").played);
+		Run(1);
+		Menu("Credits");
+		Run(31);
+		Assert.Equal(GameManager.CREDITS, Gm.GAME_STATE); // credits opened again run their own 33 s
+		Run(2);
+		Assert.Equal(GameManager.MAIN_MENU, Gm.GAME_STATE);
 		Run(1);
 		Press("Play");
 		Run(33);
