@@ -37,8 +37,8 @@ public class CoinManager : MonoBehaviour {
 	//spawns coins continuously. it's based on difficulty
 	void Update () {
 		
-		// Spawns only while GAME_STATE is 2.
-		if(gm.GAME_STATE == 2 && Time.time > spawnAmountCoin) {
+		// Spawns only while GAME_STATE is GAME.
+		if(gm.GAME_STATE == GameManager.GAME && Time.time > spawnAmountCoin) {
 			CreateRandomCoin();
 			spawnAmountCoin = Time.time + getNewCoinDelay();
 		}

@@ -429,7 +429,7 @@ public class HowTo : MonoBehaviour {
 		// Runs even if Enabled was already cleared; only the menu button, which stops this
 		// routine, keeps the intro from ending.
 		GameObject.Find("GameManager").GetComponent<GameManager>().FinishedIntro();
-		GameObject.Find("GameManager").GetComponent<GameManager>().GAME_STATE = 2;
+		GameObject.Find("GameManager").GetComponent<GameManager>().GAME_STATE = GameManager.GAME;
 	}
 	
 	private void ArrowBob()

@@ -353,7 +353,7 @@ public class Player : MonoBehaviour {
 	
 	void MovePlayer(Direction direction) {
 		// State 4 is the tutorial; the flag records that a move happened.
-		if(gm.GAME_STATE == 4)
+		if(gm.GAME_STATE == GameManager.HOW_TO)
 		{
 			howToMoved = true;
 		}
@@ -610,7 +610,7 @@ public class Player : MonoBehaviour {
 				
 				isTouch = true;
 				singleSwipe = true; 
-				if(gm.GAME_STATE == 4){
+				if(gm.GAME_STATE == GameManager.HOW_TO){
 					
 					if(SwipeStatus == false)
 					{
@@ -820,7 +820,7 @@ public class Player : MonoBehaviour {
 			}
 		}
 		
-		if(Input.GetKeyDown("space") && gm.GAME_STATE == 4 && SwipeStatus == false){
+		if(Input.GetKeyDown("space") && gm.GAME_STATE == GameManager.HOW_TO && SwipeStatus == false){
 			Messenger.Broadcast("HowTo: Tap");
 		}
 	}
@@ -843,7 +843,7 @@ public class Player : MonoBehaviour {
 	}
 	
 	void Update() {
-		if (gm.GAME_STATE == 2 || gm.GAME_STATE == 4) 
+		if (gm.GAME_STATE == GameManager.GAME || gm.GAME_STATE == GameManager.HOW_TO) 
 		{
 			// While paused nothing runs, including the death and reset timers, but they are
 			// measured in Time.time, so if that keeps running during the pause they expire at once
@@ -1127,9 +1127,9 @@ public class Player : MonoBehaviour {
 		else if(collider.tag == "Multiplier"){
 			collider.enabled = false;
 			collider.transform.parent = null;
-			int SetMultiplier = gm.AddMultiplier((int)(collider.GetComponent<Multiplier>().factor));
+			int dock = gm.AddMultiplier((int)(collider.GetComponent<Multiplier>().factor));
 		
-			collider.gameObject.GetComponent<Multiplier>().GotMultiplier(SetMultiplier);
+			collider.gameObject.GetComponent<Multiplier>().GotMultiplier(dock);
 		}
 		
 		else if(collider.tag == "Molasses")
