@@ -96,8 +96,7 @@ public class GREE : MonoBehaviour
 		// 0.
 		for(int i = 0; i < NUM_ACHIEVEMENTS; i++)
 		{
-			float progress = PlayerPrefs.GetFloat(achievementIDs[i]);
-			achievementProgress[i] = progress;
+			achievementProgress[i] = PlayerPrefs.GetFloat(achievementIDs[i]);
 		}
 	}
 	
@@ -147,13 +146,13 @@ public class GREE : MonoBehaviour
 	/// Merges server and local progress per ID, and the higher value wins. A higher server value is
 	/// saved locally. A higher local value is passed to reportAchievementProgress with forceReport.
 	/// </summary>
-	private void onAchievementsLoaded( IAchievement[] achivements )
+	private void onAchievementsLoaded( IAchievement[] achievements )
 	{
-		greeAchievements = achivements;
+		greeAchievements = achievements;
 		
 		List<int> savedIndexs = new List<int>();
 
-		foreach( IAchievement a in achivements )
+		foreach( IAchievement a in achievements )
 		{
 			for(int i = 0; i < NUM_ACHIEVEMENTS; i++)
 			{

@@ -234,10 +234,7 @@ public class ShipPool : MonoBehaviour {
 	/// the pool.
 	/// </summary>
 	public GameObject getUFO(){
-		GameObject tmp;
-		tmp = (GameObject)UFOs.Dequeue();
-		
-		return tmp;
+		return (GameObject)UFOs.Dequeue();
 	}
 	
 	/// <summary>
