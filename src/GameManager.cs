@@ -194,7 +194,7 @@ public class GameManager : MonoBehaviour {
 	
 	public int difficulty;
 		
-	private float getBallooonDelay(){
+	private float getBalloonDelay(){
 		return 55f + Random.Range(0, 15f );
 	}
 	
@@ -612,7 +612,6 @@ public class GameManager : MonoBehaviour {
 	
 	// Update pirates Docks, Giant and Checks if game is over
 	void Update () {
-		bool startCount = true;
 		// If gamestate is game and not paused
 		if(GAME_STATE == GAME){
 			
@@ -698,7 +697,7 @@ public class GameManager : MonoBehaviour {
 				
 				if(!giantMode){
 					enabledBalloon = true;
-					balloonTime = Time.time + getBallooonDelay();
+					balloonTime = Time.time + getBalloonDelay();
 					
 					if(difficulty == EASY){
 						os.CreateBalloons(1);
@@ -717,7 +716,7 @@ public class GameManager : MonoBehaviour {
 					}					
 				}
 				else{
-					balloonTime = Time.time + getBallooonDelay();
+					balloonTime = Time.time + getBalloonDelay();
 				}
 				
 			}
@@ -958,7 +957,7 @@ public class GameManager : MonoBehaviour {
 					clockWarned = true;
 					sm.setFast();
 					audio.PlayOneShot(recordSound, 1.0f);
-				} else if(currentSeconds>WARNING_TIME && clockWarned == startCount) {
+				} else if(currentSeconds>WARNING_TIME && clockWarned) {
 					clockWarned = false;
 					sm.setNormal();
 				}
@@ -1797,7 +1796,7 @@ public class GameManager : MonoBehaviour {
 		}
 		
 		// Set dock's y of feedback text forms depending on its number
-		float dockytotextx = 0.182908f;
+		float feedbackTextY = 0.182908f;
 		float dockScale = 1.4f;
 		// Handles each dock
 		if (name.IndexOf("Dock1")!=-1){
@@ -1811,7 +1810,7 @@ public class GameManager : MonoBehaviour {
 				Seconds += Dock1Amount;
 				Dock1Feedback.GetComponent<tk2dTextMesh>().text = "+ "+1000;
 				Dock1Feedback.GetComponent<tk2dTextMesh>().Commit();
-				Dock1Feedback.transform.position = new Vector3(-0.3919007f, dockytotextx, Dock1Feedback.transform.position.z);
+				Dock1Feedback.transform.position = new Vector3(-0.3919007f, feedbackTextY, Dock1Feedback.transform.position.z);
 				Dock1Feedback.GetComponent<CoinFeedback>().AnimateDock();
 			}
 			else{
@@ -1822,7 +1821,7 @@ public class GameManager : MonoBehaviour {
 				// itself. A time dock shows only the 1000.
 				Dock1Feedback.GetComponent<tk2dTextMesh>().text = "+ "+((Dock1Amount*100) + 1000);
 				Dock1Feedback.GetComponent<tk2dTextMesh>().Commit();
-				Dock1Feedback.transform.position = new Vector3(-0.3919007f, dockytotextx, Dock1Feedback.transform.position.z);
+				Dock1Feedback.transform.position = new Vector3(-0.3919007f, feedbackTextY, Dock1Feedback.transform.position.z);
 				Dock1Feedback.GetComponent<CoinFeedback>().AnimateDock();
 				
 				CoinsFlag = true;
@@ -1866,14 +1865,14 @@ public class GameManager : MonoBehaviour {
 				Seconds += Dock2Amount;
 				Dock2Feedback.GetComponent<tk2dTextMesh>().text = "+ "+1000;
 				Dock2Feedback.GetComponent<tk2dTextMesh>().Commit();
-				Dock2Feedback.transform.position = new Vector3(-0.2135814f, dockytotextx, Dock2Feedback.transform.position.z);
+				Dock2Feedback.transform.position = new Vector3(-0.2135814f, feedbackTextY, Dock2Feedback.transform.position.z);
 				Dock2Feedback.GetComponent<CoinFeedback>().AnimateDock();
 			}
 			else{
 				addDockCoins(Dock2Amount);
 				Dock2Feedback.GetComponent<tk2dTextMesh>().text = "+ "+((Dock2Amount*100) + 1000);
 				Dock2Feedback.GetComponent<tk2dTextMesh>().Commit();
-				Dock2Feedback.transform.position = new Vector3(-0.2135814f, dockytotextx, Dock2Feedback.transform.position.z);
+				Dock2Feedback.transform.position = new Vector3(-0.2135814f, feedbackTextY, Dock2Feedback.transform.position.z);
 				Dock2Feedback.GetComponent<CoinFeedback>().AnimateDock();
 
 				CoinsFlag = true;
@@ -1915,14 +1914,14 @@ public class GameManager : MonoBehaviour {
 				Seconds += Dock3Amount;
 				Dock3Feedback.GetComponent<tk2dTextMesh>().text = "+ "+1000;
 				Dock3Feedback.GetComponent<tk2dTextMesh>().Commit();
-				Dock3Feedback.transform.position = new Vector3(-0.01608922f, dockytotextx, Dock3Feedback.transform.position.z);
+				Dock3Feedback.transform.position = new Vector3(-0.01608922f, feedbackTextY, Dock3Feedback.transform.position.z);
 				Dock3Feedback.GetComponent<CoinFeedback>().AnimateDock();
 			}
 			else{
 				addDockCoins(Dock3Amount);
 				Dock3Feedback.GetComponent<tk2dTextMesh>().text = "+ "+((Dock3Amount*100) + 1000);
 				Dock3Feedback.GetComponent<tk2dTextMesh>().Commit();
-				Dock3Feedback.transform.position = new Vector3(-0.01608922f, dockytotextx, Dock3Feedback.transform.position.z);
+				Dock3Feedback.transform.position = new Vector3(-0.01608922f, feedbackTextY, Dock3Feedback.transform.position.z);
 				Dock3Feedback.GetComponent<CoinFeedback>().AnimateDock();
 				
 				CoinsFlag = true;
@@ -1964,14 +1963,14 @@ public class GameManager : MonoBehaviour {
 				Seconds += Dock4Amount;
 				Dock4Feedback.GetComponent<tk2dTextMesh>().text = "+ "+1000;
 				Dock4Feedback.GetComponent<tk2dTextMesh>().Commit();
-				Dock4Feedback.transform.position = new Vector3(0.175679f, dockytotextx, Dock4Feedback.transform.position.z);
+				Dock4Feedback.transform.position = new Vector3(0.175679f, feedbackTextY, Dock4Feedback.transform.position.z);
 				Dock4Feedback.GetComponent<CoinFeedback>().AnimateDock();
 			}
 			else{
 				addDockCoins(Dock4Amount);
 				Dock4Feedback.GetComponent<tk2dTextMesh>().text = "+ "+((Dock4Amount*100) + 1000);
 				Dock4Feedback.GetComponent<tk2dTextMesh>().Commit();
-				Dock4Feedback.transform.position = new Vector3(0.175679f, dockytotextx, Dock4Feedback.transform.position.z);
+				Dock4Feedback.transform.position = new Vector3(0.175679f, feedbackTextY, Dock4Feedback.transform.position.z);
 				Dock4Feedback.GetComponent<CoinFeedback>().AnimateDock();
 				
 				CoinsFlag = true;
@@ -2013,14 +2012,14 @@ public class GameManager : MonoBehaviour {
 				Seconds += Dock5Amount;
 				Dock5Feedback.GetComponent<tk2dTextMesh>().text = "+ "+1000;
 				Dock5Feedback.GetComponent<tk2dTextMesh>().Commit();
-				Dock5Feedback.transform.position = new Vector3(0.3731715f, dockytotextx, Dock5Feedback.transform.position.z);
+				Dock5Feedback.transform.position = new Vector3(0.3731715f, feedbackTextY, Dock5Feedback.transform.position.z);
 				Dock5Feedback.GetComponent<CoinFeedback>().AnimateDock();
 			}
 			else{
 				addDockCoins(Dock5Amount);
 				Dock5Feedback.GetComponent<tk2dTextMesh>().text = "+ "+((Dock5Amount*100) + 1000);
 				Dock5Feedback.GetComponent<tk2dTextMesh>().Commit();
-				Dock5Feedback.transform.position = new Vector3(0.3731715f, dockytotextx, Dock5Feedback.transform.position.z);
+				Dock5Feedback.transform.position = new Vector3(0.3731715f, feedbackTextY, Dock5Feedback.transform.position.z);
 				Dock5Feedback.GetComponent<CoinFeedback>().AnimateDock();
 				
 				CoinsFlag = true;
