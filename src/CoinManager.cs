@@ -66,29 +66,29 @@ public class CoinManager : MonoBehaviour {
 	}
 
 	void CreateRandomCoin (){
-		GameObject bomb1;
-		GameObject bomb2;
-		GameObject bomb3;
+		GameObject coin1;
+		GameObject coin2;
+		GameObject coin3;
 		
 		float ran = UnityEngine.Random.Range(0.0f, 1.0f);
 
 		//Chance rates change to get harder as game moves on.
 		if(gm.difficulty == gm.EASY || gm.difficulty == gm.MEDIUM) {
-			bomb1 = cp.getCoin(1);
-			bomb2 = cp.getCoin(1);
-			bomb3 = cp.getCoin(1);
+			coin1 = cp.getCoin(1);
+			coin2 = cp.getCoin(1);
+			coin3 = cp.getCoin(1);
 		} else if(gm.difficulty == gm.HARD) {
-			bomb1 = cp.getCoin(2);
-			bomb2 = cp.getCoin(2);
-			bomb3 = cp.getCoin(2);
+			coin1 = cp.getCoin(2);
+			coin2 = cp.getCoin(2);
+			coin3 = cp.getCoin(2);
 		} else {
-			bomb1 = cp.getCoin(3);
-			bomb2 = cp.getCoin(3);
-			bomb3 = cp.getCoin(3);
+			coin1 = cp.getCoin(3);
+			coin2 = cp.getCoin(3);
+			coin3 = cp.getCoin(3);
 		}
 		
-		bomb1.GetComponent<Coin>().ResetCoin();
-		Vector3 temp = bomb1.transform.position;
+		coin1.GetComponent<Coin>().ResetCoin();
+		Vector3 temp = coin1.transform.position;
 		
 		int tileSpawn = UnityEngine.Random.Range(1,9);
 		// Grid cell is 0.0998 wide; cells 1 to 8 give x from about -0.299 to 0.399.
@@ -101,21 +101,21 @@ public class CoinManager : MonoBehaviour {
 		temp.y = posY;
 		
 		temp.z = zVal;
-		bomb1.transform.position = temp;
-		bomb1.GetComponent<Coin>().ActivateCoin(12);
+		coin1.transform.position = temp;
+		coin1.GetComponent<Coin>().ActivateCoin(12);
 		
-		if(bomb2 != null) {
-			bomb2.GetComponent<Coin>().ResetCoin();
+		if(coin2 != null) {
+			coin2.GetComponent<Coin>().ResetCoin();
 			temp.y = temp.y + (.3992f*2.5f)/10;
-			bomb2.transform.position = temp;
-			bomb2.GetComponent<Coin>().ActivateCoin(12);
+			coin2.transform.position = temp;
+			coin2.GetComponent<Coin>().ActivateCoin(12);
 		}
 		
-		if(bomb3 != null) {
-			bomb3.GetComponent<Coin>().ResetCoin();
+		if(coin3 != null) {
+			coin3.GetComponent<Coin>().ResetCoin();
 			temp.y = temp.y + (.3992f*2.5f)/10;
-			bomb3.transform.position = temp;
-			bomb3.GetComponent<Coin>().ActivateCoin(12);
+			coin3.transform.position = temp;
+			coin3.GetComponent<Coin>().ActivateCoin(12);
 		}
 	}
 	

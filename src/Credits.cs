@@ -82,9 +82,9 @@ public class Credits : MonoBehaviour {
 		{
 			// Scales the step to a 0.0166 s reference frame so the scroll speed does not depend on
 			// frame rate. At 30 fps (about 0.033 s) each frame moves about 0.0046.
-			float a = gameObject.transform.position.x - move*(Time.deltaTime/0.0166f);
+			float newX = gameObject.transform.position.x - move*(Time.deltaTime/0.0166f);
 			
-			Vector3 pos = new Vector3(a, gameObject.transform.position.y, gameObject.transform.position.z);
+			Vector3 pos = new Vector3(newX, gameObject.transform.position.y, gameObject.transform.position.z);
 			
 			gameObject.transform.position = pos;
 		}

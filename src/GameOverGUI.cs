@@ -96,14 +96,14 @@ public class GameOverGUI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// tf marks a new high score; it starts the banner particles and the delayed celebration
+	/// isNewHighScore marks a new high score; it starts the banner particles and the delayed celebration
 	/// sounds.
 	/// </summary>
-	public void Init(int score, int delivered, int coins, int time, ArrayList deathRows, ArrayList difficulty, bool tf) {
+	public void Init(int score, int delivered, int coins, int time, ArrayList deathRows, ArrayList difficulty, bool isNewHighScore) {
 		pressed = false;
 		SetScore(score);
 		scoreHold = score;
-		wasHigh = tf;
+		wasHigh = isNewHighScore;
 
 		hideScores();
 		
@@ -125,7 +125,7 @@ public class GameOverGUI : MonoBehaviour {
 		
 		// Puts the banner off screen on the left so it can sail across.
 		NewHighScore.transform.position = new Vector3(-3.1f, NewHighScore.transform.position.y, NewHighScore.transform.position.z);
-		if(tf){
+		if(isNewHighScore){
 			foreach(ParticleEmitter particle in NewHighScore.GetComponentsInChildren<ParticleEmitter>()) {
 				particle.emit = true;
 			}

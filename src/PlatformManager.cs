@@ -454,8 +454,8 @@ public class PlatformManager: MonoBehaviour {
 		} else if(random < iceP + addJellyfishP){
 			newObject = (GameObject)Instantiate(platform7Prefab);
 		} else if(random < iceP + addJellyfishP + addExtraLifeP){
-			float idk = UnityEngine.Random.Range(0.0f, 1.0f);
-			if(idk > 0.5f){
+			float randPrefab = UnityEngine.Random.Range(0.0f, 1.0f);
+			if(randPrefab > 0.5f){
 				newObject = (GameObject)Instantiate(platform10Prefab);
 			} else {
 				newObject = (GameObject)Instantiate(largeIcePrefab);
@@ -463,25 +463,25 @@ public class PlatformManager: MonoBehaviour {
 			// Platforms from this branch never receive an extra life or multiplier pickup.
 			blocksPowerups = true;
 		} else if(random < iceP + addJellyfishP + addExtraLifeP + specialP){
-			float idk = UnityEngine.Random.Range(0.0f, 1.0f);
-			float changeThis = 7f;
-			// With changeThis at 7, each slice of the roll is one seventh wide, so a prefab listed
+			float randPrefab = UnityEngine.Random.Range(0.0f, 1.0f);
+			float sliceCount = 7f;
+			// With sliceCount at 7, each slice of the roll is one seventh wide, so a prefab listed
 			// twice gets two sevenths of this branch.
-			if(idk < 1/changeThis){
+			if(randPrefab < 1/sliceCount){
 				newObject = (GameObject)Instantiate(platform4Prefab);
-			} else if(idk < 2/changeThis){
+			} else if(randPrefab < 2/sliceCount){
 				newObject = (GameObject)Instantiate(platform4Prefab);
-			} else if(idk < 3/changeThis){
+			} else if(randPrefab < 3/sliceCount){
 				newObject = (GameObject)Instantiate(boxPrefab);
-			} else if(idk < 4/changeThis){
+			} else if(randPrefab < 4/sliceCount){
 				newObject = (GameObject)Instantiate(bearPrefab);
 				// flipped marks platforms that the spawners rotate 180 degrees when they travel in
 				// one of the two directions.
 				newObject.GetComponent<Log>().flipped = true;
-			} else if(idk < 5/changeThis){
+			} else if(randPrefab < 5/sliceCount){
 				newObject = (GameObject)Instantiate(bearPrefab);
 				newObject.GetComponent<Log>().flipped = true;
-			} else if(idk < 6/changeThis){
+			} else if(randPrefab < 6/sliceCount){
 				newObject = (GameObject)Instantiate(hippoPrefab);
 				newObject.GetComponent<Log>().flipped = true;
 			} else {
@@ -495,17 +495,17 @@ public class PlatformManager: MonoBehaviour {
 			newObject = (GameObject)Instantiate(platform6Prefab);
 			newObject.GetComponent<Log>().flipped = true;
 		} else {
-			float idk = UnityEngine.Random.Range(0.0f, 1.0f);
+			float randPrefab = UnityEngine.Random.Range(0.0f, 1.0f);
 			// Five equal slices of 0.2 pick among the wood prefabs; the last prefab takes
 			// everything from 0.8 upward.
-			float changeThis = 5f;
-			if(idk < 1/changeThis){
+			float sliceCount = 5f;
+			if(randPrefab < 1/sliceCount){
 				newObject = (GameObject)Instantiate(platform2Prefab);
-			} else if(idk < 2/changeThis){
+			} else if(randPrefab < 2/sliceCount){
 				newObject = (GameObject)Instantiate(platform9Prefab);
-			} else if(idk < 3/changeThis){
+			} else if(randPrefab < 3/sliceCount){
 				newObject = (GameObject)Instantiate(platform3Prefab);
-			} else if(idk < 4/changeThis){
+			} else if(randPrefab < 4/sliceCount){
 				newObject = (GameObject)Instantiate(largeWood1Prefab);
 			} else {
 				newObject = (GameObject)Instantiate(largeWood2Prefab);
@@ -519,40 +519,40 @@ public class PlatformManager: MonoBehaviour {
 			// The GameManager is told the life request is met before the pickup is built, so the
 			// next platform does not also get one.
 			gm.FilledLife();
-			GameObject anX = (GameObject)GameObject.Instantiate(ExtraLifePrefab);
+			GameObject lifePickup = (GameObject)GameObject.Instantiate(ExtraLifePrefab);
 			Vector3 pos = newObject.transform.position;
 			// The pickup sits 0.1 closer to the camera on z so it draws in front of its platform.
 			pos.z -= 0.1f;
-			anX.transform.position = pos;
+			lifePickup.transform.position = pos;
 			// Parenting makes the pickup travel with the platform and be removed with it.
-			anX.transform.parent = newObject.transform;
+			lifePickup.transform.parent = newObject.transform;
 
 			GameObject fx = (GameObject)GameObject.Instantiate(powerUpEffectPrefab);
 			// The effect is placed at z 0 rather than at the pickup's depth.
-			fx.transform.position = new Vector3(anX.transform.position.x, anX.transform.position.y, 0f);
-			fx.transform.parent = anX.transform;
+			fx.transform.position = new Vector3(lifePickup.transform.position.x, lifePickup.transform.position.y, 0f);
+			fx.transform.parent = lifePickup.transform;
 		} else if(gm.NeedMolasses() && !blocksPowerups){
 		} else if(gm.NeedMultiplier() && !blocksPowerups){
 			gm.FilledMultiplier();
 
-			GameObject anObject;
+			GameObject multiplierPickup;
 			float rand = UnityEngine.Random.Range(0.0f, 1.0f);
 			// Multiplier pickups split as 50% Multiplier3, 35% Multiplier2 and 15% Multiplier4.
 			if(rand < 0.5){
-				anObject = (GameObject)GameObject.Instantiate(Multiplier3Prefab);
+				multiplierPickup = (GameObject)GameObject.Instantiate(Multiplier3Prefab);
 			} else if(rand < 0.85){
-				anObject = (GameObject)GameObject.Instantiate(Multiplier2Prefab);
+				multiplierPickup = (GameObject)GameObject.Instantiate(Multiplier2Prefab);
 			} else {
-				anObject = (GameObject)GameObject.Instantiate(Multiplier4Prefab);
+				multiplierPickup = (GameObject)GameObject.Instantiate(Multiplier4Prefab);
 			}
 			Vector3 pos = newObject.transform.position;
 			pos.z -= 0.1f;
-			anObject.transform.position = pos;
-			anObject.transform.parent = newObject.transform;
+			multiplierPickup.transform.position = pos;
+			multiplierPickup.transform.parent = newObject.transform;
 
 			GameObject fx = (GameObject)GameObject.Instantiate(powerUpEffectPrefab);
-			fx.transform.position = new Vector3(anObject.transform.position.x, anObject.transform.position.y, 0f);
-			fx.transform.parent = anObject.transform;
+			fx.transform.position = new Vector3(multiplierPickup.transform.position.x, multiplierPickup.transform.position.y, 0f);
+			fx.transform.parent = multiplierPickup.transform;
 		}
 
 		return newObject.GetComponent<Log>();
