@@ -41,30 +41,30 @@ public class ExtraLife : MonoBehaviour {
 
 	void finished()
 	{
-		Hashtable cookieOption = new Hashtable();
-		cookieOption.Add("x", 1.1f);
-		cookieOption.Add("y", 1.1f);
+		Hashtable args = new Hashtable();
+		args.Add("x", 1.1f);
+		args.Add("y", 1.1f);
 
-		cookieOption.Add("time", 1.2f);
-		cookieOption.Add("easeType", iTween.EaseType.easeInOutSine);
+		args.Add("time", 1.2f);
+		args.Add("easeType", iTween.EaseType.easeInOutSine);
 
-		cookieOption.Add("onComplete", "finished2");
+		args.Add("onComplete", "finished2");
 		
-		iTween.ScaleTo(gameObject, cookieOption);
+		iTween.ScaleTo(gameObject, args);
 	}
 
 	void finished2()
 	{
-		Hashtable cookieOption = new Hashtable();
-		cookieOption.Add("x", 0.75f);
-		cookieOption.Add("y", 0.75f);
+		Hashtable args = new Hashtable();
+		args.Add("x", 0.75f);
+		args.Add("y", 0.75f);
 		
-		cookieOption.Add("time", 1.2f);
-		cookieOption.Add("easeType", iTween.EaseType.easeInOutSine);
+		args.Add("time", 1.2f);
+		args.Add("easeType", iTween.EaseType.easeInOutSine);
 		
-		cookieOption.Add("onComplete", "finished");
+		args.Add("onComplete", "finished");
 		
-		iTween.ScaleTo(gameObject, cookieOption);
+		iTween.ScaleTo(gameObject, args);
 	}
 
 	public void GotLife()
@@ -75,16 +75,16 @@ public class ExtraLife : MonoBehaviour {
 		
 		gameObject.transform.parent = null;
 		
-		Hashtable cookieOption = new Hashtable();
-		cookieOption.Add("x", 0.01592962f);
-		cookieOption.Add("y", 0.8033324f);
+		Hashtable args = new Hashtable();
+		args.Add("x", 0.01592962f);
+		args.Add("y", 0.8033324f);
 		
-		cookieOption.Add("time", 0.3f);
-		cookieOption.Add("easeType", iTween.EaseType.easeInSine);
+		args.Add("time", 0.3f);
+		args.Add("easeType", iTween.EaseType.easeInSine);
 
-		cookieOption.Add("onComplete", "finishedKill");
+		args.Add("onComplete", "finishedKill");
 		
-		iTween.MoveTo(gameObject, cookieOption);
+		iTween.MoveTo(gameObject, args);
 
 		StartCoroutine(Confetti());
 	}

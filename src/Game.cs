@@ -65,21 +65,21 @@ public class Game : MonoBehaviour {
 
 			iTween.Stop();
 			
-			Hashtable cookieOption = new Hashtable();
-			cookieOption.Add("x", -2f);
+			Hashtable args = new Hashtable();
+			args.Add("x", -2f);
 			
-			cookieOption.Add("time", 0.7f);
+			args.Add("time", 0.7f);
 			
-			cookieOption.Add("delay", 0.25f);
+			args.Add("delay", 0.25f);
 			
-			iTween.MoveTo(gameObject, cookieOption);
+			iTween.MoveTo(gameObject, args);
 			
-			Hashtable cookieOption2 = new Hashtable();
-			cookieOption2.Add("volume", 0f);
+			Hashtable args2 = new Hashtable();
+			args2.Add("volume", 0f);
 			
-			cookieOption2.Add("time", 0.7f);
+			args2.Add("time", 0.7f);
 
-			iTween.AudioTo(audioManager, cookieOption2);
+			iTween.AudioTo(audioManager, args2);
 			
 			audio.PlayOneShot(buttonSound);
 			
@@ -91,29 +91,29 @@ public class Game : MonoBehaviour {
 	
 	void finished()
 	{
-		Hashtable cookieOption = new Hashtable();
-		cookieOption.Add("x", 1f);
-		cookieOption.Add("y", 1f);
+		Hashtable args = new Hashtable();
+		args.Add("x", 1f);
+		args.Add("y", 1f);
 		
-		cookieOption.Add("time", 1.8f);
-		cookieOption.Add("easeType", iTween.EaseType.easeInOutSine);
+		args.Add("time", 1.8f);
+		args.Add("easeType", iTween.EaseType.easeInOutSine);
 		
-		cookieOption.Add("onComplete", "finished2");
+		args.Add("onComplete", "finished2");
 		
-		iTween.ScaleTo(gameObject, cookieOption);
+		iTween.ScaleTo(gameObject, args);
 	}
 	
 	void finished2()
 	{
-		Hashtable cookieOption = new Hashtable();
-		cookieOption.Add("x", 0.94f);
-		cookieOption.Add("y", 0.94f);
+		Hashtable args = new Hashtable();
+		args.Add("x", 0.94f);
+		args.Add("y", 0.94f);
 		
-		cookieOption.Add("time", 1.8f);
-		cookieOption.Add("easeType", iTween.EaseType.easeInOutSine);
+		args.Add("time", 1.8f);
+		args.Add("easeType", iTween.EaseType.easeInOutSine);
 		
-		cookieOption.Add("onComplete", "finished");
+		args.Add("onComplete", "finished");
 		
-		iTween.ScaleTo(gameObject, cookieOption);
+		iTween.ScaleTo(gameObject, args);
 	}
 }

@@ -447,18 +447,18 @@ public class GameManageriPhone : MonoBehaviour {
 			else {
 				addDockCoins(Dock1Amount);
 			}
-			Hashtable timea = new Hashtable();
-			timea.Add("y", 0.6112792);
-			timea.Add("onComplete", "FinishD1");
-			timea.Add("oncompletetarget", gameObject);
-			timea.Add("time", 0.8);
+			Hashtable dockArgs = new Hashtable();
+			dockArgs.Add("y", 0.6112792);
+			dockArgs.Add("onComplete", "FinishD1");
+			dockArgs.Add("oncompletetarget", gameObject);
+			dockArgs.Add("time", 0.8);
 
-			iTween.MoveTo(D1, timea);
+			iTween.MoveTo(D1, dockArgs);
 			
-			Hashtable textTime = new Hashtable();
-			textTime.Add("y", 0.5712792);
-			textTime.Add("time", 0.8);
-			iTween.MoveTo(D1Text, textTime);
+			Hashtable textArgs = new Hashtable();
+			textArgs.Add("y", 0.5712792);
+			textArgs.Add("time", 0.8);
+			iTween.MoveTo(D1Text, textArgs);
 		}
 		else if(name.IndexOf("Dock2") != -1) {
 			if(Dock2Type == ITEM_TIME) {
@@ -467,20 +467,20 @@ public class GameManageriPhone : MonoBehaviour {
 			else {
 				addDockCoins(Dock2Amount);
 			}
-			Hashtable timea = new Hashtable();
-			timea.Add("y", 0.6112792);
-			timea.Add("onComplete", "FinishD2");
-			timea.Add("oncompletetarget", gameObject);
-			timea.Add("time", 0.8);
+			Hashtable dockArgs = new Hashtable();
+			dockArgs.Add("y", 0.6112792);
+			dockArgs.Add("onComplete", "FinishD2");
+			dockArgs.Add("oncompletetarget", gameObject);
+			dockArgs.Add("time", 0.8);
 
-			iTween.MoveTo(D2, timea);
+			iTween.MoveTo(D2, dockArgs);
 
-			Hashtable textTime = new Hashtable();
-			textTime.Add("y", 0.5712792);
-			textTime.Add("time", 0.8);
-			iTween.MoveTo(D2Text, textTime);
+			Hashtable textArgs = new Hashtable();
+			textArgs.Add("y", 0.5712792);
+			textArgs.Add("time", 0.8);
+			iTween.MoveTo(D2Text, textArgs);
 
-			iTween.MoveTo(D2, timea);
+			iTween.MoveTo(D2, dockArgs);
 		}
 		else if(name.IndexOf("Dock3") != -1) {
 			if(Dock3Type == ITEM_TIME) {
@@ -489,18 +489,18 @@ public class GameManageriPhone : MonoBehaviour {
 			else {
 				addDockCoins(Dock3Amount);
 			}
-			Hashtable timea = new Hashtable();
-			timea.Add("y", 0.6112792);
-			timea.Add("onComplete", "FinishD3");
-			timea.Add("oncompletetarget", gameObject);
-			timea.Add("time", 0.8);
+			Hashtable dockArgs = new Hashtable();
+			dockArgs.Add("y", 0.6112792);
+			dockArgs.Add("onComplete", "FinishD3");
+			dockArgs.Add("oncompletetarget", gameObject);
+			dockArgs.Add("time", 0.8);
 
-			iTween.MoveTo(D3, timea);
+			iTween.MoveTo(D3, dockArgs);
 			
-			Hashtable textTime = new Hashtable();
-			textTime.Add("y", 0.5712792);
-			textTime.Add("time", 0.8);
-			iTween.MoveTo(D3Text, textTime);
+			Hashtable textArgs = new Hashtable();
+			textArgs.Add("y", 0.5712792);
+			textArgs.Add("time", 0.8);
+			iTween.MoveTo(D3Text, textArgs);
 		}
 		else if(name.IndexOf("Dock4") != -1) {
 			if(Dock4Type == ITEM_TIME) {
@@ -509,18 +509,18 @@ public class GameManageriPhone : MonoBehaviour {
 			else {
 				addDockCoins(Dock4Amount);
 			}
-			Hashtable timea = new Hashtable();
-			timea.Add("y", 0.6112792);
-			timea.Add("onComplete", "FinishD4");
-			timea.Add("oncompletetarget", gameObject);
-			timea.Add("time", 0.8);
+			Hashtable dockArgs = new Hashtable();
+			dockArgs.Add("y", 0.6112792);
+			dockArgs.Add("onComplete", "FinishD4");
+			dockArgs.Add("oncompletetarget", gameObject);
+			dockArgs.Add("time", 0.8);
 
-			iTween.MoveTo(D4, timea);
+			iTween.MoveTo(D4, dockArgs);
 			
-			Hashtable textTime = new Hashtable();
-			textTime.Add("y", 0.5712792);
-			textTime.Add("time", 0.8);
-			iTween.MoveTo(D4Text, textTime);
+			Hashtable textArgs = new Hashtable();
+			textArgs.Add("y", 0.5712792);
+			textArgs.Add("time", 0.8);
+			iTween.MoveTo(D4Text, textArgs);
 		}
 		else if(name.IndexOf("Dock5") != -1) {
 			if(Dock5Type == ITEM_TIME) {
@@ -529,17 +529,17 @@ public class GameManageriPhone : MonoBehaviour {
 			else {
 				addDockCoins(Dock5Amount);
 			}
-			Hashtable timea = new Hashtable();
-			timea.Add("y", 0.6112792);
-			timea.Add("onComplete", "FinishD5");
-			timea.Add("oncompletetarget", gameObject);
-			timea.Add("time", 0.8);
-			iTween.MoveTo(D5, timea);
+			Hashtable dockArgs = new Hashtable();
+			dockArgs.Add("y", 0.6112792);
+			dockArgs.Add("onComplete", "FinishD5");
+			dockArgs.Add("oncompletetarget", gameObject);
+			dockArgs.Add("time", 0.8);
+			iTween.MoveTo(D5, dockArgs);
 			
-			Hashtable textTime = new Hashtable();
-			textTime.Add("y", 0.5712792);
-			textTime.Add("time", 0.8);
-			iTween.MoveTo(D5Text, textTime);
+			Hashtable textArgs = new Hashtable();
+			textArgs.Add("y", 0.5712792);
+			textArgs.Add("time", 0.8);
+			iTween.MoveTo(D5Text, textArgs);
 			
 		}
 	}
